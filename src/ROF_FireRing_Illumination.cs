@@ -1,0 +1,20 @@
+using UnityEngine;
+[AddComponentMenu("")]
+public class ROF_FireRing_Illumination : LightALRITRA
+{
+	protected ROF_FireRing owner;
+
+	public override void OnAwake()
+	{
+		base.OnAwake();
+		if (base.transform.parent)
+		{
+			owner = base.transform.parent.GetComponent<ROF_FireRing>();
+		}
+	}
+
+	protected override bool PreLaunchCheck()
+	{
+		return owner != null && owner.lights && base.PreLaunchCheck();
+	}
+}

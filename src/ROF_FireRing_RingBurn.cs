@@ -1,0 +1,36 @@
+using UnityEngine;
+[AddComponentMenu("")]
+public class ROF_FireRing_RingBurn : ROF_FireRing_Swirl
+{
+	private const float ORTHO_SIZE_BIAS = 13f;
+
+	private DurationTimingALRITRA liveTiming;
+
+	public override void OnAwake()
+	{
+		if (timing.timingType != 0)
+		{
+			Debug.LogWarning(GetType().Name + ": Requires Duration effect-timing. => " + base.name);
+			Object.Destroy(base.gameObject);
+		}
+		else
+		{
+			liveTiming = timing as DurationTimingALRITRA;
+			base.OnAwake();
+			owner = base.transform.parent.GetComponent<ROF_FireRing>();
+		}
+	}
+
+	protected override void InitParameters()
+	{
+		// Scales the projector with the radius: the default radius 11.63 gives size 13, and radius
+		// 23.26 gives 26.
+		projector.orthographicSize = 13f * (owner.ringRadius / 11.63f);
+		// The burn mark shows up 0.5 s before the ring ends.
+		float num = owner.ringDuration - 0.5f;
+		if (liveTiming.delay != num)
+		{
+			liveTiming.delay = num;
+		}
+	}
+}

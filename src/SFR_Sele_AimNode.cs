@@ -1,0 +1,18 @@
+using UnityEngine;
+[AddComponentMenu("")]
+public class SFR_Sele_AimNode : EffectNodeALRITRA
+{
+	private void LateUpdate()
+	{
+		if (Camera.main != null)
+		{
+			Vector3 position = Camera.main.transform.position;
+			position.y = base.transform.position.y;
+			base.transform.LookAt(position);
+		}
+		if (!HasActiveChildEffects())
+		{
+			Object.Destroy(base.gameObject);
+		}
+	}
+}

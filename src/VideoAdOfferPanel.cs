@@ -1,0 +1,58 @@
+using UnityEngine;
+using System.Collections;
+using PRINOFEN;
+using UnityEngine.UI;
+
+public class VideoAdOfferPanel : Singleton<VideoAdOfferPanel>
+{
+    public Text rewardValueTxt;
+    public Button watchBtn, dontWatchBtn;
+
+    SoundManager soundManagerInstance;
+    /// <summary>
+    /// Listeners are added on every enable, so re-enabling the panel adds duplicates and one click
+    /// runs the handler several times.
+    /// </summary>
+    void OnEnable()
+    {
+        soundManagerInstance = SoundManager.Instance;
+
+        ButtonSetupWatchVideo(watchBtn, dontWatchBtn);
+    }
+
+    void ButtonSetupWatchVideo(Button button1, Button button2)
+    {
+        button1.onClick.AddListener(() => { HandleWatchVideoBtn(); });
+        button2.onClick.AddListener(() => { DontWatchVideoAd(); });
+    }
+    void HandleWatchVideoBtn()
+    {
+        // Stopping first means a double tap restarts the wait instead of showing two ads.
+        StopCoroutine("WatchVideoAd");
+        StartCoroutine("WatchVideoAd");
+    }
+
+    IEnumerator WatchVideoAd()
+    {
+        soundManagerInstance.uiConfirmPlaySound.Play();
+        StartCoroutine(PrepareToDestroyTV());
+
+        // The ad waits 0.85 seconds so the confirm sound and the TV close can begin first.
+        yield return new WaitForSeconds(0.85f);
+
+        AdManager.Instance.ShowAd(1);
+    }
+
+    void DontWatchVideoAd()
+    {
+        soundManagerInstance.uiNegativeapSound.Play();
+        StartCoroutine(PrepareToDestroyTV());
+    }
+
+    IEnumerator PrepareToDestroyTV()
+    {
+        WatchVideoTV.Instance.isWatchingAd = true;
+        yield return new WaitForSeconds(2.0f);
+        WatchVideoTV.Instance.DestroyTV();
+    }
+}

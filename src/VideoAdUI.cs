@@ -1,0 +1,35 @@
+using UnityEngine;
+using PRINOFEN;
+using UnityEngine.UI;
+public class VideoAdUI : Singleton<VideoAdUI>
+{
+    public Text mainSponsorPriceTxt, mainPlusOtherSponsorPriceTxt, otherSponsorPriceTxt;
+    public Button mainSponsorButton, mainAndOtherButton, otherSponsorButton;
+
+    /// <summary>
+    /// The labels and listeners are set on each enable, and listeners pile up when the object is
+    /// enabled again.
+    /// </summary>
+    void OnEnable()
+    {
+        mainSponsorPriceTxt.text = AdManager.Instance.CalcalateReward().ToString() + " Gold";
+        mainPlusOtherSponsorPriceTxt.text = "5 Gems";
+        otherSponsorPriceTxt.text = "Use Skill";
+
+        // Ad codes: 1 gives the gold reward, 2 gives gems, 3 gives a skill, matching the labels
+        // above.
+        UnityEngine.Events.UnityAction showMainAd = () => { ShowVideoAdFunc(1); };
+        UnityEngine.Events.UnityAction showMainAndOtherToooAd = () => { ShowVideoAdFunc(2); };
+        UnityEngine.Events.UnityAction showOtherAd = () => { ShowVideoAdFunc(3); };
+
+
+        mainSponsorButton.onClick.AddListener(showMainAd);
+        mainAndOtherButton.onClick.AddListener(showMainAndOtherToooAd);
+        otherSponsorButton.onClick.AddListener(showOtherAd);
+    }
+
+    void ShowVideoAdFunc(int _x)
+    {
+        AdManager.Instance.ShowAd(_x);
+    }
+}
