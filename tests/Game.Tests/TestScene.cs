@@ -1,0 +1,30 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts from an empty engine with its own PlayerPrefs file and a fixed Random seed.
+public abstract class TestScene : IDisposable
+{
+	protected readonly string prefsPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".prefs");
+
+	protected TestScene()
+	{
+		Engine.Reset();
+		PlayerPrefs.FilePath = prefsPath;
+		UnityEngine.Random.InitState(1);
+	}
+
+	protected static T Add<T>(string name) where T : Component
+	{
+		return new GameObject(name).AddComponent<T>();
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		File.Delete(prefsPath);
+	}
+}
