@@ -9,7 +9,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public static class Engine
+	public static partial class Engine
 	{
 		class Invocation
 		{
@@ -118,8 +118,10 @@ namespace UnityEngine
 			{
 				Time.fixedTime += Time.fixedDeltaTime;
 				SendToActive("FixedUpdate");
+				PhysicsStep();
 			}
 			SendToActive("Update");
+			AnimationStep();
 			foreach (Invocation i in invocations.ToList())
 			{
 				if (i.time > Time.time || !invocations.Contains(i)) continue;
@@ -130,6 +132,7 @@ namespace UnityEngine
 			foreach (Coroutine c in Behaviours().SelectMany(b => b.coroutines).ToList())
 				if (!c.done && !c.atEndOfFrame && c.resumeFrame < Time.frameCount && c.resumeTime <= Time.time) Resume(c);
 			SendToActive("LateUpdate");
+			GuiPass();
 			foreach (Coroutine c in Behaviours().SelectMany(b => b.coroutines).ToList())
 				if (!c.done && c.atEndOfFrame) { c.atEndOfFrame = false; Resume(c); }
 			foreach (var entry in destroyQueue.ToList())
@@ -137,6 +140,11 @@ namespace UnityEngine
 			Input.Clear();
 			if (pendingLevel is int level) { pendingLevel = null; LoadLevel(level); }
 		}
+
+		// Filled in by the physics, animation and IMGUI parts of the stand-in.
+		static partial void PhysicsStep();
+		static partial void AnimationStep();
+		static partial void GuiPass();
 
 		/// <summary>Sends a message to every active behaviour of the scene, as Unity does with OnApplicationFocus.</summary>
 		public static void SendToAll(string message, object value = null)
