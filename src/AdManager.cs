@@ -100,7 +100,7 @@ public class AdManager : PRINOFEN.Singleton<AdManager>
 		if (AdColony.IsVideoAvailable (adColonyZoneID)) {
 			Debug.Log ("Play AdColony Video");
 			AdColony.ShowVideoAd (adColonyZoneID);
-		} else if (Advertisement.isReady ()) {
+		} else if (Advertisement.IsReady ()) {
 			Advertisement.Show ();
 			StopCoroutine ("TurnOff_RewardWindow");
 			StartCoroutine ("TurnOff_RewardWindow");

@@ -41,7 +41,7 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		bool enabledValue = true;
+		internal bool enabledValue = true;
 
 		public bool enabled
 		{

@@ -53,6 +53,9 @@ namespace UnityEngine
 			QuitRequested = false;
 			Time.Reset();
 			Input.Clear();
+			touching.Clear();
+			hovered = null;
+			GUI.clicks.Clear();
 			Application.loadedLevel = 0;
 		}
 
@@ -133,6 +136,7 @@ namespace UnityEngine
 				if (!c.done && !c.atEndOfFrame && c.resumeFrame < Time.frameCount && c.resumeTime <= Time.time) Resume(c);
 			SendToActive("LateUpdate");
 			GuiPass();
+			RenderPass();
 			foreach (Coroutine c in Behaviours().SelectMany(b => b.coroutines).ToList())
 				if (!c.done && c.atEndOfFrame) { c.atEndOfFrame = false; Resume(c); }
 			foreach (var entry in destroyQueue.ToList())
@@ -145,6 +149,25 @@ namespace UnityEngine
 		static partial void PhysicsStep();
 		static partial void AnimationStep();
 		static partial void GuiPass();
+
+		// What the renderer would call on the scripts of what it draws: nothing is drawn.
+		static void RenderPass()
+		{
+			foreach (MonoBehaviour b in Behaviours())
+			{
+				if (!b.started || !b.isActiveAndEnabled) continue;
+				if (b.GetComponent<Animator>() != null) Invoke(b, "OnAnimatorIK", 0);
+				Renderer r = b.GetComponent<Renderer>();
+				if (r != null && r.enabled) Invoke(b, "OnWillRenderObject", null);
+				Camera c = b.GetComponent<Camera>();
+				if (c != null && c.enabled)
+				{
+					Invoke(b, "OnPreRender", null);
+					Invoke(b, "OnPostRender", null);
+				}
+				Invoke(b, "OnRenderObject", null);
+			}
+		}
 
 		/// <summary>Sends a message to every active behaviour of the scene, as Unity does with OnApplicationFocus.</summary>
 		public static void SendToAll(string message, object value = null)

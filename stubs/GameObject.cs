@@ -76,6 +76,7 @@ namespace UnityEngine
 				foreach (Type required in new[] { r.m_Type0, r.m_Type1 })
 					if (required != null && GetComponent(required) == null) AddComponent(required);
 			var c = (Component)Activator.CreateInstance(type, true);
+			Cloner.InitFields(c);
 			Attach(c);
 			Engine.Added(c);
 			return c;

@@ -82,7 +82,9 @@ namespace UnityEngine
 				foreach (Component c in go.components)
 					if (type.IsInstanceOfType(c)) found.Add(c);
 			}
-			return found.ToArray();
+			Array typed = Array.CreateInstance(type, found.Count);
+			Array.Copy(found.ToArray(), typed, found.Count);
+			return (Object[])typed;
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
@@ -139,6 +141,7 @@ namespace UnityEngine
 			{
 				if (c is Transform) continue;
 				Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
+				if (c is Behaviour b) ((Behaviour)copy).enabledValue = b.enabledValue;
 				go.Attach(copy);
 				map[c] = copy;
 			}
@@ -172,6 +175,28 @@ namespace UnityEngine
 			{
 				object value = CopyValue(f.GetValue(from), map);
 				if (value != Skip) f.SetValue(to, value);
+			}
+		}
+
+		// Unity's serializer leaves no serialized field null: strings are empty, arrays and lists
+		// empty, and [Serializable] classes constructed (seven levels deep, as Unity).
+		public static void InitFields(object target, int depth = 0)
+		{
+			foreach (FieldInfo f in SerializedFields(target.GetType(), false))
+			{
+				if (f.GetValue(target) != null) continue;
+				Type t = f.FieldType;
+				if (t == typeof(string)) f.SetValue(target, "");
+				else if (t.IsArray) f.SetValue(target, Array.CreateInstance(t.GetElementType(), 0));
+				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(t));
+				else if (t.IsClass && !typeof(Object).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false)
+					&& t.Namespace?.StartsWith("System") != true && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+				{
+					if (depth > 7) continue;
+					object value = Activator.CreateInstance(t, true);
+					InitFields(value, depth + 1);
+					f.SetValue(target, value);
+				}
 			}
 		}
 
