@@ -11,7 +11,6 @@ public class CoreTests : TestScene
 		Engine.Run(13f);
 		// Started on the first frame, so 12.98 s at 30 degrees a second, wrapped at 360.
 		Assert.Equal(29.4f, spinner.transform.localEulerAngles.y, 1);
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]

@@ -22,9 +22,12 @@ public abstract class TestScene : IDisposable
 		return new GameObject(name).AddComponent<T>();
 	}
 
+	// No script may have thrown along the way.
 	public void Dispose()
 	{
+		Exception[] errors = Engine.Errors.ToArray();
 		Engine.Reset();
 		File.Delete(prefsPath);
+		Assert.Empty(errors);
 	}
 }

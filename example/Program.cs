@@ -1,0 +1,129 @@
+// The host's part: builds a scene in code as the Unity editor held it, runs the engine's frames and
+// feeds it the commands typed on stdin (or read from a file), one a line.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+static class Program
+{
+	static int Main(string[] args)
+	{
+		string scene = args.Length > 0 && !File.Exists(args[0]) ? args[0] : "game";
+		string file = args.FirstOrDefault(File.Exists);
+		PlayerPrefs.FilePath = Environment.GetEnvironmentVariable("PLAYERPREFS") ?? scene + ".prefs";
+		Engine.Reset();
+		switch (scene)
+		{
+			case "game": GameScene.Register(); break;
+			default: Console.Error.WriteLine("Unknown scene '" + scene + "': game"); return 2;
+		}
+		Engine.LoadLevel(0);
+		Engine.Step(Engine.FrameTime);
+		TextReader input = file != null ? new StreamReader(file) : Console.In;
+		string line;
+		while (!Engine.QuitRequested && (line = input.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line == "" || line.StartsWith("#")) continue;
+			Console.WriteLine("> " + line);
+			try { Run(line); }
+			catch (Exception e) { Console.WriteLine(e.Message); }
+		}
+		if (!Engine.QuitRequested) Application.Quit();
+		return 0;
+	}
+
+	static void Run(string line)
+	{
+		int space = line.IndexOf(' ');
+		string command = space < 0 ? line : line.Substring(0, space);
+		string arg = space < 0 ? "" : line.Substring(space + 1).Trim();
+		switch (command)
+		{
+			case "wait":
+				Engine.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
+				break;
+			case "tap":
+				for (int i = 0, n = arg == "" ? 1 : int.Parse(arg); i < n; i++)
+				{
+					Input.AddTouch(new Vector2(Screen.width / 2, Screen.height / 2));
+					Engine.Step(Engine.FrameTime);
+				}
+				break;
+			case "press":
+				Button button = Find(arg).GetComponent<Button>();
+				if (button == null) throw new Exception("No button at " + arg);
+				button.onClick.Invoke();
+				Engine.Step(Engine.FrameTime);
+				break;
+			case "click":
+				Engine.Click(Find(arg));
+				Engine.Step(Engine.FrameTime);
+				break;
+			case "key":
+				Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
+				Engine.Step(Engine.FrameTime);
+				break;
+			case "name":
+				var board = (LeaderBoardSample)UnityEngine.Object.FindObjectOfType(typeof(LeaderBoardSample));
+				if (board == null) throw new Exception("Nothing asks for a name here.");
+				board.SetPlayerName(arg);
+				Engine.Step(Engine.FrameTime);
+				break;
+			case "show":
+				foreach (GameObject go in Objects(arg == "" ? null : Find(arg)))
+				{
+					Text text = go.GetComponent<Text>();
+					if (text != null && text.isActiveAndEnabled && text.text != "") Console.WriteLine(Path(go) + ": " + text.text);
+				}
+				break;
+			case "gui":
+				foreach (string drawn in GUI.Drawn) Console.WriteLine(drawn);
+				break;
+			case "find":
+				foreach (GameObject go in Objects(null))
+					if (Path(go).Contains(arg)) Console.WriteLine(Path(go));
+				break;
+			case "prefs":
+				foreach (var pair in PlayerPrefs.All()) Console.WriteLine(pair.Key + " = " + pair.Value);
+				break;
+			case "ad":
+				AdStandIn.Loaded = arg == "on";
+				break;
+			case "quit":
+				Application.Quit();
+				break;
+			default:
+				Console.WriteLine("Commands: wait S, tap [N], press PATH, click PATH, key NAME, name TEXT, show [PATH], gui, find [TEXT], prefs, ad on|off, quit");
+				break;
+		}
+	}
+
+	static GameObject Find(string path)
+	{
+		GameObject found = Objects(null).FirstOrDefault(go => Path(go) == path);
+		if (found == null) throw new Exception("No active object at " + path);
+		return found;
+	}
+
+	// The active objects under root (all of the scene when none), parents first.
+	static System.Collections.Generic.IEnumerable<GameObject> Objects(GameObject root)
+	{
+		GameObject[] roots = root != null ? new[] { root }
+			: UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).Select(t => t.gameObject).ToArray();
+		foreach (GameObject go in roots)
+		{
+			if (!go.activeInHierarchy) continue;
+			yield return go;
+			foreach (Transform child in go.transform)
+				foreach (GameObject d in Objects(child.gameObject)) yield return d;
+		}
+	}
+
+	static string Path(GameObject go)
+	{
+		return go.transform.parent == null ? go.name : Path(go.transform.parent.gameObject) + "/" + go.name;
+	}
+}

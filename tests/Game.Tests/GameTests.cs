@@ -1,0 +1,160 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The game's jobs through the scene as the example builds it.
+public class GameTests : TestScene
+{
+	static void StartGame()
+	{
+		GameScene.Register();
+		Engine.LoadLevel(0);
+		Engine.Step(0.02f);
+	}
+
+	static string Show(string name)
+	{
+		return GameObject.Find(name).GetComponent<Text>().text;
+	}
+
+	static void Tap(int count)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			Input.AddTouch(new Vector2(Screen.width / 2, Screen.height / 2));
+			Engine.Step(0.02f);
+		}
+	}
+
+	// A returning player past the logo, with the enemy set as a test scene wants it.
+	static void Play(int enemiesPerStage = 10, int baseHP = 10)
+	{
+		PlayerPrefs.SetString("playerName", "Ann");
+		PlayerPrefs.SetInt("isFirstTime", 1);
+		StartGame();
+		Enemy.Instance.enemiesPerStage = enemiesPerStage;
+		Enemy.Instance.baseHP = baseHP;
+		Engine.Run(9);
+	}
+
+	[Fact]
+	public void StartUpWaitsForANameThenShowsTheHud()
+	{
+		StartGame();
+		Engine.Run(8);
+		LeaderBoardSample.Instance.SetPlayerName(" ");
+		Engine.Run(2);
+		Assert.NotNull(GameObject.Find("BlackPanel"));
+		LeaderBoardSample.Instance.SetPlayerName("Ann");
+		Engine.Run(2);
+		Assert.Null(GameObject.Find("BlackPanel"));
+		Assert.NotNull(GameObject.Find("Elf(Clone)"));
+		Assert.True(TutorialManager.Instance.isTutorialFirstTime);
+		Assert.Equal("1", Show("stageLevelText"));
+		Assert.Equal("0 DPS Heroes", Show("heroDPStxt"));
+		Assert.Equal("1 Tap Damage", Show("tapDPStxt"));
+		Assert.Equal("x250", Show("gemsTxt"));
+		Assert.Equal("Ann", PlayerPrefs.GetString("playerName"));
+	}
+
+	[Fact]
+	public void TapsKillTheEnemyAndItsCoinsAreCredited()
+	{
+		Play();
+		Tap(4);
+		Assert.Equal("6 / 10", Show("hpText"));
+		Assert.NotNull(GameObject.Find("DamageNumber(Clone)"));
+		Tap(6);
+		Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<CollectCoin>().Length);
+		// While the next enemy arrives a tap deals nothing.
+		Tap(1);
+		Engine.Run(2);
+		Assert.Equal("10 / 10", Show("hpText"));
+		Assert.Equal("1 / 10", Show("killsText"));
+		Engine.Run(12);
+		Assert.Equal("3", Show("coinsTxt"));
+		Assert.Equal(3, PlayerPrefs.GetInt("coins"));
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType<CollectCoin>());
+	}
+
+	[Fact]
+	public void KillsAdvanceTheStageAndSwapABackground()
+	{
+		Play(enemiesPerStage: 2, baseHP: 2);
+		GameObject[] before = LevelManager.Instance.myObjsBackgrounds.ToArray();
+		Tap(2);
+		Engine.Run(2);
+		Tap(2);
+		Engine.Run(3);
+		Assert.Equal("2", Show("stageLevelText"));
+		Assert.Equal(2, Enemy.Instance.enemyLevel);
+		Assert.Equal(2, PlayerPrefs.GetInt("stageLevel"));
+		Assert.Single(LevelManager.Instance.myObjsBackgrounds.Except(before));
+	}
+
+	[Fact]
+	public void ABossWonPassesTheStage()
+	{
+		PlayerPrefs.SetInt("stageLevel", 5);
+		Play(enemiesPerStage: 1, baseHP: 1);
+		Tap(25);
+		Engine.Run(2);
+		Assert.True(Enemy.Instance.isBoss);
+		Assert.Equal("125 / 125", Show("hpText"));
+		Assert.Equal("30", Show("bossTimerText"));
+		Upgrades.Instance.playerDamage = 200;
+		Tap(1);
+		Assert.False(Enemy.Instance.stillBossFight);
+		Engine.Run(2);
+		Assert.Equal("6", Show("stageLevelText"));
+		Assert.False(Enemy.Instance.isBoss);
+	}
+
+	[Fact]
+	public void ABossTimedOutReplaysTheStageAndHintsOnce()
+	{
+		PlayerPrefs.SetInt("stageLevel", 5);
+		Play(enemiesPerStage: 1, baseHP: 1);
+		Tap(25);
+		Engine.Run(2);
+		Assert.True(Enemy.Instance.isBoss);
+		Engine.Run(31);
+		Assert.Equal("Time's up!", Show("TitleText"));
+		Assert.NotNull(GameObject.Find("Elf(Clone)"));
+		Engine.Run(2);
+		Assert.False(Enemy.Instance.isBoss);
+		Assert.Equal("5", Show("stageLevelText"));
+		Assert.True(TutorialManager.Instance.isBossContextualTutorial);
+	}
+
+	[Fact]
+	public void QuitSavesAndTheNextRunLoadsAndRewardsTheAbsence()
+	{
+		Play(baseHP: 1);
+		Tap(1);
+		Engine.Run(13);
+		Application.Quit();
+		Assert.Equal(3, PlayerPrefs.GetInt("coins"));
+		Assert.Equal(1, PlayerPrefs.GetInt("stageLevel"));
+		Assert.NotEqual("", PlayerPrefs.GetString("quitTime"));
+		Assert.True(PlayerPrefs.GetFloat("totalPlayTime") > 15);
+		// Away for 21 minutes: two comeback chests.
+		PlayerPrefs.SetString("quitTime", DateTime.Now.AddMinutes(-21).ToString());
+		PlayerPrefs.Save();
+
+		Engine.Reset();
+		PlayerPrefs.FilePath = prefsPath;
+		StartGame();
+		Engine.Run(4);
+		Assert.False(GameObject.Find("Canvas").transform.Find("NamePanel").gameObject.activeSelf);
+		Assert.Null(GameObject.Find("Elf(Clone)"));
+		Assert.Equal("3", Show("coinsTxt"));
+		OpenChest4ComeBackReward[] chests = UnityEngine.Object.FindObjectsOfType<OpenChest4ComeBackReward>();
+		Assert.Equal(2, chests.Length);
+		Engine.Click(chests[0].gameObject);
+		Engine.Run(13);
+		Assert.True(Money.Instance.coins > 3);
+	}
+}
