@@ -128,6 +128,7 @@ public static class GameScene
 		Transform sideMenu = Obj("SideMenu", hud).transform;
 		money.UI_SideMenu = Obj("Menu", sideMenu);
 		money.UI_SideMenuClose = Btn("OpenMenu", hud, money.OpenSideMenu).gameObject;
+		money.UI_SideMenuClose.SetActive(false);
 		Btn("CloseMenu", money.UI_SideMenu.transform, money.CloseSideMenu);
 		string[] menu = { "HeroesButton", "PlayerButton", "ShopButton", "VideoButton" };
 		money.buttonsImages = menu.Select((name, i) => Btn(name, money.UI_SideMenu.transform, () => money.BringUpgradesMenu(i)).image)
