@@ -64,7 +64,8 @@ public static class GameScene
 		moneyCanvas.transform.localPosition = new Vector3(-2, 1.5f, 3);
 		moneyCanvas.tag = "coinTarget";
 		moneyCanvas.gameObject.AddComponent<BoxCollider>().isTrigger = true;
-		moneyCanvas.firstTarget = moneyCanvas.transform;
+		moneyCanvas.firstTarget = Obj("CoinIcon", moneyCanvas.transform).transform;
+		Obj("CoinIconScale", moneyCanvas.transform).transform.localScale = Vector3.one * 0.5f;
 		GameObject gemsPanel = Anim("GemsPanel", hud).gameObject;
 		GameObject gemTarget = Obj("GemTarget", Obj("C", Obj("B", Obj("A", gemsPanel.transform).transform).transform).transform);
 		gemTarget.transform.position = new Vector3(2, 2.5f, -5);
@@ -154,8 +155,8 @@ public static class GameScene
 		{
 			Chest<OpenChest4ComeBackReward>(go, coin, gem, coinFX);
 		});
-		game.applicationQuitUIObj = Prefab("QuitPopup");
-		game.applicationRateUIObj = Prefab("RatePopup");
+		game.applicationQuitUIObj = Prefab("QuitPopup", go => Popup<ExitGame>(go, "Stay", "Exit"));
+		game.applicationRateUIObj = Prefab("RatePopup", go => Popup<RateGame>(go, "Later", "Rate"));
 		game.canBuyColor = Color.white;
 		game.canNotBuyColor = new Color(0.412f, 0.298f, 0, 1);
 		Wire(game, hud);
@@ -210,7 +211,12 @@ public static class GameScene
 		Add<AnalyticsManager>("AnalyticsManager");
 		Add<SetUpPush>("SetUpPush");
 		Add<MouseCursor>("MouseCursor");
-		Wire(Add<TVTarget>("TVTarget", cam.transform));
+		Wire(Add<TVTarget>("TVTarget", cam.transform)).transform.localPosition = new Vector3(0, 0, 4);
+		VideoAdOfferPanel offer = Add<VideoAdOfferPanel>("VideoOfferPanel", hud);
+		offer.gameObject.AddComponent<AnimParameterSetter>().ParamName = "Showed";
+		offer.watchBtn = Btn("Watch", offer.transform);
+		offer.dontWatchBtn = Btn("Dont", offer.transform);
+		Wire(offer);
 		Add<FX_Manager>("FX_Manager").swordClashFX = Prefab("SwordClashFX");
 		FX_Manager.Instance.swordClashFXPosToSpawn = enemyStand;
 
@@ -226,21 +232,40 @@ public static class GameScene
 		chestRoot.AddComponent<BoxCollider>();
 		OpenChest openChest = Chest<OpenChest>(Obj("Chest", chestRoot.transform), coin, gem, coinFX);
 		openChest.startPos = Obj("StartPos", chestStart.transform).transform;
-		openChest.VideoRewardTV = Prefab("VideoTV");
+		openChest.VideoRewardTV = Prefab("VideoTV", go =>
+		{
+			go.AddComponent<BoxCollider>();
+			WatchVideoTV tv = go.AddComponent<WatchVideoTV>();
+			tv.gemObj = gem;
+			tv.clickFX_Obj = coinFX;
+			Wire(tv);
+		});
 		clickChest.chestParts = new[] { openChest.gameObject, openChest.coverObj };
 	}
 
-	// A coin or gem: a body collider that the flight turns off, a trigger that reaches the target.
+	// A coin or gem. A coin's flight turns its body collider off, so a second one, a trigger,
+	// reaches the target; a gem's flight turns its only collider into a trigger.
 	static T Pickup<T>(GameObject go, GameObject fx, GameObject text) where T : CollectCoin
 	{
 		Rigidbody body = go.AddComponent<Rigidbody>();
 		body.useGravity = false;
 		go.AddComponent<SphereCollider>();
-		go.AddComponent<BoxCollider>().isTrigger = true;
+		if (typeof(T) != typeof(CollectGem))
+			go.AddComponent<BoxCollider>().isTrigger = true;
 		T pickup = go.AddComponent<T>();
 		pickup.ClickCoin_FX = fx;
 		pickup.textInfoObj = text;
 		return pickup;
+	}
+
+	// A popup with its animation and its two buttons, left and right.
+	static T Popup<T>(GameObject go, string left, string right) where T : UIPopup
+	{
+		go.AddComponent<AnimParameterSetter>().ParamName = "Showed";
+		T popup = go.AddComponent<T>();
+		popup.leftBtn = Btn(left, go.transform);
+		popup.rightBtn = Btn(right, go.transform);
+		return popup;
 	}
 
 	static T Chest<T>(GameObject go, GameObject coin, GameObject gem, GameObject fx) where T : OpenChest
@@ -327,6 +352,9 @@ public static class GameScene
 			ui.heroProfile = heroNames.Select(n => Asset<Sprite>(n)).ToArray();
 			ui.startOnBar = new[] { Asset<Sprite>("Star") };
 			Wire(ui);
+			BrintToFrontUI card = Popup<BrintToFrontUI>(Obj("SkillCard", go.transform), "Close", "Open");
+			card.parentObj = Obj("CardSlot", card.transform).transform;
+			card.objToMoveChangeParent = Obj("Card", card.parentObj);
 		});
 	}
 

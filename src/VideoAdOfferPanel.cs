@@ -51,8 +51,6 @@ public class VideoAdOfferPanel : Singleton<VideoAdOfferPanel>
 
     IEnumerator PrepareToDestroyTV()
     {
-        WatchVideoTV.Instance.isWatchingAd = true;
-        yield return new WaitForSeconds(2.0f);
-        WatchVideoTV.Instance.DestroyTV();
+        return UIPopup.Dismiss(() => WatchVideoTV.Instance.isWatchingAd = true, () => WatchVideoTV.Instance.DestroyTV());
     }
 }

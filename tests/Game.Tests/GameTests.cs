@@ -7,19 +7,19 @@ using Xunit;
 // The game's jobs through the scene as the example builds it.
 public class GameTests : TestScene
 {
-	static void StartGame()
+	internal static void StartGame()
 	{
 		GameScene.Register();
 		Engine.LoadLevel(0);
 		Engine.Step(0.02f);
 	}
 
-	static string Show(string name)
+	internal static string Show(string name)
 	{
 		return GameObject.Find(name).GetComponent<Text>().text;
 	}
 
-	static void Tap(int count)
+	internal static void Tap(int count)
 	{
 		for (int i = 0; i < count; i++)
 		{
@@ -29,7 +29,7 @@ public class GameTests : TestScene
 	}
 
 	// A returning player past the logo, with the enemy set as a test scene wants it.
-	static void Play(int enemiesPerStage = 10, int baseHP = 10)
+	internal static void Play(int enemiesPerStage = 10, int baseHP = 10)
 	{
 		PlayerPrefs.SetString("playerName", "Ann");
 		PlayerPrefs.SetInt("isFirstTime", 1);

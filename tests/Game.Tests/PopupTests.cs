@@ -1,0 +1,154 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static GameTests;
+
+// The popups and the rewarded videos, through the scene as the example builds it.
+public class PopupTests : TestScene
+{
+	const string Panels = "CameraRig/Main Camera/Panels/";
+
+	static void Press(string path)
+	{
+		GameObject.Find(path).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Engine.Step(0.02f);
+	}
+
+	static void Key(KeyCode key)
+	{
+		Input.PressKey(key);
+		Engine.Run(0.1f);
+	}
+
+	static GameObject OpenChestTV()
+	{
+		OpenChest chest = Object.FindObjectOfType<OpenChest>();
+		GameObject tv = (GameObject)Object.Instantiate(chest.VideoRewardTV, new Vector3(0, 1, 2), Quaternion.identity);
+		Engine.Step(0.02f);
+		return tv;
+	}
+
+	[Fact]
+	public void TheVideoPanelPaysEachRewardKind()
+	{
+		AdStandIn.Loaded = true;
+		try
+		{
+			Play();
+			int shown = AdStandIn.Shown;
+			Money.Instance.BringUpgradesMenu(3);
+			Engine.Step(0.02f);
+			Assert.Equal("30 Gold", Show("mainSponsorPriceTxt"));
+			Press(Panels + "VideoPanel(Clone)/mainSponsorButton");
+			Engine.Run(15);
+			Assert.Equal(30, Money.Instance.coins);
+
+			Money.Instance.BringUpgradesMenu(3);
+			Engine.Step(0.02f);
+			Press(Panels + "VideoPanel(Clone)/mainAndOtherButton");
+			Engine.Run(15);
+			Assert.Equal(251, Money.Instance.gems);
+
+			Money.Instance.BringUpgradesMenu(3);
+			Engine.Step(0.02f);
+			Press(Panels + "VideoPanel(Clone)/otherSponsorButton");
+			Engine.Run(1);
+			Assert.Contains(Object.FindObjectsOfType<PlayerSkills>(), s => s.isVideoSkillRunning);
+			Assert.Equal(shown + 3, AdStandIn.Shown);
+		}
+		finally { AdStandIn.Loaded = false; }
+	}
+
+	[Fact]
+	public void WithNoAdTheTVDropsAGemAndTheVideosPayNothing()
+	{
+		Play();
+		GameObject tv = OpenChestTV();
+		Engine.Click(tv);
+		Assert.Single(Object.FindObjectsOfType<CollectGem>());
+		Money.Instance.BringUpgradesMenu(3);
+		Engine.Step(0.02f);
+		Press(Panels + "VideoPanel(Clone)/mainSponsorButton");
+		Engine.Run(15);
+		Assert.Equal(0, Money.Instance.coins);
+		Assert.Empty(Object.FindObjectsOfType<CollectVideoRewardCoin>());
+		Assert.False(tv);
+	}
+
+	[Fact]
+	public void TheTVOffersAVideoThatPaysOnWatch()
+	{
+		AdStandIn.Loaded = true;
+		try
+		{
+			Play();
+			GameObject tv = OpenChestTV();
+			Engine.Click(tv);
+			Engine.Run(1);
+			Assert.Equal("30", Show("rewardValueTxt"));
+			Assert.True(Vector3.Distance(tv.transform.position, TVTarget.Instance.transform.position) < 0.5f);
+			Press("Canvas/HUD/VideoOfferPanel/Watch");
+			Engine.Run(15);
+			Assert.False(tv);
+			Assert.Equal(30, Money.Instance.coins);
+		}
+		finally { AdStandIn.Loaded = false; }
+	}
+
+	[Fact]
+	public void TheQuitPopupStaysOrSavesAndQuits()
+	{
+		Play();
+		Key(KeyCode.Escape);
+		Press("QuitPopup(Clone)/Stay");
+		Engine.Run(3);
+		Assert.Null(GameObject.Find("QuitPopup(Clone)"));
+		Key(KeyCode.Escape);
+		Press("QuitPopup(Clone)/Exit");
+		Assert.NotEqual("", PlayerPrefs.GetString("quitTime"));
+		Assert.False(Engine.QuitRequested);
+		Engine.Run(1.1f);
+		Assert.True(Engine.QuitRequested);
+	}
+
+	[Fact]
+	public void TheRatePopupAsksLaterThenRates()
+	{
+		Play();
+		Press("Canvas/HUD/RateButton");
+		Engine.Run(0.1f);
+		Press("RatePopup(Clone)/Later");
+		Assert.Equal(1, PlayerPrefs.GetInt("Rate"));
+		Engine.Run(3);
+		Press("Canvas/HUD/RateButton");
+		Engine.Run(0.1f);
+		Press("RatePopup(Clone)/Rate");
+		Engine.Run(1.1f);
+		Assert.Equal(2, PlayerPrefs.GetInt("Rate"));
+		Engine.Run(1);
+		Assert.Null(GameObject.Find("RatePopup(Clone)"));
+	}
+
+	[Fact]
+	public void TheHeroSkillCardComesToTheFrontAndGoesBack()
+	{
+		Play();
+		Money.Instance.BringUpgradesMenu(0);
+		Engine.Step(0.02f);
+		GameObject card = GameObject.Find("Card");
+		Press(Panels + "HeroPanel(Clone)/SkillCard/Open");
+		Assert.Same(TVTarget.Instance.transform, card.transform.parent);
+		Engine.Run(3);
+		Press(Panels + "HeroPanel(Clone)/SkillCard/Close");
+		Engine.Run(1);
+		Assert.Equal("CardSlot", card.transform.parent.name);
+	}
+
+	[Fact]
+	public void ThePushServiceRegistersAtStart()
+	{
+		int before = GamedoniaPushNotifications.Services.Count;
+		Play();
+		Assert.Equal(before + 1, GamedoniaPushNotifications.Services.Count);
+	}
+}
