@@ -89,17 +89,17 @@ namespace UnityEngine
 
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			T clone = Instantiate(original);
-			Transform t = (clone as GameObject)?.transform ?? (clone as Component)?.transform;
-			if (t != null) { t.position = position; t.rotation = rotation; }
-			return clone;
+			return (T)Clone(original, t => { t.position = position; t.rotation = rotation; });
 		}
 
-		public static Object Instantiate(Object original)
+		public static Object Instantiate(Object original) { return Clone(original, null); }
+
+		// The clone's pose is set before its scripts awake, as Unity does.
+		static Object Clone(Object original, Action<Transform> pose)
 		{
 			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			if (!(original is GameObject) && !(original is Component)) return Cloner.CloneAsset(original);
@@ -107,6 +107,7 @@ namespace UnityEngine
 			GameObject clone = Cloner.CloneHierarchy(source, out Dictionary<Object, Object> map);
 			clone.name = source.name + "(Clone)";
 			clone.transform.SetParent(null, false);
+			if (pose != null) pose(clone.transform);
 			Engine.Awaken(clone);
 			return original is GameObject ? clone : map[original];
 		}

@@ -101,7 +101,7 @@ namespace UnityEngine
 				}
 				return m_Material;
 			}
-			set { m_Material = value; }
+			set { m_Material = instance = value; }
 		}
 	}
 

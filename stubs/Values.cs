@@ -388,6 +388,8 @@ namespace UnityEngine
 	{
 		public Keyframe[] keys;
 
+		public AnimationCurve() { keys = new Keyframe[0]; }
+
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
 		public int length { get { return keys.Length; } }

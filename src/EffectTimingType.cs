@@ -1,0 +1,4 @@
+public static class EffectTimingType
+{
+	public const TimingALRITRA.Type Duration = TimingALRITRA.Type.DURATION;
+}

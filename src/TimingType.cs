@@ -1,0 +1,4 @@
+public static class TimingType
+{
+	public const TimingALRITRA.Type DURATION = TimingALRITRA.Type.DURATION;
+}
