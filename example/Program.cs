@@ -17,7 +17,8 @@ static class Program
 		switch (scene)
 		{
 			case "game": GameScene.Register(); break;
-			default: Console.Error.WriteLine("Unknown scene '" + scene + "': game"); return 2;
+			case "parts": PartsScene.Register(); break;
+			default: Console.Error.WriteLine("Unknown scene '" + scene + "': game, parts"); return 2;
 		}
 		Engine.LoadLevel(0);
 		Engine.Step(Engine.FrameTime);
@@ -79,6 +80,14 @@ static class Program
 					if (text != null && text.isActiveAndEnabled && text.text != "") Console.WriteLine(Path(go) + ": " + text.text);
 				}
 				break;
+			case "pose":
+				Transform t = Find(arg).transform;
+				Camera cam = t.GetComponent<Camera>();
+				AudioSource sound = t.GetComponent<AudioSource>();
+				Console.WriteLine(arg + ": position " + F2(t.position) + " rotation " + t.eulerAngles + " scale " + F2(t.localScale)
+					+ (cam != null ? string.Format(" rect ({0:F2}, {1:F2}, {2:F2}, {3:F2})", cam.rect.x, cam.rect.y, cam.rect.width, cam.rect.height) : "")
+					+ (sound != null ? string.Format(" volume {0:F2}{1}", sound.volume, sound.isPlaying ? "" : " (stopped)") : ""));
+				break;
 			case "gui":
 				foreach (string drawn in GUI.Drawn) Console.WriteLine(drawn);
 				break;
@@ -96,10 +105,12 @@ static class Program
 				Application.Quit();
 				break;
 			default:
-				Console.WriteLine("Commands: wait S, tap [N], press PATH, click PATH, key NAME, name TEXT, show [PATH], gui, find [TEXT], prefs, ad on|off, quit");
+				Console.WriteLine("Commands: wait S, tap [N], press PATH, click PATH, key NAME, name TEXT, show [PATH], pose PATH, gui, find [TEXT], prefs, ad on|off, quit");
 				break;
 		}
 	}
+
+	static string F2(Vector3 v) { return string.Format("({0:F2}, {1:F2}, {2:F2})", v.x, v.y, v.z); }
 
 	static GameObject Find(string path)
 	{
