@@ -22,23 +22,23 @@ public static class GameScene
 
 	static void BuildShop()
 	{
-		// Camera rig: the follow camera, the shaking camera inside it, the panels' anchor.
-		SmoothFollowCS follow = Add<SmoothFollowCS>("CameraRig");
-		follow.transform.position = new Vector3(0, 1, -8);
-		follow.distance = 8;
-		follow.height = 1;
-		GameObject cam = Obj("Main Camera", follow.transform, 0, 0.9f, 0);
+		// Camera rig: the main camera that follows the player's camera target (which shakes), the
+		// panels' anchor.
+		GameObject cam = Obj("Main Camera", Obj("CameraRig", null, 0, 1, -8).transform, 0, 0.9f, 0);
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
 		cam.AddComponent<AudioListener>();
-		cam.AddComponent<CameraShake>();
+		SmoothFollowCS follow = cam.AddComponent<SmoothFollowCS>();
+		follow.distance = 8;
+		follow.height = 1;
 		Transform panels = Obj("Panels", cam.transform, 0, 0, 2).transform;
 
 		// The hero and the enemy's stand.
 		GameObject player = Obj("Player");
 		player.AddComponent<Animator>();
 		player.AddComponent<AnimationControler>();
-		follow.target = player.transform;
+		follow.target = Add<CameraShake>("CameraTarget", player.transform).transform;
+		follow.target.localPosition = new Vector3(0, 0.9f, 0);
 		Transform enemyStand = Obj("EnemyStand", null, 0, 0, 3).transform;
 
 		Transform canvas = Obj("Canvas").transform;
@@ -109,7 +109,9 @@ public static class GameScene
 		{
 			go.AddComponent<Image>();
 			go.AddComponent<Button>();
-			go.AddComponent<AnimParameterSetter>().ParamName = "Showed";
+			AnimParameterSetter shown = go.AddComponent<AnimParameterSetter>();
+			shown.ParamName = "Showed";
+			shown.Value = true;
 		});
 		Upgrades upgrades = Add<Upgrades>("Upgrades");
 		Transform skillBar = Anim("SkillBar", hud).transform;
@@ -138,7 +140,13 @@ public static class GameScene
 		money.UIGemOnLevelUpObj = Prefab("LevelUpGem", go =>
 		{
 			go.AddComponent<RectTransform>();
-			Btn("Gem", go.transform).gameObject.AddComponent<AnimParameterSetter>().ParamName = "Showed";
+			// The gem flies to the counter; its clip's last event hands it over.
+			GameObject flying = Anim("Gem", go.transform).gameObject;
+			flying.AddComponent<Image>();
+			AnimationClip flight = Asset<AnimationClip>("GemFlight");
+			flight.length = 1.5f;
+			flight.AddEvent(new AnimationEvent { functionName = "GemReward", time = 1.5f });
+			flying.AddComponent<Animation>().clip = flight;
 		});
 		Wire(money, hud);
 
@@ -161,7 +169,9 @@ public static class GameScene
 		Wire(game, hud);
 		Btn("RateButton", hud, game.RateUISetObj);
 
-		Add<GlobalVars>("GlobalVars");
+		GlobalVars globals = Add<GlobalVars>("GlobalVars");
+		Btn("SoundToggle", hud, () => globals.soundOn = !globals.soundOn);
+		Btn("MusicToggle", hud, () => globals.musicOn = !globals.musicOn);
 		LeaderBoardSample board = Add<LeaderBoardSample>("LeaderBoard");
 		board.namePanel = Label("NamePanel", canvas, "Enter your name").gameObject;
 		AnimParameterSetter boardPanel = Anim("LeaderBoardPanel", hud);
@@ -230,13 +240,14 @@ public static class GameScene
 		clickChest.chestParts = new[] { openChest.gameObject, openChest.coverObj };
 	}
 
-	// A coin or gem: a body collider that the flight turns off, a trigger that reaches the target.
+	// A coin or gem: a body collider; a coin's flight turns it off, so a trigger of its own reaches
+	// the target, while a gem's flight makes its one collider the trigger.
 	static T Pickup<T>(GameObject go, GameObject fx, GameObject text) where T : CollectCoin
 	{
 		Rigidbody body = go.AddComponent<Rigidbody>();
 		body.useGravity = false;
 		go.AddComponent<SphereCollider>();
-		go.AddComponent<BoxCollider>().isTrigger = true;
+		if (typeof(T) != typeof(CollectGem)) go.AddComponent<BoxCollider>().isTrigger = true;
 		T pickup = go.AddComponent<T>();
 		pickup.ClickCoin_FX = fx;
 		pickup.textInfoObj = text;
@@ -322,6 +333,8 @@ public static class GameScene
 				HeroUISingleObj single = row.AddComponent<HeroUISingleObj>();
 				single.heroSkills = Enumerable.Range(0, 9).Select(i => Add<Image>("Skill" + i, row.transform)).ToArray();
 				single.heroBigSkills = Enumerable.Range(0, 9).Select(i => Add<Image>("BigSkill" + i, row.transform)).ToArray();
+				// The bar sits in the row's info block, which a dead hero's row moves.
+				single.progressBarObj = Obj("progressBarObj", Obj("Frame", Obj("Bar", Obj("Info", row.transform).transform).transform).transform);
 				Wire(single);
 			});
 			ui.heroProfile = heroNames.Select(n => Asset<Sprite>(n)).ToArray();

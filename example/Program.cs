@@ -101,9 +101,13 @@ static class Program
 		}
 	}
 
+	// PATH#N is the N-th object at that path, as clones share their names.
 	static GameObject Find(string path)
 	{
-		GameObject found = Objects(null).FirstOrDefault(go => Path(go) == path);
+		int hash = path.LastIndexOf('#'), n;
+		if (hash <= 0 || !int.TryParse(path.Substring(hash + 1), out n)) n = 1;
+		else path = path.Substring(0, hash);
+		GameObject found = Objects(null).Where(go => Path(go) == path).Skip(n - 1).FirstOrDefault();
 		if (found == null) throw new Exception("No active object at " + path);
 		return found;
 	}

@@ -28,6 +28,9 @@ public class CriticalChance : PlayerSkills
     
     public override void UpgradeLevel()
     {
+        // Too few coins buy nothing, not even the chance step.
+        if (Singleton<Money>.Instance.coins < skillUpgradePrice)
+            return;
         base.UpgradeLevel();
         // Each upgrade raises the per-level bonus by 0.02, so after two upgrades tempChance is
         // 1.54.

@@ -315,7 +315,7 @@ public class CustomatizationManager : Singleton<CustomatizationManager>
 			else
 			{
 				//If Prestige
-				if (PrestigeManager.Instance.prestige >= (xHatNumber * 3) + (xHatNumber * xHatNumber * xHatNumber))
+				if (PrestigeManager.Instance.prestige >= (xHatNumber * 4) + (xHatNumber * xHatNumber * xHatNumber))
 				{
 					//Calculate extra coins
 					extraCoinsHat += (int)(CalculateValue(xHatNumber) * 50);
@@ -390,7 +390,7 @@ public class CustomatizationManager : Singleton<CustomatizationManager>
 			else
 			{
 				//If Prestige
-				if (PrestigeManager.Instance.prestige >= (xClickTouchNumber * 3) + (xClickTouchNumber * xClickTouchNumber * xClickTouchNumber))
+				if (PrestigeManager.Instance.prestige >= (xClickTouchNumber * 5) + (xClickTouchNumber * xClickTouchNumber * xClickTouchNumber))
 				{
 					//Calculate extra chest coins
 					extraChestCoinsTouchClick += (int)(CalculateValue(xClickTouchNumber) * 10);
@@ -456,7 +456,7 @@ public class CustomatizationManager : Singleton<CustomatizationManager>
 			else
 			{
 				//If Prestige
-				if (PrestigeManager.Instance.prestige >= (xOutfitNumber * 3) + (xOutfitNumber * xOutfitNumber * xOutfitNumber))
+				if (PrestigeManager.Instance.prestige >= (xOutfitNumber * 6) + (xOutfitNumber * xOutfitNumber * xOutfitNumber))
 				{
 					//Calculate thunder strike
 					tunderStrikeOutfit += (int)CalculateValue(xOutfitNumber);

@@ -179,6 +179,8 @@ public class HeroUpgradesUI : Singleton<HeroUpgradesUI>
 		
 		tempFighterComp.PrintInfo();
 
+		tempFighterComp.heroSkillsIcons = tempHeroUISingleObjComp.heroSkills;
+		tempFighterComp.heroSkillsBigIcons = tempHeroUISingleObjComp.heroBigSkills;
 
 		// Unlike Start, only the small skill icons are tinted here.
 		for(int _count=0;_count<tempHeroUISingleObjComp.heroSkills.Length;_count++)

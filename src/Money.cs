@@ -136,8 +136,9 @@ public class Money : Singleton<Money> {
 
     public void UpdateCoins(int x)
     {
-        // The gain is scaled by the multiplier, so x = 10 with a multiplier of 2 adds 20.
-        coins += (x * coinsCountFor_X_Times_value);
+        // A gain is scaled by the multiplier, so x = 10 with a multiplier of 2 adds 20; spending
+        // is not.
+        coins += x > 0 ? x * coinsCountFor_X_Times_value : x;
         // Capped at two billion, which stays under int.MaxValue for a single step. A step large
         // enough to wrap past int.MaxValue would go negative before this check.
         if (coins >= 2000000000)

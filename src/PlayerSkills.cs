@@ -336,7 +336,7 @@ public class PlayerSkills : MonoBehaviour
         maskRotate.color = resetMaskColor;
         maskIcon.color = resetColor;
         coolDownTime = coolDownTimeStart;
-        PlayerPrefs.SetInt(Skill_name + "coolDownTime", coolDownTimeStart);
+        PlayerPrefs.SetFloat(Skill_name + "coolDownTime", coolDownTimeStart);
         isRestarted = true;
     }
 
@@ -373,6 +373,9 @@ public class RichMobsTap : PlayerSkills
 
     public override void UpgradeLevel()
     {
+        // Too few coins buy nothing, not even the extra second.
+        if (PRINOFEN.Singleton<Money>.Instance.coins < skillUpgradePrice)
+            return;
         base.UpgradeLevel();
 
         if (skillLevel >= 1 && PRINOFEN.Singleton<PlayerUpgradesUI>.Exists)

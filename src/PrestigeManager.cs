@@ -90,7 +90,7 @@ public class PrestigeManager : PRINOFEN.Singleton<PrestigeManager>
         PlayerPrefs.SetInt("gems", moneyInstance.gems);
         PlayerPrefs.SetString("playerName", leaderBoardSampleInstance.playerName);
         PlayerPrefs.SetInt("prestige", prestige);
-        PlayerPrefs.SetFloat("allDamageWeapon", customatizationManagerInstance.allExtraDamage);
+        PlayerPrefs.SetFloat("allExtraDamage", customatizationManagerInstance.allExtraDamage);
         PlayerPrefs.SetFloat("criticalDamageOrc", customatizationManagerInstance.criticalDamageOrc);
         PlayerPrefs.SetInt("extraCoinsHat", customatizationManagerInstance.extraCoinsHat);
         PlayerPrefs.SetFloat("extraChestCoinsTouchClick", customatizationManagerInstance.extraChestCoinsTouchClick);

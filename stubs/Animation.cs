@@ -154,6 +154,11 @@ namespace UnityEngine
 	{
 		[SerializeField] List<AnimationState> m_States = new List<AnimationState>();
 		readonly List<AnimationState> queued = new List<AnimationState>();
+		bool started;
+
+		/// <summary>The default clip, played on the component's first frame when playAutomatically is set.</summary>
+		[field: SerializeField] public AnimationClip clip { get; set; }
+		[field: SerializeField] public bool playAutomatically { get; set; } = true;
 
 		/// <summary>Adds a clip under a name, as the component's list of animations in the editor holds it.</summary>
 		public void AddClip(AnimationClip clip, string newName)
@@ -224,6 +229,12 @@ namespace UnityEngine
 
 		internal void Step(float dt)
 		{
+			if (!started && playAutomatically && clip != null)
+			{
+				if (this[clip.name] == null) AddClip(clip, clip.name);
+				Play(clip.name);
+			}
+			started = true;
 			foreach (AnimationState w in queued.ToList())
 				if (w.waiting && !All().Any(s => s.playing && s.layer == w.layer))
 				{

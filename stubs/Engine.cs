@@ -38,6 +38,9 @@ namespace UnityEngine
 		/// <summary>Clears the scene, the time, the input and the registered scenes.</summary>
 		public static void Reset()
 		{
+			// The scene unloads as Unity's does (OnDisable, OnDestroy), so scripts let go of static events.
+			foreach (GameObject go in objects.Where(o => o.transform.parent == null).ToList())
+				DestroyNow(go);
 			foreach (GameObject go in objects)
 			{
 				go.destroyed = true;

@@ -5,40 +5,8 @@ using UnityEngine.UI;
 using Xunit;
 
 // The game's jobs through the scene as the example builds it.
-public class GameTests : TestScene
+public class GameTests : GameSceneTest
 {
-	static void StartGame()
-	{
-		GameScene.Register();
-		Engine.LoadLevel(0);
-		Engine.Step(0.02f);
-	}
-
-	static string Show(string name)
-	{
-		return GameObject.Find(name).GetComponent<Text>().text;
-	}
-
-	static void Tap(int count)
-	{
-		for (int i = 0; i < count; i++)
-		{
-			Input.AddTouch(new Vector2(Screen.width / 2, Screen.height / 2));
-			Engine.Step(0.02f);
-		}
-	}
-
-	// A returning player past the logo, with the enemy set as a test scene wants it.
-	static void Play(int enemiesPerStage = 10, int baseHP = 10)
-	{
-		PlayerPrefs.SetString("playerName", "Ann");
-		PlayerPrefs.SetInt("isFirstTime", 1);
-		StartGame();
-		Enemy.Instance.enemiesPerStage = enemiesPerStage;
-		Enemy.Instance.baseHP = baseHP;
-		Engine.Run(9);
-	}
-
 	[Fact]
 	public void StartUpWaitsForANameThenShowsTheHud()
 	{
