@@ -1,18 +1,11 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using static GameTests;
 
 // The popups and the rewarded videos, through the scene as the example builds it.
-public class PopupTests : TestScene
+public class PopupTests : GameSceneTest
 {
 	const string Panels = "CameraRig/Main Camera/Panels/";
-
-	static void Press(string path)
-	{
-		GameObject.Find(path).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-		Engine.Step(0.02f);
-	}
 
 	static void Key(KeyCode key)
 	{
