@@ -17,7 +17,8 @@ static class Program
 		switch (scene)
 		{
 			case "game": GameScene.Register(); break;
-			default: Console.Error.WriteLine("Unknown scene '" + scene + "': game"); return 2;
+			case "effects": EffectsScene.Register(); break;
+			default: Console.Error.WriteLine("Unknown scene '" + scene + "': game, effects"); return 2;
 		}
 		Engine.LoadLevel(0);
 		Engine.Step(Engine.FrameTime);
@@ -61,6 +62,8 @@ static class Program
 			case "click":
 				Engine.Click(Find(arg));
 				Engine.Step(Engine.FrameTime);
+				Input.ReleaseMouse(0);
+				Engine.Step(Engine.FrameTime);
 				break;
 			case "key":
 				Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
@@ -82,6 +85,10 @@ static class Program
 			case "gui":
 				foreach (string drawn in GUI.Drawn) Console.WriteLine(drawn);
 				break;
+			case "guiclick":
+				GUI.Click(arg);
+				Engine.Step(Engine.FrameTime);
+				break;
 			case "find":
 				foreach (GameObject go in Objects(null))
 					if (Path(go).Contains(arg)) Console.WriteLine(Path(go));
@@ -96,7 +103,7 @@ static class Program
 				Application.Quit();
 				break;
 			default:
-				Console.WriteLine("Commands: wait S, tap [N], press PATH, click PATH, key NAME, name TEXT, show [PATH], gui, find [TEXT], prefs, ad on|off, quit");
+				Console.WriteLine("Commands: wait S, tap [N], press PATH, click PATH, key NAME, name TEXT, show [PATH], gui, guiclick TEXT, find [TEXT], prefs, ad on|off, quit");
 				break;
 		}
 	}

@@ -129,9 +129,12 @@ public class DemoInterfaceManagerALRITRA : MonoBehaviour {
 		
 		fpsElapsed += Time.deltaTime;
 		// deltaTime is scaled, so timeScale / deltaTime gives the real per-frame rate; at scale
-		// 0.5 and a real 1/60 s frame, 0.5 / (1/120) = 60.
-		accumTime += Time.timeScale / Time.deltaTime;
-		frameCount += 1;
+		// 0.5 and a real 1/60 s frame, 0.5 / (1/120) = 60. A paused frame (scale 0) has no
+		// deltaTime to divide by, so it isn't counted.
+		if( Time.deltaTime > 0.0f ) {
+			accumTime += Time.timeScale / Time.deltaTime;
+			frameCount += 1;
+		}
 		
 		// fpsElapsed counts scaled time, so the readout refreshes about every 0.5 scaled seconds;
 		// 30 frames summing to 1800 give "FPS: 60.00".

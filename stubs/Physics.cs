@@ -369,7 +369,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>A mouse click on the target's collider: OnMouseExit to the object the pointer leaves and
-		/// OnMouseEnter to the target when the pointer moves onto it, then OnMouseDown. Nothing happens when the
+		/// OnMouseEnter to the target when the pointer moves onto it, then OnMouseDown, with the left button down
+		/// for this frame (the host releases it, Input.ReleaseMouse, on a later one). Nothing happens when the
 		/// target is inactive, on the "Ignore Raycast" layer or has no enabled collider.</summary>
 		public static void Click(GameObject target)
 		{
@@ -383,6 +384,7 @@ namespace UnityEngine
 				target.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
 			}
 			target.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+			Input.PressMouse(0);
 		}
 	}
 }

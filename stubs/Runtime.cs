@@ -178,6 +178,9 @@ namespace UnityEngine
 		/// <summary>Host: the value of a virtual axis (such as "Horizontal") this frame.</summary>
 		public static void SetAxis(string name, float value) { axes[name] = value; }
 
+		// The mouse button pressed this frame (by Engine.Click).
+		internal static void PressMouse(int button) { mouseDown[button] = true; }
+
 		/// <summary>Host: the mouse button released this frame.</summary>
 		public static void ReleaseMouse(int button) { mouseUp[button] = true; }
 

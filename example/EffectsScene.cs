@@ -1,0 +1,203 @@
+// The effects demo scene as the Unity editor held it: the ground and the scene settings, the
+// player's MageRobot with its casting responders, Constructor NPCs roaming on waypoint loops with
+// their target responders and implants, the selection manager, the camera, and the demo interface
+// whose button bars launch the spells that EffectsSpells builds. Art is blank placeholders; all
+// behaviour is the package's own scripts.
+using System;
+using UnityEngine;
+using static Kit;
+using Targeting = DemoEffectLauncherALRITRA.TargetingMethod;
+
+public static class EffectsScene
+{
+	static readonly int Ground = LayerMask.NameToLayer("Ground");
+	static readonly int Character = LayerMask.NameToLayer("Character");
+	static readonly int Rollover = LayerMask.NameToLayer("Rollover");
+	static readonly int Ragdoll = LayerMask.NameToLayer("Ragdoll");
+
+	public static void Register()
+	{
+		Engine.AddScene("Effects", Build);
+	}
+
+	static void Build()
+	{
+		GlobalSceneSettingsALRITRA settings = Add<GlobalSceneSettingsALRITRA>("Global Scene Settings");
+		settings.walkable = settings.projectable = 1 << Ground;
+		settings.forceable = settings.character = 1 << Character;
+		settings.rollover = 1 << Rollover;
+		settings.ragdoll = 1 << Ragdoll;
+
+		GameObject terrain = Obj("Terrain", null, -500, 0, -500);
+		terrain.layer = Ground;
+		terrain.AddComponent<Terrain>();
+		terrain.AddComponent<TerrainCollider>();
+
+		GameObject player = MageRobot();
+		Add<SceneManager>("Scene Manager").playerAvatar = player;
+
+		GameObject cam = Obj("Main Camera", null, 0, 4, -8);
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		cam.AddComponent<AudioListener>();
+		cam.AddComponent<PerlinCameraShakeImplantALRITRA>();
+		DemoCameraAvatarTracker tracker = cam.AddComponent<DemoCameraAvatarTracker>();
+		tracker.target = player.transform;
+		tracker.distance = 8;
+		tracker.height = 4;
+
+		// Each NPC walks the loop it starts on; the first one's crosses the Ring of Fire's edge.
+		GameObject corpse = Prefab("Constructor Ragdoll", go => Chain(go.transform, "Bip001/Bip001 Pelvis", new Vector3(0, 1, 0)));
+		Waypoints("Waypoints A", new Vector3(8, 0, 4), new Vector3(16, 0, 4), new Vector3(16, 0, 10), new Vector3(8, 0, 10));
+		Waypoints("Waypoints B", new Vector3(-6, 0, 8), new Vector3(-3, 0, 14), new Vector3(-9, 0, 14));
+		Waypoints("Waypoints C", new Vector3(2, 0, 9), new Vector3(6, 0, 12), new Vector3(0, 0, 14));
+		Constructor("Constructor A", new Vector3(8, 0, 4), corpse);
+		Constructor("Constructor B", new Vector3(-6, 0, 8), corpse);
+		Constructor("Constructor C", new Vector3(2, 0, 9), corpse);
+
+		RolloverSelectionManagerALRITRA selection = Add<RolloverSelectionManagerALRITRA>("Rollover Selection Manager");
+		selection.rolloverLight = Add<Light>("Rollover Light", selection.transform);
+		selection.rolloverLayer = 1 << Rollover;
+
+		DemoInterfaceManagerALRITRA demo = Add<DemoInterfaceManagerALRITRA>("Demo Interface");
+		demo.helpTexture = Asset<Texture>("help");
+		demo.interruptTexture = Asset<Texture>("interrupt");
+		demo.previousBarTexture = Asset<Texture>("previous bar");
+		demo.nextBarTexture = Asset<Texture>("next bar");
+		demo.helpDescription = Asset<TextAsset>("help");
+		demo.helpDescription.text = "Keys 1 to 8 launch the bar's effects, PageUp and PageDown change bars, T the time scale, H hides this.";
+
+		// The bars, in page order. The package's other spells (Sparks of the Tempest, Lightning
+		// Strike and Impact, Burning Fallout, Fiery Explosion, Fiery Orb, Electromantic Blast,
+		// Dematerialize, Basic Bootprints, Basic Object Spawn, the barrages ...) go on these bars
+		// or new ones, each a Launcher of its builder in EffectsSpells.
+		Bar(demo, "1 Spells", "Spells",
+			Launcher("Earthquake Romp", EffectsSpells.EarthquakeRomp(), Targeting.Use_Selected_Target),
+			Launcher("Flame Broil", EffectsSpells.FlameBroil(), Targeting.Use_Selected_Target),
+			Launcher("Ring Of Fire", EffectsSpells.RingOfFire(), Targeting.Target_Nothing),
+			Launcher("Mage Casting Aura", EffectsSpells.MageCastingAura(), Targeting.Target_Nothing));
+		Bar(demo, "2 Burning", "Burning",
+			Launcher("Up In Flames", EffectsSpells.UpInFlames().gameObject, Targeting.Use_Selected_Target, false));
+	}
+
+	// The player: a MageRobot (Mecanim) with the casting responders of the Spells bar.
+	static GameObject MageRobot()
+	{
+		GameObject robot = Obj("MageRobot");
+		robot.tag = "Player";
+		robot.layer = Character;
+		// Kept out of the stand-in's gravity, which has no ground to stop it.
+		robot.AddComponent<Rigidbody>().isKinematic = true;
+		robot.AddComponent<MageRobotController>();
+		Chain(robot.transform, MageRobotResponderBase.HierarchyPath.Ribs, new Vector3(0, 1.2f, 0));
+		Chain(robot.transform, MageRobotResponderBase.HierarchyPath.RightHandMount, new Vector3(0.4f, 0.1f, 0.3f));
+		Chain(robot.transform, MageRobotResponderBase.HierarchyPath.LeftHandMount, new Vector3(-0.4f, 0.1f, 0.3f));
+		MageRobotImplant implant = robot.AddComponent<MageRobotImplant>();
+		implant.characterCollider = robot.GetComponent<CapsuleCollider>();
+		implant.effectResponders = new EffectResponderALRITRA[]
+		{
+			Responder<EQR_CastingResponder_MageRobot>("Earthquake Romp", r => r.dramaticPause = 0.5f),
+			Responder<FB_CastingResponder_MageRobot>("Flame Broil", r => r.dramaticPause = 0.5f),
+			Responder<ROF_CastingResponder_MageRobot>("Ring Of Fire", r => { r.dramaticPause = 0.5f; r.armUpDuration = 1f; }),
+			Responder<EffectResponderALRITRA>("Mage Casting Aura"),
+		};
+		return robot;
+	}
+
+	// A Constructor NPC (legacy Animation, footstep events on its walk) roaming the nearest free
+	// waypoint loop: selectable, knocked back by forces, and a ragdoll when fire kills it.
+	static void Constructor(string name, Vector3 at, GameObject corpse)
+	{
+		GameObject npc = Obj(name, null, at.x, at.y, at.z);
+		npc.tag = "NPC";
+		npc.layer = Character;
+		Animation anim = npc.AddComponent<Animation>();
+		AnimationClip walk = AnimClip("walk_AE", 1f), jump = AnimClip("jump_pose", 0.5f);
+		EffectResponderImplantALRITRA.AddFootstepEvents(walk, 15, 45);
+		foreach (AnimationClip clip in new[] { walk, jump, AnimClip("idle", 2f), AnimClip("idle_summoning", 1f) })
+			anim.AddClip(clip, clip.name);
+		anim["walk_AE"].wrapMode = WrapMode.Loop;
+		CharacterController controller = npc.AddComponent<CharacterController>();
+		npc.AddComponent<Rigidbody>().isKinematic = true;
+		DemoRoamingNPCMotorALRITRA roaming = npc.AddComponent<DemoRoamingNPCMotorALRITRA>();
+		roaming.walkAnimation = walk;
+		roaming.jumpPoseAnimation = jump;
+
+		Transform spine = Chain(npc.transform, "Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1", new Vector3(0, 1.1f, 0));
+		spine.gameObject.AddComponent<COIImplantBaseALRITRA>();
+		Chain(npc.transform, "Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 L Thigh/Bip001 L Calf/Bip001 L Foot", new Vector3(-0.15f, 0.1f, 0));
+		Chain(npc.transform, "Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 R Thigh/Bip001 R Calf/Bip001 R Foot", new Vector3(0.15f, 0.1f, 0));
+		Obj("Base Anchor", npc.transform);
+		Painted(Add<MeshRenderer>("Mesh", npc.transform)).gameObject.layer = Character;
+		GameObject body = Obj("Body", npc.transform, 0, 1, 0);
+		body.layer = Character;
+		CapsuleCollider capsule = body.AddComponent<CapsuleCollider>();
+		capsule.isTrigger = true;
+
+		EffectResponderImplantALRITRA implant = npc.AddComponent<EffectResponderImplantALRITRA>();
+		implant.characterCollider = controller;
+		implant.effectResponders = new EffectResponderALRITRA[]
+		{
+			Responder<EQR_TargetResponder_Constructor>("Earthquake Romp SC"),
+			Responder<UIF_TargetResponder_Generic>("Flame Broil Impact"),
+			Responder<UIF_TargetResponder_Constructor>("Up In Flames"),
+		};
+		body.AddComponent<EffectResponderImplantProxyALRITRA>().effectResponderImplant = implant;
+		npc.AddComponent<SelectableObjectImplantALRITRA>();
+		npc.AddComponent<ForceableConstructorImplant>().physicalCollider = capsule;
+		npc.AddComponent<RagdollImplantALRITRA>().corpseDummy = corpse.transform;
+	}
+
+	static void Waypoints(string name, params Vector3[] at)
+	{
+		DemoWaypointGroupALRITRA group = Add<DemoWaypointGroupALRITRA>(name);
+		group.tag = "WaypointGroup";
+		foreach (Transform point in Points("Waypoint", group.transform, at)) point.tag = "Waypoint";
+	}
+
+	// A responder prototype: a prefab that the implant copies for each effect it begins.
+	static EffectResponderALRITRA Responder<T>(string effectName, Action<T> setup = null) where T : EffectResponderALRITRA
+	{
+		return Prefab(effectName + " Responder", go =>
+		{
+			T responder = go.AddComponent<T>();
+			responder.effectName = effectName;
+			if (setup != null) setup(responder);
+		}).GetComponent<T>();
+	}
+
+	static DemoEffectLauncherALRITRA Launcher(string title, GameObject prefab, Targeting targeting, bool sourceResponderRequired = true)
+	{
+		DemoEffectLauncherALRITRA launcher = Add<DemoEffectLauncherALRITRA>(title);
+		launcher.effectInfo.title = title;
+		launcher.launchThisEffect = prefab.GetComponent<NamedEffectALRITRA>();
+		launcher.targeting = targeting;
+		launcher.sourceResponderRequired = sourceResponderRequired;
+		return launcher;
+	}
+
+	static void Bar(DemoInterfaceManagerALRITRA demo, string name, string barName, params DemoActionALRITRA[] actions)
+	{
+		DemoButtonBarALRITRA bar = Add<DemoButtonBarALRITRA>(name, demo.transform);
+		bar.barName = barName;
+		bar.actions = actions;
+		foreach (DemoActionALRITRA action in actions) action.transform.SetParent(bar.transform, false);
+	}
+
+	// The bones along a path under root (made where missing), the last one at 'at' from its parent.
+	static Transform Chain(Transform root, string path, Vector3 at)
+	{
+		Transform t = root;
+		foreach (string bone in path.Split('/'))
+			t = t.Find(bone) ?? Obj(bone, t).transform;
+		t.localPosition = at;
+		return t;
+	}
+
+	static AnimationClip AnimClip(string name, float length)
+	{
+		AnimationClip clip = Asset<AnimationClip>(name);
+		clip.length = length;
+		return clip;
+	}
+}

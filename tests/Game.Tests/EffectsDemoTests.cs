@@ -1,0 +1,224 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The effects demo's jobs through its scene as the example builds it: the player's MageRobot
+// launches the spells of the demo's button bars onto the roaming Constructor NPCs.
+public class EffectsDemoTests : TestScene
+{
+	static void StartDemo()
+	{
+		EffectsScene.Register();
+		Engine.LoadLevel(0);
+		Engine.Step(0.02f);
+	}
+
+	static void Key(KeyCode key)
+	{
+		Input.PressKey(key);
+		Engine.Step(0.02f);
+	}
+
+	// A mouse click on the object, released heldFor seconds later.
+	static GameObject Click(string name, float heldFor = 0.02f)
+	{
+		GameObject target = GameObject.Find(name);
+		Engine.Click(target);
+		Engine.Run(heldFor);
+		Input.ReleaseMouse(0);
+		Engine.Step(0.02f);
+		return target;
+	}
+
+	static bool Drawn(string line)
+	{
+		return GUI.Drawn.Contains(line);
+	}
+
+	static int Count(string name)
+	{
+		return Object.FindObjectsOfType<Transform>().Count(t => t.name == name);
+	}
+
+	static EffectResponderImplantALRITRA Implant(string name)
+	{
+		return GameObject.Find(name).GetComponent<EffectResponderImplantALRITRA>();
+	}
+
+	[Fact]
+	public void ClickSelectsAndHighlightsATargetUnlessHeldTooLong()
+	{
+		StartDemo();
+		GameObject b = Click("Constructor B");
+		Assert.Same(b, RolloverSelectionManagerALRITRA.GetSelectedObject());
+		int rollover = LayerMask.NameToLayer("Rollover");
+		Assert.Equal(rollover, b.transform.Find("Mesh").gameObject.layer);
+		GameObject c = Click("Constructor C");
+		Assert.Same(c, RolloverSelectionManagerALRITRA.GetSelectedObject());
+		Assert.Equal(LayerMask.NameToLayer("Character"), b.transform.Find("Mesh").gameObject.layer);
+		// A press held half a second is a drag, not a selection.
+		Click("Constructor A", 0.6f);
+		Assert.Same(c, RolloverSelectionManagerALRITRA.GetSelectedObject());
+	}
+
+	[Fact]
+	public void LaunchesThatCannotGoSaySo()
+	{
+		StartDemo();
+		const string noTarget = "label: Launch failed: effect requires a target but no target is currently selected.";
+		Assert.False(Drawn(noTarget));
+		Key(KeyCode.Alpha1);
+		Engine.Step(0.02f);
+		Assert.True(Drawn(noTarget));
+		Assert.Null(GameObject.Find("Earthquake Romp(Clone)"));
+		// A second launch during the first one's warm-up is refused.
+		Key(KeyCode.Alpha3);
+		Engine.Run(0.2f);
+		Key(KeyCode.Alpha4);
+		Engine.Step(0.02f);
+		Assert.True(Drawn("label: Launch failed: EffectSource is already launching another effect."));
+		Assert.Null(GameObject.Find("Mage Casting Aura(Clone)"));
+	}
+
+	[Fact]
+	public void EarthquakeRompStompsAndStepsUnderTheTargetThenEnds()
+	{
+		StartDemo();
+		GameObject a = Click("Constructor A");
+		Key(KeyCode.Alpha1);
+		Engine.Run(0.2f);
+		Animator robot = GameObject.Find("MageRobot").GetComponent<Animator>();
+		Assert.True(robot.GetBool("ForwardRoll"));
+		Assert.True(GameObject.Find("MageRobot").GetComponent<MageRobotController>().IsSuspended());
+		Assert.Equal(1, Implant("Constructor A").GetActiveEffectCountByName("Earthquake Romp SC"));
+		Engine.Run(1.2f);
+		Assert.NotNull(GameObject.Find("EQR Stomp FX (caster)"));
+		Assert.NotNull(GameObject.Find("EQR Stomp FX"));
+		Assert.False(GameObject.Find("MageRobot").GetComponent<MageRobotController>().IsSuspended());
+		// The target's walk sets off a step quake at each footfall.
+		Engine.Run(2f);
+		Assert.True(Count("EQR Step FX (LF)") + Count("EQR Step FX (RT)") >= 2);
+		Assert.True(Drawn("label: Launched Earthquake Romp targeting Constructor A"));
+		Engine.Run(10f);
+		Assert.Null(GameObject.Find("Earthquake Romp(Clone)"));
+		Assert.Equal(0, Implant("Constructor A").GetActiveEffectCountByName("Earthquake Romp SC"));
+		Assert.Null(GameObject.Find("Earthquake Romp SC Responder(Clone)"));
+	}
+
+	[Fact]
+	public void FlameBroilThrowsAFireballThatHitsTheTarget()
+	{
+		StartDemo();
+		Click("Constructor C");
+		Key(KeyCode.Alpha2);
+		Engine.Run(0.2f);
+		Assert.NotNull(GameObject.Find("FB Conjuring FX/Zodiac"));
+		Assert.Equal(4, Count("Flames"));
+		Engine.Run(1.5f);
+		Assert.True(GameObject.Find("MageRobot").GetComponent<Animator>().GetBool("Wave"));
+		Transform orb = GameObject.Find("Fiery Orb(Clone)").transform;
+		Assert.Equal(GameObject.Find("Right_Wrist_Joint_01").transform.position, orb.position);
+		Engine.Run(2f);
+		Assert.NotNull(GameObject.Find("Fiery Explosion(Clone)"));
+		Assert.Equal(1, Implant("Constructor C").GetActiveEffectCountByName("Flame Broil Impact"));
+		Engine.Run(3f);
+		Assert.Null(GameObject.Find("Flame Broil(Clone)"));
+		Assert.Null(GameObject.Find("Fiery Orb(Clone)"));
+		Assert.Equal(0, Implant("Constructor C").GetActiveEffectCountByName("Flame Broil Impact"));
+	}
+
+	[Fact]
+	public void RingOfFireSwirlsOutAndBurnsTheNpcsItCatches()
+	{
+		StartDemo();
+		Key(KeyCode.Alpha3);
+		Engine.Run(1.5f);
+		Assert.Equal(14, Enumerable.Range(0, 14).Count(i => GameObject.Find("FireCluster " + i) != null));
+		Assert.NotNull(GameObject.Find("ROF FireRing FX/Mob Burner"));
+		// Whoever is inside at the first check, a second after the ring forms, has crossed it.
+		Engine.Run(1f);
+		string burning = new[] { "Constructor A", "Constructor B", "Constructor C" }
+			.First(npc => Implant(npc).GetActiveEffectCountByName("Up In Flames") == 1);
+		Assert.NotNull(GameObject.Find("Up In Flames(Clone)"));
+		// The flames kill: the NPC goes, a ragdoll takes its place.
+		Engine.Run(4f);
+		Assert.Null(GameObject.Find(burning));
+		Assert.NotNull(GameObject.Find("Constructor Ragdoll(Clone)"));
+		Assert.True(Drawn("label: " + burning + ", killed by fire"));
+		Engine.Run(9f);
+		Assert.Null(GameObject.Find("ROF FireRing FX"));
+		Assert.Null(GameObject.Find("Ring Of Fire(Clone)"));
+		Assert.Null(GameObject.Find("Ring Of Fire Responder(Clone)"));
+	}
+
+	[Fact]
+	public void MageCastingAuraShowsItsBarForTheCastingTime()
+	{
+		StartDemo();
+		Key(KeyCode.Alpha4);
+		Engine.Run(1.5f);
+		Assert.Contains(GUI.Drawn, line => line.StartsWith("label: Casting 4"));
+		Engine.Run(2f);
+		Assert.DoesNotContain(GUI.Drawn, line => line.StartsWith("label: Casting"));
+		Assert.Null(GameObject.Find("Mage Casting Aura(Clone)"));
+		Assert.Null(GameObject.Find("MCA Casting FX"));
+	}
+
+	[Fact]
+	public void InterruptButtonEndsTheWarmupAndTheSpell()
+	{
+		StartDemo();
+		Key(KeyCode.Alpha3);
+		Engine.Run(1f);
+		Assert.True(Drawn("button: Interrupt Effect."));
+		Assert.NotNull(GameObject.Find("ROF FireRing FX"));
+		GUI.Click("Interrupt Effect.");
+		Engine.Run(0.1f);
+		Assert.Null(GameObject.Find("Ring Of Fire(Clone)"));
+		Assert.Null(GameObject.Find("ROF FireRing FX"));
+		Assert.False(Implant("MageRobot").InWarmupPhase());
+		Assert.False(Drawn("button: Interrupt Effect."));
+		Assert.True(Drawn("label: Effect Warmup Interrupted: [Ring Of Fire]"));
+	}
+
+	[Fact]
+	public void PageKeysTurnTheBarsAndNumberKeysLaunchTheShownBar()
+	{
+		StartDemo();
+		Assert.True(Drawn("button: Spells:"));
+		Key(KeyCode.PageDown);
+		Engine.Step(0.02f);
+		Assert.True(Drawn("button: Burning:"));
+		Assert.True(Drawn("label: Switching to Burning effects"));
+		Click("Constructor B");
+		Key(KeyCode.Alpha1);
+		Engine.Run(0.5f);
+		Assert.Equal(1, Implant("Constructor B").GetActiveEffectCountByName("Up In Flames"));
+		Key(KeyCode.PageDown);
+		Engine.Step(0.02f);
+		Assert.True(Drawn("button: Spells:"));
+		Key(KeyCode.PageUp);
+		Engine.Step(0.02f);
+		Assert.True(Drawn("button: Burning:"));
+	}
+
+	[Fact]
+	public void TCyclesTheTimeScaleAndHHidesTheGui()
+	{
+		StartDemo();
+		float[] scales = { 0f, 0.5f, 0f, 1f };
+		foreach (float scale in scales)
+		{
+			Key(KeyCode.T);
+			Assert.Equal(scale, Time.timeScale);
+			Engine.Run(1f);
+			Assert.True(Drawn("label: Time.timeScale = " + scale));
+			// The frame rate shown stays a number, paused frames or not.
+			Assert.DoesNotContain(GUI.Drawn, line => line.Contains("NaN"));
+		}
+		Key(KeyCode.H);
+		Assert.Empty(GUI.Drawn);
+		Key(KeyCode.H);
+		Assert.True(Drawn("button: Spells:"));
+	}
+}
