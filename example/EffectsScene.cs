@@ -46,7 +46,7 @@ public static class EffectsScene
 		tracker.distance = 8;
 		tracker.height = 4;
 
-		// Each NPC walks the loop it starts on; the first one's crosses the Ring of Fire's edge.
+		// Each NPC walks the loop it starts on, in and out of the Ring of Fire's reach.
 		GameObject corpse = Prefab("Constructor Ragdoll", go => Chain(go.transform, "Bip001/Bip001 Pelvis", new Vector3(0, 1, 0)));
 		Waypoints("Waypoints A", new Vector3(8, 0, 4), new Vector3(16, 0, 4), new Vector3(16, 0, 10), new Vector3(8, 0, 10));
 		Waypoints("Waypoints B", new Vector3(-6, 0, 8), new Vector3(-3, 0, 14), new Vector3(-9, 0, 14));
