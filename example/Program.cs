@@ -18,7 +18,8 @@ static class Program
 		{
 			case "game": GameScene.Register(); break;
 			case "parts": PartsScene.Register(); break;
-			default: Console.Error.WriteLine("Unknown scene '" + scene + "': game, parts"); return 2;
+			case "effects": EffectsScene.Register(); break;
+			default: Console.Error.WriteLine("Unknown scene '" + scene + "': game, parts, effects"); return 2;
 		}
 		Engine.LoadLevel(0);
 		Engine.Step(Engine.FrameTime);
@@ -62,6 +63,8 @@ static class Program
 			case "click":
 				Engine.Click(Find(arg));
 				Engine.Step(Engine.FrameTime);
+				Input.ReleaseMouse(0);
+				Engine.Step(Engine.FrameTime);
 				break;
 			case "key":
 				Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
@@ -91,6 +94,10 @@ static class Program
 			case "gui":
 				foreach (string drawn in GUI.Drawn) Console.WriteLine(drawn);
 				break;
+			case "guiclick":
+				GUI.Click(arg);
+				Engine.Step(Engine.FrameTime);
+				break;
 			case "find":
 				foreach (GameObject go in Objects(null))
 					if (Path(go).Contains(arg)) Console.WriteLine(Path(go));
@@ -105,7 +112,7 @@ static class Program
 				Application.Quit();
 				break;
 			default:
-				Console.WriteLine("Commands: wait S, tap [N], press PATH, click PATH, key NAME, name TEXT, show [PATH], pose PATH, gui, find [TEXT], prefs, ad on|off, quit");
+				Console.WriteLine("Commands: wait S, tap [N], press PATH, click PATH, key NAME, name TEXT, show [PATH], pose PATH, gui, guiclick TEXT, find [TEXT], prefs, ad on|off, quit");
 				break;
 		}
 	}
