@@ -4,6 +4,7 @@
 // whose button bars launch the spells that EffectsSpells builds. Art is blank placeholders; all
 // behaviour is the package's own scripts.
 using System;
+using System.Linq;
 using UnityEngine;
 using static Kit;
 using Targeting = DemoEffectLauncherALRITRA.TargetingMethod;
@@ -78,6 +79,53 @@ public static class EffectsScene
 			Launcher("Mage Casting Aura", EffectsSpells.MageCastingAura(), Targeting.Target_Nothing));
 		Bar(demo, "2 Burning", "Burning",
 			Launcher("Up In Flames", EffectsSpells.UpInFlames().gameObject, Targeting.Use_Selected_Target, false));
+
+		// The lightning spells. The player casts Sparks of the Tempest at the selected NPC, and
+		// Constructor B casts it at the player from its right hand; the strikes, impacts, barrages
+		// and the blast go off at the selected NPC, whose responders let them go on.
+		EffectResponderALRITRA[] struck = { Responder<UIF_TargetResponder_Generic>("Sparks Of The Tempest Impact"),
+			Responder<EffectResponderALRITRA>("Lightning Strike"), Responder<EffectResponderALRITRA>("Lightning Impact"),
+			Responder<EffectResponderALRITRA>("Electromantic Blast") };
+		// The player's body, where missiles aim and hit.
+		player.transform.Find(MageRobotResponderBase.HierarchyPath.Ribs).gameObject.AddComponent<COIImplantBaseALRITRA>();
+		GameObject robotBody = Obj("Body", player.transform, 0, 1, 0);
+		robotBody.layer = Character;
+		robotBody.AddComponent<CapsuleCollider>().isTrigger = true;
+		EffectResponderImplantALRITRA caster = player.GetComponent<EffectResponderImplantALRITRA>();
+		caster.effectResponders = caster.effectResponders.Concat(struck).Append(Responder<SOTT_CastingResponder_MageRobot>("Sparks Of The Tempest", r =>
+		{
+			r.dramaticPause = 0.5f;
+			r.igniteTime = 0.5f;
+			r.releaseTime = 1.2f;
+			r.cinematicCamera.enable = true;
+			r.cinematicCamera.heightOffset = 2f;
+			r.cinematicCamera.distanceOffset = 4f;
+			r.cinematicCamera.dampeningCurve = AnimationCurve.EaseInOut(0f, 2f, 90f, 8f);
+		})).ToArray();
+		foreach (GameObject npc in GameObject.FindGameObjectsWithTag("NPC"))
+		{
+			Chain(npc.transform, "Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1/Bip001 Neck/Bip001 R Clavicle/Bip001 R UpperArm/Bip001 R Forearm/Bip001 R Hand", new Vector3(0.35f, 0.2f, 0.2f));
+			EffectResponderImplantALRITRA implant = npc.GetComponent<EffectResponderImplantALRITRA>();
+			implant.effectResponders = implant.effectResponders.Concat(struck).Append(Responder<SOTT_CastingResponder_Constructor>("Sparks Of The Tempest", r =>
+			{
+				r.dramaticPause = 0.3f;
+				r.igniteTime = 0.6f;
+				r.releaseTime = 1.2f;
+			})).ToArray();
+		}
+		GameObject sparks = EffectsSpells.SparksOfTheTempest();
+		DemoEffectLauncherALRITRA npcSparks = Launcher("Sparks Of The Tempest (Constructor B)", sparks, Targeting.Use_Specified_Target);
+		npcSparks.effectSource = GameObject.Find("Constructor B");
+		npcSparks.effectTarget = player;
+		Bar(demo, "3 Lightning", "Lightning",
+			Launcher("Sparks Of The Tempest", sparks, Targeting.Use_Selected_Target),
+			npcSparks,
+			Launcher("Lightning Strike", EffectsSpells.LightningStrike().gameObject, Targeting.Use_Selected_Target, false),
+			Launcher("Lightning Impact", EffectsSpells.LightningImpact().gameObject, Targeting.Use_Selected_Target, false),
+			Launcher("Lightning Strike Barrage", EffectsSpells.LightningStrikeBarrage().gameObject, Targeting.Use_Selected_Target, false),
+			Launcher("Lightning Impact Barrage", EffectsSpells.LightningImpactBarrage().gameObject, Targeting.Use_Selected_Target, false),
+			Launcher("Ballistic Debris Barrage", EffectsSpells.BallisticDebrisBarrage().gameObject, Targeting.Use_Selected_Target, false),
+			Launcher("Electromantic Blast", EffectsSpells.ElectromanticBlast().gameObject, Targeting.Use_Selected_Target, false));
 	}
 
 	// The player: a MageRobot (Mecanim) with the casting responders of the Spells bar.

@@ -78,7 +78,9 @@ public class DemoEffectLauncherALRITRA : DemoActionALRITRA
 			return;
 		}
 		
-		NamedEffectALRITRA liveEffect = Object.Instantiate(launchThisEffect) as NamedEffectALRITRA;
+		// A targeted effect starts at its target, as a free-targeted one starts at its anchor.
+		Vector3 position = (liveEffectTarget != null) ? liveEffectTarget.transform.position : launchThisEffect.transform.position;
+		NamedEffectALRITRA liveEffect = Object.Instantiate(launchThisEffect, position, launchThisEffect.transform.rotation) as NamedEffectALRITRA;
 
         if(liveEffect == null) {
             Debug.LogWarning(GetType().Name + ": Named-effect \"" + launchThisEffect.effectName + "\" failed" +

@@ -152,10 +152,11 @@ namespace UnityEngine
 			return t;
 		}
 
-		// A path of child names separated by '/'.
+		// A path of child names separated by '/'; the empty path is this transform.
 		public Transform Find(string path)
 		{
 			Transform t = this;
+			if (path == "") return t;
 			foreach (string part in path.Split('/'))
 			{
 				t = t.children.FirstOrDefault(c => c.gameObject.name == part);

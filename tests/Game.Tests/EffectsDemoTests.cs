@@ -194,12 +194,16 @@ public class EffectsDemoTests : TestScene
 		Key(KeyCode.Alpha1);
 		Engine.Run(0.5f);
 		Assert.Equal(1, Implant("Constructor B").GetActiveEffectCountByName("Up In Flames"));
-		Key(KeyCode.PageDown);
+		// Back to the first bar; from there PageUp wraps round to the last and PageDown back.
+		Key(KeyCode.PageUp);
 		Engine.Step(0.02f);
 		Assert.True(Drawn("button: Spells:"));
 		Key(KeyCode.PageUp);
 		Engine.Step(0.02f);
-		Assert.True(Drawn("button: Burning:"));
+		Assert.False(Drawn("button: Spells:"));
+		Key(KeyCode.PageDown);
+		Engine.Step(0.02f);
+		Assert.True(Drawn("button: Spells:"));
 	}
 
 	[Fact]
