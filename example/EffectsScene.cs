@@ -59,6 +59,22 @@ public static class EffectsScene
 		selection.rolloverLight = Add<Light>("Rollover Light", selection.transform);
 		selection.rolloverLayer = 1 << Rollover;
 
+		// The selection markers, the free-targeting anchor, and the Misc bar's responders and
+		// implants: bootprints on the player; burning, the marker and a material to swap on the NPCs.
+		selection.selectronPrefab = EffectsSpells.BasicSelectron();
+		selection.freeTargetingSelectronPrefab = EffectsSpells.FreeTargetSelectron();
+		selection.freeTargetingAnchor = Obj("Free Targeting Anchor", selection.transform).transform;
+		selection.freeTargetingAnchor.gameObject.SetActive(false);
+		selection.freeTargetingLayers = 1 << Ground;
+		Chain(player.transform, MageRobotResponderBase.HierarchyPath.LeftFootToe, new Vector3(0f, -0.1f, 0.15f));
+		Chain(player.transform, MageRobotResponderBase.HierarchyPath.RightFootToe, new Vector3(0f, -0.1f, 0.15f));
+		More(player, Responder<BBP_TargetResponder_MageRobot>("Basic Bootprints", EffectsSpells.BootprintFeet));
+		foreach (string npc in new[] { "Constructor A", "Constructor B", "Constructor C" })
+		{
+			More(GameObject.Find(npc), Responder<BCHAR_Responder_Constructor>("Basic Character"), Responder<SELE_TargetResponder_Constructor>("Basic Selectron"));
+			EffectsSpells.Swappable(GameObject.Find(npc + "/Mesh"), "Dematerialize");
+		}
+
 		DemoInterfaceManagerALRITRA demo = Add<DemoInterfaceManagerALRITRA>("Demo Interface");
 		demo.helpTexture = Asset<Texture>("help");
 		demo.interruptTexture = Asset<Texture>("interrupt");
@@ -78,6 +94,13 @@ public static class EffectsScene
 			Launcher("Mage Casting Aura", EffectsSpells.MageCastingAura(), Targeting.Target_Nothing));
 		Bar(demo, "2 Burning", "Burning",
 			Launcher("Up In Flames", EffectsSpells.UpInFlames().gameObject, Targeting.Use_Selected_Target, false));
+		Bar(demo, "4 Misc", "Misc",
+			Launcher("Burning Fallout", EffectsSpells.BurningFallout(), Targeting.Use_Selected_Target, false),
+			Launcher("Fiery Explosion", EffectsSpells.FieryExplosion().gameObject, Targeting.Use_Free_Target),
+			Launcher("Fiery Orb", EffectsSpells.SeekingFieryOrb(), Targeting.Use_Free_Target),
+			Launcher("Dematerialize", EffectsSpells.Dematerialize(), Targeting.Use_Selected_Target, false),
+			Launcher("Basic Bootprints", EffectsSpells.BasicBootprints(), Targeting.Target_Self),
+			Launcher("Basic Object Spawn", EffectsSpells.BasicObjectSpawn(), Targeting.Use_Free_Target));
 	}
 
 	// The player: a MageRobot (Mecanim) with the casting responders of the Spells bar.
@@ -164,6 +187,16 @@ public static class EffectsScene
 			responder.effectName = effectName;
 			if (setup != null) setup(responder);
 		}).GetComponent<T>();
+	}
+
+	// More responder prototypes on an actor's implant.
+	static void More(GameObject actor, params EffectResponderALRITRA[] responders)
+	{
+		EffectResponderImplantALRITRA implant = actor.GetComponent<EffectResponderImplantALRITRA>();
+		EffectResponderALRITRA[] all = implant.effectResponders;
+		Array.Resize(ref all, all.Length + responders.Length);
+		responders.CopyTo(all, all.Length - responders.Length);
+		implant.effectResponders = all;
 	}
 
 	static DemoEffectLauncherALRITRA Launcher(string title, GameObject prefab, Targeting targeting, bool sourceResponderRequired = true)

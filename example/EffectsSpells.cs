@@ -6,7 +6,7 @@ using System.Linq;
 using UnityEngine;
 using static Kit;
 
-public static class EffectsSpells
+public static partial class EffectsSpells
 {
 	// Stomps and stepping quakes under the target's feet; the caster rolls and stomps first.
 	public static GameObject EarthquakeRomp()

@@ -21,7 +21,8 @@ public class BasicObjectSpawn : NamedEffectALRITRA
 
 	private GameObject liveSpawn;
 
-	float destroyTime;
+	// Nothing is due until OnContinueEffect sets the time.
+	float destroyTime = float.PositiveInfinity;
 
 	bool nonZeroForce;
 	bool continuousForce;

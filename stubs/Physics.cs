@@ -368,14 +368,18 @@ namespace UnityEngine
 			if (body != null && body.gameObject != go) body.gameObject.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
 		}
 
-		/// <summary>A mouse click on the target's collider: OnMouseExit to the object the pointer leaves and
-		/// OnMouseEnter to the target when the pointer moves onto it, then OnMouseDown, with the left button down
-		/// for this frame (the host releases it, Input.ReleaseMouse, on a later one). Nothing happens when the
-		/// target is inactive, on the "Ignore Raycast" layer or has no enabled collider.</summary>
+		/// <summary>A mouse click on the target's collider, the pointer at its centre on the main camera's
+		/// screen: OnMouseExit to the object the pointer leaves and OnMouseEnter to the target when the pointer
+		/// moves onto it, then OnMouseDown, with the left button down for this frame (the host releases it,
+		/// Input.ReleaseMouse, on a later one). Nothing happens when the target is inactive, on the "Ignore
+		/// Raycast" layer or has no enabled collider.</summary>
 		public static void Click(GameObject target)
 		{
 			if (target == null || !target.InScene || !target.activeInHierarchy || target.layer == 2) return;
-			if (!target.GetComponents<Collider>().Any(c => c.enabled)) return;
+			Collider collider = target.GetComponents<Collider>().FirstOrDefault(c => c.enabled);
+			if (collider == null) return;
+			Camera cam = Camera.main;
+			if (cam != null) Input.mousePosition = cam.ScreenPoint(collider.World().centre);
 			if (hovered != target)
 			{
 				GameObject left = hovered;

@@ -168,5 +168,14 @@ namespace UnityEngine
 			float y = (position.y / Screen.height * 2 - 1) * tan;
 			return new Ray(transform.position, transform.rotation * new Vector3(x, y, 1));
 		}
+
+		// Where a world point falls on the screen: the inverse of ScreenPointToRay (z its depth).
+		internal Vector3 ScreenPoint(Vector3 world)
+		{
+			Vector3 v = Quaternion.Inverse(transform.rotation) * (world - transform.position);
+			float tan = (float)Math.Tan(FieldOfView * 0.5f * Mathf.Deg2Rad);
+			float aspect = (float)Screen.width / Screen.height;
+			return new Vector3((v.x / v.z / tan / aspect + 1) / 2 * Screen.width, (v.y / v.z / tan + 1) / 2 * Screen.height, v.z);
+		}
 	}
 }

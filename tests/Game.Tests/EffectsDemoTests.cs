@@ -194,12 +194,13 @@ public class EffectsDemoTests : TestScene
 		Key(KeyCode.Alpha1);
 		Engine.Run(0.5f);
 		Assert.Equal(1, Implant("Constructor B").GetActiveEffectCountByName("Up In Flames"));
-		Key(KeyCode.PageDown);
-		Engine.Step(0.02f);
-		Assert.True(Drawn("button: Spells:"));
 		Key(KeyCode.PageUp);
 		Engine.Step(0.02f);
-		Assert.True(Drawn("button: Burning:"));
+		Assert.True(Drawn("button: Spells:"));
+		// Before the first bar comes the last.
+		Key(KeyCode.PageUp);
+		Engine.Step(0.02f);
+		Assert.True(Drawn("button: Misc:"));
 	}
 
 	[Fact]

@@ -1,0 +1,191 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The Misc bar's spells and the selection markers through the effects demo as the example builds
+// it: burning, free-targeted explosions, missiles and spawns, dematerializing, bootprints.
+public class EffectsMiscTests : TestScene
+{
+	// The demo, turned to the Misc bar.
+	static void StartMisc()
+	{
+		EffectsScene.Register();
+		Engine.LoadLevel(0);
+		Engine.Step(0.02f);
+		while (!GUI.Drawn.Contains("button: Misc:")) Key(KeyCode.PageDown);
+	}
+
+	static void Key(KeyCode key)
+	{
+		Input.PressKey(key);
+		Engine.Step(0.02f);
+	}
+
+	static void Click(string name)
+	{
+		Engine.Click(GameObject.Find(name));
+		Engine.Step(0.02f);
+		Input.ReleaseMouse(0);
+		Engine.Step(0.02f);
+	}
+
+	static EffectResponderImplantALRITRA Implant(string name)
+	{
+		return GameObject.Find(name).GetComponent<EffectResponderImplantALRITRA>();
+	}
+
+	static float Flat(Vector3 a, Vector3 b)
+	{
+		return Vector2.Distance(new Vector2(a.x, a.z), new Vector2(b.x, b.z));
+	}
+
+	[Fact]
+	public void RolloverLightsUpAndTheSelectionMarkerFollowsTheSelectedTarget()
+	{
+		StartMisc();
+		Click("Constructor B");
+		Engine.Run(0.2f);
+		Assert.Equal(1, Implant("Constructor B").GetActiveEffectCountByName("Basic Selectron"));
+		Assert.NotNull(GameObject.Find("Selectron (main)/Reveal Zodiac"));
+		Engine.Run(2f);
+		Transform marker = GameObject.Find("Selectron (main)").transform;
+		Assert.Equal(GameObject.Find("Constructor B/Base Anchor").transform.position, marker.position);
+		Vector3 centre = GameObject.Find("Constructor B/Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1").transform.position;
+		Assert.True(Vector3.Distance(centre, marker.Find("Aim Node").position) < 0.1f);
+		Assert.Null(GameObject.Find("Selectron (main)/Reveal Zodiac"));
+		Click("Constructor C");
+		Engine.Run(0.2f);
+		Assert.Equal(0, Implant("Constructor B").GetActiveEffectCountByName("Basic Selectron"));
+		Assert.Equal(1, Implant("Constructor C").GetActiveEffectCountByName("Basic Selectron"));
+		Assert.NotNull(GameObject.Find("Selectron (deselect)/Glow"));
+		Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "Selectron (main)");
+		Engine.Run(1f);
+		Assert.Null(GameObject.Find("Selectron (deselect)"));
+		// The pointer lights up what it rests on, a drag selects nothing, and the light goes when it leaves.
+		GameObject a = GameObject.Find("Constructor A/Mesh");
+		Engine.Click(GameObject.Find("Constructor A"));
+		Engine.Run(0.6f);
+		Input.ReleaseMouse(0);
+		Engine.Step(0.02f);
+		Assert.Equal(LayerMask.NameToLayer("Rollover"), a.layer);
+		Click("Constructor C");
+		Assert.Equal(LayerMask.NameToLayer("Character"), a.layer);
+		Assert.Equal(1, Implant("Constructor C").GetActiveEffectCountByName("Basic Selectron"));
+	}
+
+	[Fact]
+	public void BurningFalloutAndUpInFlamesBurnTheSelectedNpcThenEnd()
+	{
+		StartMisc();
+		Click("Constructor B");
+		Key(KeyCode.Alpha1);
+		Engine.Run(0.5f);
+		Assert.Equal(1, Implant("Constructor B").GetActiveEffectCountByName("Basic Character"));
+		Assert.Equal(3, Enumerable.Range(0, 3).Count(i => GameObject.Find("Burning Fallout(Clone)/Flame" + i) != null));
+		Assert.Equal(GameObject.Find("Constructor B/Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1").transform.position,
+			GameObject.Find("Burning Fallout(Clone)").transform.position);
+		Assert.Contains("label: Launched Burning Fallout targeting Constructor B", GUI.Drawn);
+		Engine.Run(3.5f);
+		Assert.Null(GameObject.Find("Burning Fallout(Clone)"));
+		Assert.Equal(0, Implant("Constructor B").GetActiveEffectCountByName("Basic Character"));
+		// Up In Flames, from the Burning bar, kills: the flames follow the ragdoll until they end.
+		Key(KeyCode.PageUp);
+		Key(KeyCode.Alpha1);
+		Engine.Run(3f);
+		Assert.Null(GameObject.Find("Constructor B"));
+		Transform corpse = GameObject.Find("Constructor Ragdoll(Clone)").transform;
+		Assert.Equal(corpse.Find("Bip001/Bip001 Pelvis").position, GameObject.Find("Up In Flames(Clone)").transform.position);
+		Engine.Run(6f);
+		Assert.Null(GameObject.Find("Up In Flames(Clone)"));
+	}
+
+	[Fact]
+	public void FreeTargetedExplosionAndOrbStartAtTheClick()
+	{
+		StartMisc();
+		Key(KeyCode.Alpha2);
+		Engine.Run(0.1f);
+		Assert.NotNull(GameObject.Find("Free Target Selectron(Clone)"));
+		Assert.NotNull(GameObject.Find("Selectron (main)/Target Zodiac"));
+		Vector3 feet = GameObject.Find("Constructor A").transform.position;
+		Click("Constructor A");
+		Assert.True(Flat(feet, GameObject.Find("Fiery Explosion(Clone)").transform.position) < 0.2f);
+		Assert.NotNull(GameObject.Find("Fiery Explosion(Clone)/Shock Ring"));
+		Assert.Null(GameObject.Find("Rollover Selection Manager/Free Targeting Anchor"));
+		Assert.Null(GameObject.Find("Free Target Selectron(Clone)"));
+		Engine.Run(1.5f);
+		Assert.Null(GameObject.Find("Fiery Explosion(Clone)"));
+		// A missile free-targeted starts at the click and seeks a random NPC.
+		Key(KeyCode.Alpha3);
+		Engine.Run(0.1f);
+		feet = GameObject.Find("Constructor C").transform.position;
+		Click("Constructor C");
+		FieryOrb orb = GameObject.Find("Fiery Orb(Clone)").GetComponent<FieryOrb>();
+		Assert.True(Flat(feet, orb.transform.position) < 0.5f);
+		Assert.Equal("NPC", orb.effectTarget.tag);
+		// It bursts on its target, or fizzles out at most five seconds on, into an explosion.
+		for (int i = 0; i < 300 && GameObject.Find("Fiery Orb(Clone)") != null; i++) Engine.Step(0.02f);
+		Assert.Null(GameObject.Find("Fiery Orb(Clone)"));
+		Assert.NotNull(GameObject.Find("Fiery Explosion(Clone)"));
+		Engine.Run(1f);
+		Assert.Null(GameObject.Find("Fiery Explosion(Clone)"));
+	}
+
+	[Fact]
+	public void DematerializeSwapsTheTargetsMaterialAndPutsItBack()
+	{
+		StartMisc();
+		Click("Constructor B");
+		Renderer mesh = GameObject.Find("Constructor B/Mesh").GetComponent<Renderer>();
+		Material own = mesh.material;
+		Key(KeyCode.Alpha4);
+		Engine.Run(0.5f);
+		Assert.Equal("Dematerialize(Clone)", mesh.material.name);
+		Assert.InRange(mesh.material.GetColor("_TintColor").a, 0.1f, 0.9f);
+		Engine.Run(1.5f);
+		Assert.Same(own, mesh.material);
+		Assert.True(mesh.enabled);
+		Assert.Null(GameObject.Find("Dematerialize(Clone)"));
+	}
+
+	[Fact]
+	public void ObjectSpawnMaterializesRisesAndDematerializesAway()
+	{
+		StartMisc();
+		Key(KeyCode.Alpha6);
+		Engine.Run(0.1f);
+		Click("Constructor A");
+		Engine.Run(0.5f);
+		GameObject crate = GameObject.Find("Summoned Crate(Clone)");
+		Assert.Equal("Materialize(Clone)", crate.GetComponent<Renderer>().material.name);
+		Engine.Run(2.7f);
+		Assert.True(crate.transform.position.y > 2.5f);
+		Assert.Null(GameObject.Find("Basic Object Spawn(Clone)"));
+		Assert.Equal("Dematerialize(Clone)", crate.GetComponent<Renderer>().material.name);
+		Engine.Run(2f);
+		Assert.Null(GameObject.Find("Summoned Crate(Clone)"));
+		Assert.Null(GameObject.Find("Dematerialize(Clone)"));
+	}
+
+	[Fact]
+	public void BootprintsFollowTheWearersFootfalls()
+	{
+		StartMisc();
+		Key(KeyCode.Alpha5);
+		Engine.Run(0.2f);
+		Assert.Equal(1, Implant("MageRobot").GetActiveEffectCountByName("Basic Bootprints"));
+		// The walk clip's events, as Mecanim would send them from the MageRobot's walk.
+		GameObject robot = GameObject.Find("MageRobot");
+		robot.SendMessage("OnWalkFootstepEvent", "LF");
+		Engine.Step(0.02f);
+		robot.SendMessage("OnWalkFootstepEvent", "RT");
+		Engine.Step(0.02f);
+		Assert.NotNull(GameObject.Find("Basic Bootprints(Clone)/LF Footstep FX/Bootprint"));
+		Assert.NotNull(GameObject.Find("Basic Bootprints(Clone)/RT Footstep FX/Bootprint QZ"));
+		Assert.Equal(1f, GameObject.Find("Basic Bootprints(Clone)/RT Footstep FX/Bootprint").GetComponent<Projector>().aspectRatio);
+		Assert.Equal(-1f, GameObject.Find("Basic Bootprints(Clone)/LF Footstep FX/Bootprint").GetComponent<Projector>().aspectRatio);
+		Engine.Run(4.5f);
+		Assert.Null(GameObject.Find("Basic Bootprints(Clone)/LF Footstep FX"));
+		Assert.NotNull(GameObject.Find("Basic Bootprints(Clone)"));
+	}
+}
