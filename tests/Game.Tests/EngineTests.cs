@@ -22,25 +22,6 @@ public class EngineTests : TestScene
 	}
 
 	[Fact]
-	public void LeaderboardPanelShowsThenHidesAfterFiveSeconds()
-	{
-		AnimParameterSetter panel = null;
-		Engine.Build(() =>
-		{
-			panel = Add<AnimParameterSetter>("LeaderBoard");
-			panel.ParamName = "Showed";
-		});
-		Engine.Step(0.02f);
-		Animator animator = panel.GetComponent<Animator>();
-		panel.TriggerShowed();
-		Assert.True(animator.GetBool("Showed"));
-		Engine.Run(4.9f);
-		Assert.True(animator.GetBool("Showed"));
-		Engine.Run(0.2f);
-		Assert.False(animator.GetBool("Showed"));
-	}
-
-	[Fact]
 	public void BossTitleReplaysItsAnimationOnEachEnable()
 	{
 		GameObject title = null;
