@@ -218,12 +218,8 @@ namespace UnityEngine
 			return result;
 		}
 
-		internal static bool Call(MonoBehaviour b, string name, object value, bool message)
-		{
-			return Call(b, name, value, out object _);
-		}
-
-		static bool Call(MonoBehaviour b, string name, object value, out object result)
+		// As Invoke; false when the script has no such method.
+		internal static bool Call(MonoBehaviour b, string name, object value, out object result)
 		{
 			result = null;
 			MethodInfo m = Find(b.GetType(), name);
@@ -277,23 +273,21 @@ namespace UnityEngine
 		{
 			if (!root.activeInHierarchy || loading || !root.InScene) return;
 			foreach (MonoBehaviour b in root.components.OfType<MonoBehaviour>().ToList())
-				if (!b.awoken && !b.destroyed && root.activeInHierarchy)
-				{
-					b.awoken = true;
-					Invoke(b, "Awake", null);
-					if (b.isActiveAndEnabled) Invoke(b, "OnEnable", null);
-				}
+				if (!b.awoken && !b.destroyed && root.activeInHierarchy) Wake(b);
 			foreach (Transform child in root.transform.children.ToList()) Awaken(child.gameObject);
 		}
 
 		internal static void Added(Component c)
 		{
-			if (c is MonoBehaviour b && !loading && c.gameObject.InScene && c.gameObject.activeInHierarchy)
-			{
-				b.awoken = true;
-				Invoke(b, "Awake", null);
-				if (b.isActiveAndEnabled) Invoke(b, "OnEnable", null);
-			}
+			if (c is MonoBehaviour b && !loading && c.gameObject.InScene && c.gameObject.activeInHierarchy) Wake(b);
+		}
+
+		// Awake, then OnEnable when the script is enabled, as Unity calls them together.
+		static void Wake(MonoBehaviour b)
+		{
+			b.awoken = true;
+			Invoke(b, "Awake", null);
+			if (b.isActiveAndEnabled) Invoke(b, "OnEnable", null);
 		}
 
 		internal static HashSet<MonoBehaviour> ActiveBehaviours(GameObject go)
@@ -313,8 +307,8 @@ namespace UnityEngine
 			if (go.activeInHierarchy)
 				foreach (MonoBehaviour b in go.GetComponentsInChildren<MonoBehaviour>(false))
 				{
-					if (!b.awoken) { b.awoken = true; Invoke(b, "Awake", null); }
-					if (b.isActiveAndEnabled && !before.Contains(b)) Invoke(b, "OnEnable", null);
+					if (!b.awoken) Wake(b);
+					else if (b.isActiveAndEnabled && !before.Contains(b)) Invoke(b, "OnEnable", null);
 				}
 		}
 

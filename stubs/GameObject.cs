@@ -23,9 +23,9 @@ namespace UnityEngine
 
 		public GameObject() : this("New Game Object") { }
 
-		public GameObject(string name) : this(name, true, typeof(Transform)) { }
+		public GameObject(string name) : this(name, typeof(Transform)) { }
 
-		internal GameObject(string name, bool awaken, Type transformType)
+		internal GameObject(string name, Type transformType)
 		{
 			this.name = name;
 			transformValue = (Transform)Activator.CreateInstance(transformType, true);
@@ -127,7 +127,7 @@ namespace UnityEngine
 		{
 			bool received = false;
 			foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList())
-				if (!b.destroyed) received |= Engine.Call(b, methodName, value, true);
+				if (!b.destroyed) received |= Engine.Call(b, methodName, value, out object _);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}

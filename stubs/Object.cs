@@ -129,7 +129,7 @@ namespace UnityEngine
 
 		static GameObject CopyObjects(GameObject source, Transform parent, Dictionary<Object, Object> map)
 		{
-			var go = new GameObject(source.name, false, source.transform.GetType());
+			var go = new GameObject(source.name, source.transform.GetType());
 			go.tag = source.tag;
 			go.layer = source.layer;
 			go.activeSelfValue = source.activeSelf;
