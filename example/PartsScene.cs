@@ -66,6 +66,8 @@ public static class PartsScene
 		character.transform.position = new Vector3(-4, 0, 0);
 		character.GetComponent<CharToUIProjector>().parentRect = panel;
 		character.GetComponent<CharToUIProjectorInstantiator>().PlaceHolder = panel;
+		// The network spawn tells the new character's scripts; the local player doesn't own it.
+		character.SendMessage("StartNewtorkPrefab", character);
 
 		// The motion and camera scripts.
 		Transform archway = Add<ArchwaySpinner>("Archway").transform;
@@ -83,49 +85,6 @@ public static class PartsScene
 		select.distanceZ = -3;
 		Obj("Window", canvas).AddComponent<WindowAnimationHelper>();
 		Add<Animator>("ShowButton", canvas).gameObject.AddComponent<AriggerAnimationUI>();
-	}
-}
-
-// What a networked object's transform view does: the owner writes its rotation and scale to one
-// stream a frame and hands it to its copy, which moves toward what it read.
-public class TransformSync : MonoBehaviour
-{
-	public PhotonTransformViewRotationModel rotationModel = new PhotonTransformViewRotationModel { SynchronizeEnabled = true };
-	public PhotonTransformViewScaleModel scaleModel = new PhotonTransformViewScaleModel
-	{
-		SynchronizeEnabled = true,
-		InterpolateOption = PhotonTransformViewScaleModel.InterpolateOptions.MoveTowards
-	};
-	// On the owner: the copy that receives.
-	public TransformSync remote;
-
-	PhotonTransformViewRotationControl rotationControl;
-	PhotonTransformViewScaleControl scaleControl;
-
-	void Awake()
-	{
-		rotationControl = new PhotonTransformViewRotationControl(rotationModel);
-		scaleControl = new PhotonTransformViewScaleControl(scaleModel);
-	}
-
-	void Update()
-	{
-		if (remote == null)
-		{
-			transform.rotation = rotationControl.GetRotation(transform.rotation);
-			transform.localScale = scaleControl.GetScale(transform.localScale);
-			return;
-		}
-		var stream = new PhotonStream(true);
-		Serialize(stream);
-		stream.isWriting = false;
-		remote.Serialize(stream);
-	}
-
-	void Serialize(PhotonStream stream)
-	{
-		rotationControl.OnPhotonSerializeView(transform.rotation, stream, new PhotonMessageInfo());
-		scaleControl.OnPhotonSerializeView(transform.localScale, stream, new PhotonMessageInfo());
 	}
 }
 

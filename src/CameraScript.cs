@@ -32,9 +32,7 @@ public class CameraScript : MonoBehaviour
         transform.position = new Vector3(Mathf.Lerp(transform.position.x, target.position.x + distanceX, damping * Time.deltaTime),
                                          Mathf.Lerp(transform.position.y, target.position.y + distanceY, damping * Time.deltaTime),
                                          Mathf.Lerp(transform.position.z, target.position.z + distanceZ, damping * Time.deltaTime));
-        // targetPosition is never assigned in this class, so the camera looks at its default
-        // value, not at the target.
-        transform.LookAt(targetPosition);
+        transform.LookAt(target);
 
     }
 }

@@ -1,3 +1,4 @@
+using SELRENEX.UIForms.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -39,5 +40,28 @@ public class PartsTests : TestScene
 		Assert.True(sound.isPlaying);
 		Engine.Run(1.6f);
 		Assert.Null(GameObject.Find("Fire"));
+	}
+
+	[Fact]
+	public void TheSpawnGivesTheKeeperARemoteCharactersProjectorAndNotAnOwnedOnes()
+	{
+		GameObject remote = GameObject.Find("Charprefab(Clone)");
+		remote.GetComponent<ThirdPersonNetworkVik>().isMineBoolean = true;
+		GameObject owned = Object.Instantiate(remote);
+		owned.SendMessage("StartNewtorkPrefab", owned);
+		// A keeper takes the projector it kept along when it goes.
+		Object.Destroy(owned.GetComponent<CharToUIProjectorInstantiator>());
+		Object.Destroy(remote.GetComponent<CharToUIProjectorInstantiator>());
+		Engine.Run(0.1f);
+		Assert.True(remote == null);
+		Assert.False(owned == null);
+	}
+
+	[Fact]
+	public void TheFollowCameraFacesItsTarget()
+	{
+		Transform follow = GameObject.Find("FollowCamera").transform, archway = GameObject.Find("Archway").transform;
+		Engine.Run(1);
+		Assert.Equal(0, Vector3.Angle(follow.forward, archway.position - follow.position), 1);
 	}
 }
