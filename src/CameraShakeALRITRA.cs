@@ -14,16 +14,12 @@ public class CameraShakeALRITRA : TechEffectALRITRA
 
 	public override void OnActivate()
 	{
-		Camera camera = Camera.main;
-		shaker = (camera != null) ? camera.GetComponent<PerlinCameraShakeImplantALRITRA>() : null;
+		shaker = Camera.main.GetComponent<PerlinCameraShakeImplantALRITRA>();
 	}
 
 	public override void OnUpdate()
 	{
-		if (shaker != null)
-		{
-			shaker.amplitude += amplitude * timing.fadeLevel;
-			shaker.shakeCount++;
-		}
+		shaker.amplitude += amplitude * timing.fadeLevel;
+		shaker.shakeCount++;
 	}
 }

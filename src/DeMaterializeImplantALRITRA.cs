@@ -34,10 +34,6 @@ public class DeMaterializeImplantALRITRA : MonoBehaviour
 
 	NamedEffectALRITRA Launch(NamedEffectALRITRA effectPrefab)
 	{
-		if (effectPrefab == null)
-		{
-			return null;
-		}
 		NamedEffectALRITRA effect = Instantiate(effectPrefab, transform.position, transform.rotation);
 		effect.effectTarget = gameObject;
 		return effect;

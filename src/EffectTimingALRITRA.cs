@@ -8,8 +8,6 @@ using UnityEngine;
 /// </summary>
 public abstract class EffectTimingALRITRA : MonoBehaviour, IContinuableALRITRA
 {
-	public bool doNotPropagateOnContinue;
-
 	// seconds since activation
 	[NonSerialized]
 	public float elapsedTime;
@@ -49,6 +47,6 @@ public abstract class EffectTimingALRITRA : MonoBehaviour, IContinuableALRITRA
 
 	public bool DoNotPropagateOnContinue()
 	{
-		return doNotPropagateOnContinue;
+		return false;
 	}
 }

@@ -9,8 +9,6 @@ public class GUIProgressBarALRITRA : TechEffectALRITRA
 {
 	const float BAR_WIDTH = 200f;
 
-	public string caption = "Casting";
-
 	protected DurationTimingALRITRA liveTiming;
 
 	bool showing;
@@ -40,7 +38,7 @@ public class GUIProgressBarALRITRA : TechEffectALRITRA
 		float progress = (liveTiming.duration > 0f) ? Mathf.Clamp01(liveTiming.elapsedTime / liveTiming.duration) : 1f;
 		GUILayout.BeginArea(new Rect((Screen.width - BAR_WIDTH) / 2f, Screen.height - 60f, BAR_WIDTH, 40f));
 		// The box's width is the filled part of the bar.
-		GUILayout.Label(caption + " " + Mathf.FloorToInt(progress * 100f) + "%", GUI.skin.GetStyle("Box"), GUILayout.Width(BAR_WIDTH * progress));
+		GUILayout.Label("Casting " + Mathf.FloorToInt(progress * 100f) + "%", GUI.skin.GetStyle("Box"), GUILayout.Width(BAR_WIDTH * progress));
 		GUILayout.EndArea();
 	}
 }

@@ -59,10 +59,7 @@ public class MaterialSwapAgentALRITRA
 	{
 		for (int i = 0; i < implants.Count; i++)
 		{
-			if (implants[i] != null)
-			{
-				implants[i].ReplaceMaterial(materials[i], effectID);
-			}
+			implants[i].ReplaceMaterial(materials[i], effectID);
 		}
 	}
 
@@ -71,7 +68,7 @@ public class MaterialSwapAgentALRITRA
 	{
 		for (int i = 0; i < implants.Count; i++)
 		{
-			if (implants[i] != null && !string.IsNullOrEmpty(properties[i]))
+			if (!string.IsNullOrEmpty(properties[i]))
 			{
 				Material material = implants[i].GetComponent<Renderer>().material;
 				Color color = material.GetColor(properties[i]);
@@ -85,10 +82,7 @@ public class MaterialSwapAgentALRITRA
 	{
 		for (int i = 0; i < implants.Count; i++)
 		{
-			if (implants[i] != null)
-			{
-				implants[i].RestoreMaterial(effectID);
-			}
+			implants[i].RestoreMaterial(effectID);
 			UnityEngine.Object.Destroy(materials[i]);
 		}
 	}
@@ -97,10 +91,7 @@ public class MaterialSwapAgentALRITRA
 	{
 		foreach (SwappableMaterialImplantALRITRA implant in implants)
 		{
-			if (implant != null)
-			{
-				implant.GetComponent<Renderer>().enabled = false;
-			}
+			implant.GetComponent<Renderer>().enabled = false;
 		}
 	}
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
@@ -34,41 +33,26 @@ public class UIPopup : MonoBehaviour
 
 	public virtual IEnumerator MoveTVToTarget()
 	{
-		return FlyToTarget(transform, tvTargetInstance.transform, () => isPress);
-	}
-
-	protected IEnumerator PrepareToDestroyTV()
-	{
-		return Dismiss(() => isPress = true, () => Destroy(gameObject));
-	}
-
-	/// <summary>
-	/// Flies toward the target, or rises 5 units above it once pressed, out of the way.
-	/// </summary>
-	public static IEnumerator FlyToTarget(Transform flyer, Transform target, Func<bool> isPressed)
-	{
 		while (true)
 		{
-			if (!isPressed())
+			if (!isPress)
 			{
-				flyer.position = Vector3.Lerp(flyer.position, target.position, Time.deltaTime * 7);
-				flyer.rotation = Quaternion.Lerp(flyer.rotation, target.rotation, Time.deltaTime / Time.maximumDeltaTime);
+				transform.position = Vector3.Lerp(transform.position, tvTargetInstance.transform.position, Time.deltaTime * 7);
+				transform.rotation = Quaternion.Lerp(transform.rotation, tvTargetInstance.transform.rotation, Time.deltaTime / Time.maximumDeltaTime);
 			}
 			else
 			{
-				flyer.position = Vector3.Lerp(flyer.position, target.position + new Vector3(0, 5, 0), Time.deltaTime * 2);
+				// Once pressed the popup rises 5 units above the target, out of the way.
+				transform.position = Vector3.Lerp(transform.position, tvTargetInstance.transform.position + new Vector3(0, 5, 0), Time.deltaTime * 2);
 			}
 			yield return null;
 		}
 	}
 
-	/// <summary>
-	/// Marks the popup pressed so it flies off, and removes it 2 seconds later.
-	/// </summary>
-	public static IEnumerator Dismiss(Action press, Action destroy)
+	protected IEnumerator PrepareToDestroyTV()
 	{
-		press();
+		isPress = true;
 		yield return new WaitForSeconds(2.0f);
-		destroy();
+		Destroy(gameObject);
 	}
 }

@@ -8,11 +8,10 @@ public class UpdateText : MonoBehaviour
 {
     public Text txt;
     public int SpeedTextGoingUp = 2;
-    public float lifeTime = 1.0f;
 
     void Start()
     {
-        Destroy(gameObject, lifeTime);
+        Destroy(gameObject, 1.0f);
     }
 
     public void UpdateTxt(int value)

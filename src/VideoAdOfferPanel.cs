@@ -51,6 +51,8 @@ public class VideoAdOfferPanel : Singleton<VideoAdOfferPanel>
 
     IEnumerator PrepareToDestroyTV()
     {
-        return UIPopup.Dismiss(() => WatchVideoTV.Instance.isWatchingAd = true, () => WatchVideoTV.Instance.DestroyTV());
+        WatchVideoTV.Instance.isWatchingAd = true;
+        yield return new WaitForSeconds(2.0f);
+        WatchVideoTV.Instance.DestroyTV();
     }
 }

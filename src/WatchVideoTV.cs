@@ -95,8 +95,18 @@ public class WatchVideoTV : PRINOFEN.Singleton<WatchVideoTV>
 
 	IEnumerator MoveTVToTarget ()
 	{
-		// While an ad is watched the TV rises above the target, out of the way.
-		return UIPopup.FlyToTarget (transform, tvTargetInstance.transform, () => isWatchingAd);
+		
+		while (true) {
+			if (!isWatchingAd) {
+				transform.position = Vector3.Lerp (transform.position, tvTargetInstance.transform.position, Time.deltaTime * 7);
+				transform.rotation = Quaternion.Lerp (transform.rotation, tvTargetInstance.transform.rotation, Time.deltaTime / Time.maximumDeltaTime);
+			} else {
+				
+				// While an ad is watched the TV rises 5 units above the target, out of the way.
+				transform.position = Vector3.Lerp (transform.position, tvTargetInstance.transform.position + new Vector3 (0, 5, 0), Time.deltaTime * 2);
+			}
+			yield return null;
+		}
 	}
 
 	public void DestroyTV ()

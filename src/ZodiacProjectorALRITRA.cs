@@ -16,12 +16,9 @@ public class ZodiacProjectorALRITRA : TechEffectALRITRA
 	{
 		projector = GetComponent<Projector>();
 		projector.enabled = false;
-		if (projector.material != null)
-		{
-			// A copy of its own, so that fading leaves the shared material alone.
-			projector.material = Instantiate(projector.material);
-			colorFader = new ColorFaderALRITRA(projector.material);
-		}
+		// A copy of its own, so that fading leaves the shared material alone.
+		projector.material = Instantiate(projector.material);
+		colorFader = new ColorFaderALRITRA(projector.material);
 		base.Awake();
 	}
 
@@ -33,7 +30,7 @@ public class ZodiacProjectorALRITRA : TechEffectALRITRA
 
 	public override void OnUpdate()
 	{
-		if (timing.fadeChanged && colorFader != null)
+		if (timing.fadeChanged)
 		{
 			colorFader.FadeColor(timing.fadeLevel);
 		}

@@ -14,8 +14,6 @@ public class ZodiacQuadALRITRA : TechEffectALRITRA
 	}
 
 	public float startAngle;
-	// degrees a second that liveAngle turns from startAngle
-	public float rotationRate;
 
 	protected float liveAngle;
 	protected Grounding grounding;
@@ -27,10 +25,7 @@ public class ZodiacQuadALRITRA : TechEffectALRITRA
 	{
 		quad = GetComponent<Renderer>();
 		quad.enabled = false;
-		if (quad.material != null)
-		{
-			colorFader = new ColorFaderALRITRA(quad.material);
-		}
+		colorFader = new ColorFaderALRITRA(quad.material);
 		grounding.groundNormal = Vector3.up;
 		grounding.groundPosition = transform.position;
 		base.Awake();
@@ -45,11 +40,10 @@ public class ZodiacQuadALRITRA : TechEffectALRITRA
 
 	public override void OnUpdate()
 	{
-		if (timing.fadeChanged && colorFader != null)
+		if (timing.fadeChanged)
 		{
 			colorFader.FadeColor(timing.fadeLevel);
 		}
-		liveAngle = startAngle + rotationRate * timing.elapsedTime;
 		LayOnGround();
 	}
 

@@ -59,4 +59,4 @@ public static class AdColony
 	}
 }
 
-public enum ADCVideoZoneType { None, Interstitial, V4VC }
+public enum ADCVideoZoneType { }

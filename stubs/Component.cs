@@ -123,19 +123,6 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 		}
 
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in coroutines) if (c.stack.Count > 0 && c.stack.ToArray()[c.stack.Count - 1] == routine) c.done = true;
-			coroutines.RemoveAll(c => c.done);
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine == null) return;
-			routine.done = true;
-			coroutines.Remove(routine);
-		}
-
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in coroutines) c.done = true;
@@ -148,6 +135,5 @@ namespace UnityEngine
 
 		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
 
-		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
 	}
 }

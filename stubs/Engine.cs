@@ -87,7 +87,7 @@ namespace UnityEngine
 
 		public static void LoadLevel(int index)
 		{
-			foreach (GameObject go in objects.Where(o => o.transform.parent == null && !o.keepOnLoad).ToList())
+			foreach (GameObject go in objects.Where(o => o.transform.parent == null).ToList())
 				DestroyNow(go);
 			Application.loadedLevel = index;
 			Build(scenes[index].Value);

@@ -12,7 +12,7 @@ namespace UnityEngine
 {
 	public enum EventType { MouseUp = 1, Repaint = 7, Layout = 8 }
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { MiddleLeft = 3 }
 
 	public sealed class Event
 	{

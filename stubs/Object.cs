@@ -9,7 +9,7 @@ using System.Reflection;
 namespace UnityEngine
 {
 	[Flags]
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8 }
+	public enum HideFlags { HideInHierarchy = 1, NotEditable = 8 }
 
 	public class Object
 	{
@@ -61,12 +61,6 @@ namespace UnityEngine
 			Engine.DestroyNow(obj);
 		}
 
-		public static void DontDestroyOnLoad(Object target)
-		{
-			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			if (go != null) go.transform.root.gameObject.keepOnLoad = true;
-		}
-
 		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
@@ -95,8 +89,6 @@ namespace UnityEngine
 		{
 			return (T)Clone(original, t => { t.position = position; t.rotation = rotation; });
 		}
-
-		public static Object Instantiate(Object original) { return Clone(original, null); }
 
 		// The clone's pose is set before its scripts awake, as Unity does.
 		static Object Clone(Object original, Action<Transform> pose)

@@ -43,7 +43,6 @@ namespace UnityEngine
 
 		public Color GetColor(string name) { return Get(name) is Color c ? c : default(Color); }
 		public void SetColor(string name, Color value) { Set(name, value); }
-		public Texture GetTexture(string name) { return Get(name) as Texture; }
 		public void SetTexture(string name, Texture value) { Set(name, value); }
 	}
 

@@ -53,7 +53,7 @@ namespace UnityEngine
 		public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
 	}
 
-	public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+	public enum ScreenOrientation { AutoRotation = 5 }
 
 	public static class SleepTimeout
 	{
@@ -115,7 +115,6 @@ namespace UnityEngine
 		}
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
 		public static void DeleteAll() { Values.Clear(); }
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
@@ -129,7 +128,7 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { Values[key] = value; }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began }
 
 	public struct Touch
 	{
@@ -225,7 +224,6 @@ namespace UnityEngine
 	{
 		public Type m_Type0, m_Type1;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]

@@ -20,20 +20,13 @@ namespace DigitalRuby.PyroParticles
             this.audioSource = audioSource;
             this.startTime = startTime;
             this.stopTime = stopTime;
-            if (audioSource != null)
-            {
-                fullVolume = audioSource.volume;
-                audioSource.volume = 0.0f;
-                audioSource.loop = true;
-            }
+            fullVolume = audioSource.volume;
+            audioSource.volume = 0.0f;
+            audioSource.loop = true;
         }
 
         public void Play()
         {
-            if (audioSource == null)
-            {
-                return;
-            }
             targetVolume = fullVolume;
             if (!audioSource.isPlaying)
             {
@@ -48,7 +41,7 @@ namespace DigitalRuby.PyroParticles
 
         public void Update()
         {
-            if (audioSource == null || !audioSource.isPlaying)
+            if (!audioSource.isPlaying)
             {
                 return;
             }
