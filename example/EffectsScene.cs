@@ -157,6 +157,7 @@ public static class EffectsScene
 		// Kept out of the stand-in's gravity, which has no ground to stop it.
 		robot.AddComponent<Rigidbody>().isKinematic = true;
 		robot.AddComponent<MageRobotController>();
+		robot.GetComponent<Animator>().runtimeAnimatorController = MageRobotMecanim();
 		Chain(robot.transform, MageRobotResponderBase.HierarchyPath.Ribs, new Vector3(0, 1.2f, 0));
 		Chain(robot.transform, MageRobotResponderBase.HierarchyPath.RightHandMount, new Vector3(0.4f, 0.1f, 0.3f));
 		Chain(robot.transform, MageRobotResponderBase.HierarchyPath.LeftHandMount, new Vector3(-0.4f, 0.1f, 0.3f));
@@ -170,6 +171,40 @@ public static class EffectsScene
 			Responder<EffectResponderALRITRA>("Mage Casting Aura"),
 		};
 		return robot;
+	}
+
+	// The MageRobot's Mecanim controller: Idle; Locomotion, the blend of the walk and run clips
+	// (straight steps LF and RT, turning steps LFT and RTT) that goes 4 m and turns 120 degrees a
+	// second at full Speed and Direction; Jump, while the Jump bool is set, back at its end.
+	static RuntimeAnimatorController MageRobotMecanim()
+	{
+		AnimatorState idle = new AnimatorState { name = "Idle", clips = new[] { AnimClip("Idle", 2f, true) } };
+		AnimatorState loco = new AnimatorState
+		{
+			name = "Locomotion", velocity = new Vector3(0f, 0f, 4f), angularSpeed = 120f, blendParameter = "Speed", blendParameterY = "Direction",
+			clips = new[] { Steps("WalkForward", 1f, "OnWalkFootstepEvent", ""), Steps("WalkTurn", 1f, "OnWalkFootstepEvent", "T"),
+				Steps("RunForward", 0.6f, "OnRunFootstepEvent", ""), Steps("RunTurn", 0.6f, "OnRunFootstepEvent", "T") },
+		};
+		AnimatorState jump = new AnimatorState { name = "Jump", velocity = loco.velocity, blendParameter = "Speed", clips = new[] { AnimClip("Jump", 0.8f) } };
+		idle.transitions = new[] { new AnimatorTransition { destinationState = loco, parameter = "Speed", mode = AnimatorConditionMode.Greater, threshold = 0.1f } };
+		loco.transitions = new[]
+		{
+			new AnimatorTransition { destinationState = idle, parameter = "Speed", mode = AnimatorConditionMode.Less, threshold = 0.1f },
+			new AnimatorTransition { destinationState = jump, parameter = "Jump", mode = AnimatorConditionMode.If },
+		};
+		jump.transitions = new[] { new AnimatorTransition { destinationState = loco, hasExitTime = true } };
+		RuntimeAnimatorController controller = Asset<RuntimeAnimatorController>("MageRobot");
+		controller.states = new[] { idle, loco, jump };
+		return controller;
+	}
+
+	// A looping step clip: the right foot lands at a quarter of it, the left at three quarters.
+	static AnimationClip Steps(string name, float length, string function, string turning)
+	{
+		AnimationClip clip = AnimClip(name, length, true);
+		clip.AddEvent(new AnimationEvent { functionName = function, stringParameter = "RT" + turning, time = length / 4 });
+		clip.AddEvent(new AnimationEvent { functionName = function, stringParameter = "LF" + turning, time = length * 3 / 4 });
+		return clip;
 	}
 
 	// A Constructor NPC (legacy Animation, footstep events on its walk) roaming the nearest free
@@ -272,10 +307,11 @@ public static class EffectsScene
 		return t;
 	}
 
-	static AnimationClip AnimClip(string name, float length)
+	static AnimationClip AnimClip(string name, float length, bool loop = false)
 	{
 		AnimationClip clip = Asset<AnimationClip>(name);
 		clip.length = length;
+		clip.isLooping = loop;
 		return clip;
 	}
 }

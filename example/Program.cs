@@ -70,6 +70,17 @@ static class Program
 				Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
 				Engine.Step(Engine.FrameTime);
 				break;
+			case "hold":
+			case "release":
+				// A key name holds that key, any other name an axis (at 1 when no value follows).
+				string[] held = arg.Split(' ');
+				if (Enum.TryParse(held[0], true, out KeyCode heldKey))
+				{
+					if (command == "hold") Input.PressKey(heldKey, true);
+					else Input.ReleaseKey(heldKey);
+				}
+				else Input.SetAxis(held[0], command == "release" ? 0 : held.Length > 1 ? float.Parse(held[1], System.Globalization.CultureInfo.InvariantCulture) : 1);
+				break;
 			case "name":
 				var board = (LeaderBoardSample)UnityEngine.Object.FindObjectOfType(typeof(LeaderBoardSample));
 				if (board == null) throw new Exception("Nothing asks for a name here.");
@@ -87,9 +98,13 @@ static class Program
 				Transform t = Find(arg).transform;
 				Camera cam = t.GetComponent<Camera>();
 				AudioSource sound = t.GetComponent<AudioSource>();
+				Animator anim = t.GetComponent<Animator>();
+				AnimatorState state = anim == null || anim.runtimeAnimatorController == null ? null
+					: anim.runtimeAnimatorController.states.FirstOrDefault(s => Animator.StringToHash("Base Layer." + s.name) == anim.GetCurrentAnimatorStateInfo(0).nameHash);
 				Console.WriteLine(arg + ": position " + F2(t.position) + " rotation " + t.eulerAngles + " scale " + F2(t.localScale)
 					+ (cam != null ? string.Format(" rect ({0:F2}, {1:F2}, {2:F2}, {3:F2})", cam.rect.x, cam.rect.y, cam.rect.width, cam.rect.height) : "")
-					+ (sound != null ? string.Format(" volume {0:F2}{1}", sound.volume, sound.isPlaying ? "" : " (stopped)") : ""));
+					+ (sound != null ? string.Format(" volume {0:F2}{1}", sound.volume, sound.isPlaying ? "" : " (stopped)") : "")
+					+ (state != null ? " state " + state.name : ""));
 				break;
 			case "gui":
 				foreach (string drawn in GUI.Drawn) Console.WriteLine(drawn);
@@ -112,7 +127,7 @@ static class Program
 				Application.Quit();
 				break;
 			default:
-				Console.WriteLine("Commands: wait S, tap [N], press PATH, click PATH, key NAME, name TEXT, show [PATH], pose PATH, gui, guiclick TEXT, find [TEXT], prefs, ad on|off, quit");
+				Console.WriteLine("Commands: wait S, tap [N], press PATH, click PATH, key NAME, hold NAME [V], release NAME, name TEXT, show [PATH], pose PATH, gui, guiclick TEXT, find [TEXT], prefs, ad on|off, quit");
 				break;
 		}
 	}

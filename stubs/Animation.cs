@@ -1,7 +1,8 @@
-// Stand-in for the Unity engine's animation: Animator (Mecanim parameters and a current state that
-// the host sets), the legacy Animation with AnimationState, AnimationClip and AnimationEvent.
-// Nothing moves: a playing clip's time runs on each frame and its events call their methods by
-// name; the Animator keeps its parameters for scripts to read back.
+// Stand-in for the Unity engine's animation: Animator (Mecanim parameters, and the states of the
+// controller that the host gives it), the legacy Animation with AnimationState, AnimationClip and
+// AnimationEvent. Nothing is drawn: a playing clip's time runs on each frame and its events call
+// their methods by name; an Animator with a controller plays its current state's clips, moves and
+// turns the object by the state's root motion and takes the transitions whose conditions hold.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,14 +19,51 @@ namespace UnityEngine
 		public int nameHash { get { return hash; } }
 	}
 
+	public enum AnimatorConditionMode { If = 1, Greater = 3, Less = 4 }
+
+	// A transition out of a state: taken when its parameter meets its condition (always when it names
+	// none) and, with hasExitTime, once the state's clips have played to their end. It takes no time.
+	public class AnimatorTransition
+	{
+		public AnimatorState destinationState;
+		public string parameter;
+		public AnimatorConditionMode mode;
+		public float threshold;
+		public bool hasExitTime;
+	}
+
+	// A state of the controller's base layer. Its clips play together, as a blend tree's do, each
+	// firing its events; its root motion a second (velocity in the object's axes, angularSpeed in
+	// degrees about y) is scaled by the values of its blend parameters, the first for the velocity,
+	// the second for the turn.
+	public class AnimatorState
+	{
+		public string name;
+		public AnimationClip[] clips = new AnimationClip[0];
+		public Vector3 velocity;
+		public float angularSpeed;
+		public string blendParameter, blendParameterY;
+		public AnimatorTransition[] transitions = new AnimatorTransition[0];
+	}
+
+	/// <summary>The controller that the editor builds for an Animator: the states of its base layer, the first the default.</summary>
+	public class RuntimeAnimatorController : Object
+	{
+		public AnimatorState[] states = new AnimatorState[0];
+	}
+
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<int, bool> bools = new Dictionary<int, bool>();
 		readonly Dictionary<int, float> floats = new Dictionary<int, float>();
 		readonly HashSet<int> triggers = new HashSet<int>();
-		int stateHash;
+		AnimatorState state;
+		readonly List<AnimationState> running = new List<AnimationState>();
 
 		public float speed { get; set; } = 1;
+
+		/// <summary>What the Animator plays; with none, it keeps its parameters only.</summary>
+		[field: SerializeField] public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
 		/// <summary>The position that SetLookAtPosition last set, for the host to read.</summary>
 		public Vector3 lookAtPosition { get; private set; }
@@ -50,7 +88,7 @@ namespace UnityEngine
 			return triggers.Remove(id) || bools.TryGetValue(id, out bool value) && value;
 		}
 
-		// Stays set until read (GetBool) or reset, as no state machine consumes it.
+		// Stays set until read (GetBool, or a transition that it lets through) or reset.
 		public void SetTrigger(string name) { triggers.Add(StringToHash(name)); }
 
 		public void ResetTrigger(string name) { triggers.Remove(StringToHash(name)); }
@@ -63,12 +101,44 @@ namespace UnityEngine
 		public void SetLookAtPosition(Vector3 lookAtPosition) { this.lookAtPosition = lookAtPosition; }
 		public void SetLookAtWeight(float weight) { lookAtWeight = weight; }
 
-		/// <summary>Makes a state current, named as scripts hash it (such as "Base Layer.Idle").</summary>
-		public void Play(string stateName) { stateHash = StringToHash(stateName); }
-
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { hash = stateHash }; }
+		/// <summary>The current state, named as scripts hash it ("Base Layer.Idle").</summary>
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+		{
+			return new AnimatorStateInfo { hash = state != null ? StringToHash("Base Layer." + state.name) : 0 };
+		}
 
 		public bool IsInTransition(int layerIndex) { return false; }
+
+		void Enter(AnimatorState next)
+		{
+			state = next;
+			running.Clear();
+			foreach (AnimationClip clip in next.clips)
+				running.Add(new AnimationState(clip, clip.name) { wrapMode = clip.isLooping ? WrapMode.Loop : WrapMode.Once, playing = true });
+		}
+
+		// One frame of the controller: the current state's clips run on by dt times speed and fire
+		// their events, its root motion moves the object, then the first transition that holds makes
+		// its destination current.
+		internal void Step(float dt)
+		{
+			if (state == null) Enter(runtimeAnimatorController.states[0]);
+			dt *= speed;
+			foreach (AnimationState clip in running) clip.Advance(dt, gameObject);
+			transform.rotation *= Quaternion.Euler(0, state.angularSpeed * Blend(state.blendParameterY) * dt, 0);
+			transform.position += transform.rotation * state.velocity * (Blend(state.blendParameter) * dt);
+			AnimatorTransition taken = state.transitions.FirstOrDefault(t => (!t.hasExitTime || !running.Any(c => c.playing)) && Holds(t));
+			if (taken != null) Enter(taken.destinationState);
+		}
+
+		float Blend(string parameter) { return parameter == null ? 1 : GetFloat(parameter); }
+
+		bool Holds(AnimatorTransition t)
+		{
+			if (t.parameter == null) return true;
+			if (t.mode == AnimatorConditionMode.If) return GetBool(t.parameter);
+			return t.mode == AnimatorConditionMode.Greater ? GetFloat(t.parameter) > t.threshold : GetFloat(t.parameter) < t.threshold;
+		}
 	}
 
 	[Serializable]
@@ -87,6 +157,9 @@ namespace UnityEngine
 		public float length { get; set; }
 
 		public float frameRate { get; set; } = 60;
+
+		/// <summary>Whether an Animator plays the clip over and over (Loop Time, as it was imported).</summary>
+		public bool isLooping { get; set; }
 
 		public void AddEvent(AnimationEvent evt) { events.Add(evt); }
 	}
@@ -249,12 +322,15 @@ namespace UnityEngine
 
 	public static partial class Engine
 	{
-		// Runs the legacy animations of the active scene on by the frame's (scaled) time.
+		// Runs the legacy animations and the Animators' controllers of the active scene on by the
+		// frame's (scaled) time.
 		static partial void AnimationStep()
 		{
 			foreach (GameObject go in SceneObjects())
-				foreach (Animation a in go.components.OfType<Animation>().ToList())
-					if (!a.destroyed && a.isActiveAndEnabled) a.Step(Time.deltaTime);
+				foreach (Behaviour b in go.components.OfType<Behaviour>().ToList())
+					if (!b.destroyed && b.isActiveAndEnabled)
+						if (b is Animation a) a.Step(Time.deltaTime);
+						else if (b is Animator m && m.runtimeAnimatorController != null) m.Step(Time.deltaTime);
 		}
 	}
 }

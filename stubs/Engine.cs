@@ -55,7 +55,7 @@ namespace UnityEngine
 			loading = false;
 			QuitRequested = false;
 			Time.Reset();
-			Input.Clear();
+			Input.Clear(true);
 			touching.Clear();
 			hovered = null;
 			GUI.clicks.Clear();

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's Time, Application, Screen, PlayerPrefs, Input, Debug and the
 // attributes that scripts carry. Time is game time that the host advances; PlayerPrefs live in a
-// file whose path is a setting; Input holds what the host set for one frame.
+// file whose path is a setting; Input holds what the host set for one frame, and the keys and axes
+// that it holds until released.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -151,7 +152,8 @@ namespace UnityEngine
 		static readonly List<Touch> touches = new List<Touch>();
 		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
-		static readonly HashSet<string> buttonsDown = new HashSet<string>();
+		// The Input Manager's virtual buttons that scripts read, on their default keys.
+		static readonly Dictionary<string, KeyCode> buttonKeys = new Dictionary<string, KeyCode> { { "Jump", KeyCode.Space } };
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static readonly bool[] mouseDown = new bool[3], mouseUp = new bool[3];
 
@@ -165,17 +167,16 @@ namespace UnityEngine
 			mouseDown[0] = true;
 		}
 
-		/// <summary>Host: a key pressed this frame; held keys stay down until Clear.</summary>
+		/// <summary>Host: a key pressed this frame; a held key stays down until ReleaseKey.</summary>
 		public static void PressKey(KeyCode key, bool held = false)
 		{
 			keysDown.Add(key);
 			if (held) keysHeld.Add(key);
 		}
 
-		/// <summary>Host: a virtual button (such as "Jump") pressed this frame.</summary>
-		public static void PressButton(string name) { buttonsDown.Add(name); }
+		public static void ReleaseKey(KeyCode key) { keysHeld.Remove(key); }
 
-		/// <summary>Host: the value of a virtual axis (such as "Horizontal") this frame.</summary>
+		/// <summary>Host: the value of a virtual axis (such as "Horizontal"), held until set again.</summary>
 		public static void SetAxis(string name, float value) { axes[name] = value; }
 
 		// The mouse button pressed this frame (by Engine.Click).
@@ -184,13 +185,16 @@ namespace UnityEngine
 		/// <summary>Host: the mouse button released this frame.</summary>
 		public static void ReleaseMouse(int button) { mouseUp[button] = true; }
 
-		internal static void Clear()
+		// The frame's presses end; held keys and axes too when all is cleared.
+		internal static void Clear(bool all = false)
 		{
 			touches.Clear();
 			keysDown.Clear();
-			keysHeld.Clear();
-			buttonsDown.Clear();
-			axes.Clear();
+			if (all)
+			{
+				keysHeld.Clear();
+				axes.Clear();
+			}
 			Array.Clear(mouseDown, 0, 3);
 			Array.Clear(mouseUp, 0, 3);
 		}
@@ -201,7 +205,7 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetKeyDown(string name) { return Enum.TryParse(name, true, out KeyCode key) && GetKeyDown(key); }
 		public static bool GetKey(KeyCode key) { return keysDown.Contains(key) || keysHeld.Contains(key); }
-		public static bool GetButtonDown(string name) { return buttonsDown.Contains(name); }
+		public static bool GetButtonDown(string name) { return buttonKeys.TryGetValue(name, out KeyCode key) && GetKeyDown(key); }
 		public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0; }
 		public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
 		public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }

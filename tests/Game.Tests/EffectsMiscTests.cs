@@ -168,24 +168,43 @@ public class EffectsMiscTests : TestScene
 	}
 
 	[Fact]
-	public void BootprintsFollowTheWearersFootfalls()
+	public void BootprintsFollowThePlayersWalkAndRunThenItJumps()
 	{
 		StartMisc();
 		Key(KeyCode.Alpha5);
 		Engine.Run(0.2f);
 		Assert.Equal(1, Implant("MageRobot").GetActiveEffectCountByName("Basic Bootprints"));
-		// The walk clip's events, as Mecanim would send them from the MageRobot's walk.
-		GameObject robot = GameObject.Find("MageRobot");
-		robot.SendMessage("OnWalkFootstepEvent", "LF");
-		Engine.Step(0.02f);
-		robot.SendMessage("OnWalkFootstepEvent", "RT");
-		Engine.Step(0.02f);
-		Assert.NotNull(GameObject.Find("Basic Bootprints(Clone)/LF Footstep FX/Bootprint"));
-		Assert.NotNull(GameObject.Find("Basic Bootprints(Clone)/RT Footstep FX/Bootprint QZ"));
+		// A walk, Vertical held: each step of the walk clip prints, behind the robot.
+		Transform robot = GameObject.Find("MageRobot").transform;
+		Input.SetAxis("Vertical", 1);
+		Engine.Run(2f);
+		Assert.InRange(robot.position.z, 3f, 4f);
+		Assert.Equal(4, Object.FindObjectsOfType<BBP_StepFX>().Length);
+		Projector left = GameObject.Find("Basic Bootprints(Clone)/LF Footstep FX/Bootprint").GetComponent<Projector>();
+		Assert.True(left.transform.position.z < robot.position.z - 1f);
+		Assert.Equal(-1f, left.aspectRatio);
 		Assert.Equal(1f, GameObject.Find("Basic Bootprints(Clone)/RT Footstep FX/Bootprint").GetComponent<Projector>().aspectRatio);
-		Assert.Equal(-1f, GameObject.Find("Basic Bootprints(Clone)/LF Footstep FX/Bootprint").GetComponent<Projector>().aspectRatio);
-		Engine.Run(4.5f);
-		Assert.Null(GameObject.Find("Basic Bootprints(Clone)/LF Footstep FX"));
+		Assert.NotNull(GameObject.Find("Basic Bootprints(Clone)/RT Footstep FX/Bootprint QZ"));
+		// The prints fade, then go.
+		EffectTimingALRITRA fade = left.GetComponent<EffectTimingALRITRA>();
+		float shown = fade.fadeLevel;
+		Input.SetAxis("Vertical", 0);
+		Engine.Run(1f);
+		Assert.True(fade.fadeLevel < shown);
+		Engine.Run(3.5f);
+		Assert.Empty(Object.FindObjectsOfType<BBP_StepFX>());
 		Assert.NotNull(GameObject.Find("Basic Bootprints(Clone)"));
+		// Running, LeftShift held too: the run clip's steps print and the walk clip's don't.
+		Input.PressKey(KeyCode.LeftShift, true);
+		Input.SetAxis("Vertical", 1);
+		Engine.Run(2f);
+		Assert.InRange(robot.position.z, 11f, 12f);
+		Assert.Equal(7, Object.FindObjectsOfType<BBP_StepFX>().Length);
+		// A jump from the run goes through the Jump state and back.
+		Animator mecanim = robot.GetComponent<Animator>();
+		Key(KeyCode.Space);
+		Assert.Equal(Animator.StringToHash("Base Layer.Jump"), mecanim.GetCurrentAnimatorStateInfo(0).nameHash);
+		Engine.Run(1f);
+		Assert.Equal(Animator.StringToHash("Base Layer.Locomotion"), mecanim.GetCurrentAnimatorStateInfo(0).nameHash);
 	}
 }
