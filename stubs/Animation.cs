@@ -65,12 +65,6 @@ namespace UnityEngine
 		/// <summary>What the Animator plays; with none, it keeps its parameters only.</summary>
 		[field: SerializeField] public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
-		/// <summary>The position that SetLookAtPosition last set, for the host to read.</summary>
-		public Vector3 lookAtPosition { get; private set; }
-
-		/// <summary>The weight that SetLookAtWeight last set, for the host to read.</summary>
-		public float lookAtWeight { get; private set; }
-
 		// FNV-1a: the same number for the same name in every run.
 		public static int StringToHash(string name)
 		{
@@ -88,18 +82,17 @@ namespace UnityEngine
 			return triggers.Remove(id) || bools.TryGetValue(id, out bool value) && value;
 		}
 
-		// Stays set until read (GetBool, or a transition that it lets through) or reset.
+		// Stays set until read (GetBool, or a transition that it lets through).
 		public void SetTrigger(string name) { triggers.Add(StringToHash(name)); }
-
-		public void ResetTrigger(string name) { triggers.Remove(StringToHash(name)); }
 
 		public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
 		public void SetFloat(int id, float value) { floats[id] = value; }
 		public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
 		public float GetFloat(int id) { return floats.TryGetValue(id, out float value) ? value : 0; }
 
-		public void SetLookAtPosition(Vector3 lookAtPosition) { this.lookAtPosition = lookAtPosition; }
-		public void SetLookAtWeight(float weight) { lookAtWeight = weight; }
+		// Inverse kinematics isn't played: the look-at is taken and dropped.
+		public void SetLookAtPosition(Vector3 lookAtPosition) { }
+		public void SetLookAtWeight(float weight) { }
 
 		/// <summary>The current state, named as scripts hash it ("Base Layer.Idle").</summary>
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -297,8 +290,6 @@ namespace UnityEngine
 			foreach (AnimationState s in All())
 				if (s.name == name) Stop(s);
 		}
-
-		public bool IsPlaying(string name) { return All().Any(s => s.name == name && s.playing); }
 
 		internal void Step(float dt)
 		{

@@ -1,9 +1,8 @@
 // Stand-in for CharacterMotor_CS, the character motor (a C# port of the Standard Assets'
 // CharacterMotor) that the effects demo's roaming NPCs drive: each frame it walks its character
-// along inputMoveDirection at movement.maxForwardSpeed, jumps when inputJump is set on the ground,
-// falls with movement.gravity to the ground (the terrain's height, else the height it last stood
-// at), and sends OnJump, OnFall and OnLand as it leaves and meets the ground. Turned off, it turns
-// the character's CharacterController off with it.
+// along inputMoveDirection at movement.maxForwardSpeed, falls with movement.gravity to the ground
+// (the terrain's height, else the height it last stood at), and sends OnFall and OnLand as it
+// leaves and meets the ground. Turned off, it turns the character's CharacterController off with it.
 using System;
 using UnityEngine;
 
@@ -17,16 +16,10 @@ public class CharacterMotor_CS : MonoBehaviour
 		[NonSerialized] public Vector3 velocity;
 	}
 
-	[Serializable]
-	public class CharacterMotorJumping
-	{
-		public float baseHeight = 1f;
-	}
-
+	// Set by the NPCs' motor; no jump is made.
 	public bool inputJump;
 	public Vector3 inputMoveDirection;
 	public CharacterMotorMovement movement = new CharacterMotorMovement();
-	public CharacterMotorJumping jumping = new CharacterMotorJumping();
 
 	bool grounded = true;
 	float standingHeight = float.NaN;
@@ -49,13 +42,7 @@ public class CharacterMotor_CS : MonoBehaviour
 		float ground = terrain != null ? terrain.transform.position.y + terrain.SampleHeight(position) : standingHeight;
 		Vector3 velocity = inputMoveDirection * movement.maxForwardSpeed;
 		velocity.y = movement.velocity.y;
-		if (grounded && inputJump)
-		{
-			grounded = false;
-			velocity.y = (float)Math.Sqrt(2f * jumping.baseHeight * movement.gravity);
-			SendMessage("OnJump", SendMessageOptions.DontRequireReceiver);
-		}
-		else if (grounded && position.y > ground + 0.01f)
+		if (grounded && position.y > ground + 0.01f)
 		{
 			grounded = false;
 			SendMessage("OnFall", SendMessageOptions.DontRequireReceiver);
