@@ -51,12 +51,15 @@ public static class GameScene
 			float length = f.Name == "introMessageSound" ? 8 : f.Name == "BossFailSound" ? 4 : 1;
 			((Sound)f.GetValue(sounds)).clip = Clip(f.Name, length);
 		}
-		Obj("SoundMusic").AddComponent<AudioSource>();
+		AudioSource music = Obj("SoundMusic").AddComponent<AudioSource>();
+		music.clip = Clip("Music", 60);
+		music.loop = music.playOnAwake = true;
 
 		GameObject coinFX = Prefab("CoinFX");
 		GameObject coinText = Prefab("CoinText", go => go.AddComponent<UpdateText>().txt = Label("Text", go.transform));
 		GameObject coin = Prefab("Coin", go => Pickup<CollectCoin>(go, coinFX, coinText));
-		GameObject gem = Prefab("Gem", go => Pickup<CollectGem>(go, coinFX, coinText).itemType = CollectCoin.ItemType.isGem);
+		Action<GameObject> gemPickup = go => Pickup<CollectGem>(go, coinFX, coinText).itemType = CollectCoin.ItemType.isGem;
+		GameObject gem = Prefab("Gem", gemPickup);
 		GameObject rewardCoin = Prefab("RewardCoin", go => Pickup<CollectVideoRewardCoin>(go, coinFX, coinText).itemType = CollectCoin.ItemType.isRewardCoin);
 
 		// Where coins and gems fly to.
@@ -115,7 +118,7 @@ public static class GameScene
 			shown.Value = true;
 		});
 		Upgrades upgrades = Add<Upgrades>("Upgrades");
-		Transform skillBar = Anim("SkillBar", hud).transform;
+		Transform skillBar = Obj("SkillBar", hud).transform;
 		upgrades.hammerStrikeInstance = Skill<HammerStrike>(skillBar, 1);
 		upgrades.criticalChanceInstance = Skill<CriticalChance>(skillBar, 2);
 		upgrades.incleaseTapDamageInstance = Skill<IncleaseTapDamage>(skillBar, 3);
@@ -134,7 +137,14 @@ public static class GameScene
 		money.UI_SideMenuClose.SetActive(false);
 		Btn("CloseMenu", money.UI_SideMenu.transform, money.CloseSideMenu);
 		string[] menu = { "HeroesButton", "PlayerButton", "ShopButton", "VideoButton" };
-		money.buttonsImages = menu.Select((name, i) => Btn(name, money.UI_SideMenu.transform, () => money.BringUpgradesMenu(i)).image)
+		money.buttonsImages = menu.Select((name, i) =>
+		{
+			// Each closes the open panel before it opens its own, and sends the boss hint's elf off.
+			Button button = Btn(name, money.UI_SideMenu.transform, money.TurnOffUI);
+			button.onClick.AddListener(() => money.BringUpgradesMenu(i));
+			button.onClick.AddListener(() => TutorialManager.Instance.StartCoroutine("StopElfTalkOnButtonTap"));
+			return button.image;
+		})
 			.Concat(new[] { Btn("AdButton", hud, () => money.BringUpgradesMenu(3)).image }).ToArray();
 		Btn("CloseMenus", hud, money.TurnOffUI);
 		money.UIparentObj = Obj("GemOnLevelUp", hud);
@@ -215,7 +225,10 @@ public static class GameScene
 		Add<IncreaseFromHeroSkills>("IncreaseFromHeroSkills");
 		AdManager ads = Add<AdManager>("AdManager");
 		ads.coinReward = rewardCoin;
-		ads.gemsReward = gem;
+		ads.gemsReward = Prefab("FiveGems", go =>
+		{
+			for (int i = 0; i < 5; i++) gemPickup(Obj("Gem", go.transform, 1.5f * (i - 2), 0, 0));
+		});
 		Wire(ads, hud);
 		ads.rewardWindow.SetActive(false);
 		Add<AnalyticsManager>("AnalyticsManager");
@@ -223,9 +236,10 @@ public static class GameScene
 		Add<MouseCursor>("MouseCursor");
 		Wire(Add<TVTarget>("TVTarget", cam.transform)).transform.localPosition = new Vector3(0, 0, 4);
 		VideoAdOfferPanel offer = Add<VideoAdOfferPanel>("VideoOfferPanel", hud);
-		offer.gameObject.AddComponent<AnimParameterSetter>().ParamName = "Showed";
-		offer.watchBtn = Btn("Watch", offer.transform);
-		offer.dontWatchBtn = Btn("Dont", offer.transform);
+		AnimParameterSetter offerShown = offer.gameObject.AddComponent<AnimParameterSetter>();
+		offerShown.ParamName = "Showed";
+		offer.watchBtn = Btn("Watch", offer.transform, () => offerShown.Value = false);
+		offer.dontWatchBtn = Btn("Dont", offer.transform, () => offerShown.Value = false);
 		Wire(offer);
 		Add<FX_Manager>("FX_Manager").swordClashFX = Prefab("SwordClashFX");
 		FX_Manager.Instance.swordClashFXPosToSpawn = enemyStand;
@@ -310,7 +324,7 @@ public static class GameScene
 		Fighter fighter = index == 0 ? go.AddComponent<JennieWarrior>() : index == 1 ? go.AddComponent<CleopatraWarrior>() : (Fighter)go.AddComponent<NickWarrior>();
 		fighter.AI_CharacterName = name;
 		fighter.fieryBall = fireBall;
-		fighter.damage = fighter.damageStart = 5 * (index + 1);
+		fighter.damageStart = 5 * (index + 1);
 		fighter.upgradePrice = 25 * (index + 1) * (index + 1);
 		fighter.characterObj = Obj("Model", go.transform);
 		Add<Animator>("Animator", fighter.characterObj.transform).gameObject.AddComponent<AIAnimator>();
@@ -319,7 +333,8 @@ public static class GameScene
 		return Wire(fighter).gameObject;
 	}
 
-	// A skill icon in the skill bar: bar / slot / icon, the icon holding the video-run mask.
+	// A skill icon in the skill bar: bar / slot / icon. The icon holds its video run's animator, three
+	// levels above the run's mask, and the run's countdown text.
 	static T Skill<T>(Transform bar, int index) where T : PlayerSkills
 	{
 		Transform slot = Obj("Slot" + index, bar).transform;
@@ -330,6 +345,9 @@ public static class GameScene
 		skill.durationTimeStart = 10;
 		skill.skillUpgradePriceStart = 50 * index;
 		skill.skillDamageStart = index;
+		Transform overlay = Obj("Overlay", Obj("Content", Anim("VideoRun", icon.transform).transform).transform).transform;
+		skill.maskIconVideoAdRunning = Add<Image>("maskIconVideoAdRunning", overlay);
+		Label("counterTxt", overlay);
 		if (skill is AutoTapDamage tornado) tornado.tornadoObj = Obj("Tornado", slot);
 		if (skill is RichMobsTap ice) ice.iceObj = Obj("Ice", slot);
 		Wire(skill);

@@ -443,7 +443,7 @@ public class CustomatizationManager : Singleton<CustomatizationManager>
 				{
 					Money.Instance.UpdateGems(-outfitPrice[xOutfitNumber - 4]);
 					//Calculate thunder strike
-					tunderStrikeOutfit += (int)CalculateValue(xOutfitNumber);
+					tunderStrikeOutfit += CalculateValue(xOutfitNumber);
 					PlayerPrefs.SetFloat("tunderStrikeOutfit", tunderStrikeOutfit);
 					//SetUp
 					SetupOutfit(xOutfitNumber);
@@ -459,7 +459,7 @@ public class CustomatizationManager : Singleton<CustomatizationManager>
 				if (PrestigeManager.Instance.prestige >= (xOutfitNumber * 6) + (xOutfitNumber * xOutfitNumber * xOutfitNumber))
 				{
 					//Calculate thunder strike
-					tunderStrikeOutfit += (int)CalculateValue(xOutfitNumber);
+					tunderStrikeOutfit += CalculateValue(xOutfitNumber);
 					PlayerPrefs.SetFloat("tunderStrikeOutfit", tunderStrikeOutfit);
 					//SetUp
 					SetupOutfit(xOutfitNumber);

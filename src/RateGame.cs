@@ -56,6 +56,7 @@ public class RateGame : UIPopup
 		PRINOFEN.Singleton<GlobalVars>.Instance.SaveApplicationState();
 		yield return new WaitForSeconds(1f);
 		// Stores 2 before opening the store page.
+		gameManagerInstance.rateGameVal = 2;
 		PlayerPrefs.SetInt("Rate", 2);
 		Application.OpenURL("https://play.google.com/store/apps/details?id=com.FenleRen.TappingWizardBlades");
 	}

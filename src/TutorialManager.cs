@@ -297,10 +297,16 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 	}
 
 	/// <summary>
-	/// Cuts the boss hint short but still sets the flag, so the hint does not come back.
+	/// Cuts the boss hint short but still sets the flag, so the hint does not come back. Only while
+	/// the hint runs: started, and not yet stored as done.
 	/// </summary>
 	public IEnumerator StopElfTalkOnButtonTap()
 	{
+		if (!isBossContextualTutorial || PlayerPrefs.GetInt("ContextualBoss", 0) != 0)
+		{
+			yield break;
+		}
+		PlayerPrefs.SetInt("ContextualBoss", 1);
 		StopCoroutine("FailToKillBossTutorialContextual");
 		if ((bool)_elfTemp)
 		{
@@ -322,7 +328,6 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 		{
 			Object.Destroy(arrowObjTemp.gameObject);
 		}
-		PlayerPrefs.SetInt("ContextualBoss", 1);
 		yield return null;
 	}
 

@@ -17,6 +17,8 @@ namespace UnityEngine
 
 		[field: SerializeField] public AudioClip clip { get; set; }
 		[field: SerializeField] public bool loop { get; set; }
+		// The engine plays the source when its object wakes; off unless the host ticks it.
+		[field: SerializeField] public bool playOnAwake { get; set; }
 		[field: SerializeField] public float volume { get; set; } = 1;
 		[field: SerializeField] public float pitch { get; set; } = 1;
 

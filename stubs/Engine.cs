@@ -268,12 +268,14 @@ namespace UnityEngine
 			invocations.RemoveAll(i => i.target == (object)b && (method == null || i.method == method));
 		}
 
-		// Awake and OnEnable for the scripts under root that are active and not yet awake.
+		// Awake and OnEnable for the scripts under root that are active and not yet awake; sources that
+		// play on awake start.
 		internal static void Awaken(GameObject root)
 		{
 			if (!root.activeInHierarchy || loading || !root.InScene) return;
 			foreach (MonoBehaviour b in root.components.OfType<MonoBehaviour>().ToList())
 				if (!b.awoken && !b.destroyed && root.activeInHierarchy) Wake(b);
+			foreach (AudioSource a in root.components.OfType<AudioSource>().Where(a => a.playOnAwake && a.enabled)) a.Play();
 			foreach (Transform child in root.transform.children.ToList()) Awaken(child.gameObject);
 		}
 

@@ -20,7 +20,7 @@ public class GameJobsTests : GameSceneTest
 	[Fact]
 	public void AHeroBoughtUnlocksTheNextAttacksAndIsRevivedForGems()
 	{
-		PlayerPrefs.SetInt("coins", 100);
+		PlayerPrefs.SetInt("coins", 125);
 		PlayerPrefs.SetInt("stageLevel", 5);
 		Play(enemiesPerStage: 1, baseHP: 1);
 		Press(Menu + "HeroesButton");
@@ -29,17 +29,20 @@ public class GameJobsTests : GameSceneTest
 		Press(HeroRow + "upgradeBtn");
 		Engine.Run(1);
 		Assert.Equal(new[] { "Jennie", "Cleopatra" }, Object.FindObjectsOfType<HeroUISingleObj>().Select(r => r.nameTxt.text));
-		Assert.Equal("75", Show("coinsTxt"));
+		Assert.Equal("100", Show("coinsTxt"));
 		Assert.Equal("1 DPS Heroes", Show("heroDPStxt"));
-		Press(HeroRow + "upgradeBtn");
-		Assert.Equal("2 DPS Heroes", Show("heroDPStxt"));
-		Assert.Equal("24", Show("coinsTxt"));
-		// The hero fires at the enemy on its own.
+		HeroUISingleObj[] rows = Object.FindObjectsOfType<HeroUISingleObj>();
+		Press(rows[1].upgradeBtn);
+		// The HUD's hero DPS is the rows' sum.
+		Assert.Equal(new[] { "DPS - 1", "DPS - 2" }, rows.Select(r => r.dpsTxt.text));
+		Assert.Equal("3 DPS Heroes", Show("heroDPStxt"));
+		Assert.Equal("0", Show("coinsTxt"));
+		// The heroes fire at the enemy on their own.
 		Press("Canvas/HUD/CloseMenus");
 		Engine.Run(7);
-		Assert.Equal("9 / 25", Show("hpText"));
+		Assert.Equal("10 / 25", Show("hpText"));
 		// The boss that follows kills it.
-		Tap(9);
+		Tap(10);
 		Engine.Run(13);
 		Assert.True(FighterManager.Instance.fighter[0].GetComponent<Fighter>().isKilled);
 		Press(Menu + "HeroesButton");
@@ -185,6 +188,8 @@ public class GameJobsTests : GameSceneTest
 		Assert.Equal("x200", Show("gemsTxt"));
 		Assert.NotNull(GameObject.Find("Player/HandLeft/Weapon4(Clone)"));
 		Assert.Equal(0.04f, PlayerPrefs.GetFloat("allExtraDamage"));
+		Press(Card("Outfit", 4).upgradeBtn);
+		Assert.Equal(0.04f, PlayerPrefs.GetFloat("tunderStrikeOutfit"));
 		Press(Card("Weapon", 0).upgradeBtn);
 		Assert.Equal(0, PlayerPrefs.GetInt("weaponCounter"));
 		Assert.NotNull(GameObject.Find("Player/HandLeft/Weapon0(Clone)"));
@@ -230,6 +235,7 @@ public class GameJobsTests : GameSceneTest
 
 		AudioSource music = GameObject.Find("SoundMusic").GetComponent<AudioSource>();
 		AudioSource[] sounds = SoundManager.Instance.GetComponents<AudioSource>();
+		Assert.True(music.isPlaying);
 		Press("Canvas/HUD/SoundToggle");
 		Assert.False(GlobalVars.Instance.soundOn);
 		Assert.All(sounds, s => Assert.Equal(0, s.volume));

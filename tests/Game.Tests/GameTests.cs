@@ -31,6 +31,12 @@ public class GameTests : GameSceneTest
 	public void TapsKillTheEnemyAndItsCoinsAreCredited()
 	{
 		Play();
+		// A second side-menu button replaces the open panel, so closing the menus leaves none.
+		Press("Canvas/HUD/SideMenu/Menu/HeroesButton");
+		Press("Canvas/HUD/SideMenu/Menu/PlayerButton");
+		Assert.Equal(1, GameObject.Find("CameraRig/Main Camera/Panels").transform.childCount);
+		Press("Canvas/HUD/CloseMenus");
+		Assert.Equal(0, GameObject.Find("CameraRig/Main Camera/Panels").transform.childCount);
 		Tap(4);
 		Assert.Equal("6 / 10", Show("hpText"));
 		Assert.NotNull(GameObject.Find("DamageNumber(Clone)"));
@@ -85,16 +91,24 @@ public class GameTests : GameSceneTest
 	{
 		PlayerPrefs.SetInt("stageLevel", 5);
 		Play(enemiesPerStage: 1, baseHP: 1);
+		// A side-menu button sends off only the hint's elf: none is on screen yet.
+		Press("Canvas/HUD/SideMenu/Menu/HeroesButton");
+		Press("Canvas/HUD/CloseMenus");
+		Assert.False(PlayerPrefs.HasKey("ContextualBoss"));
 		Tap(25);
 		Engine.Run(2);
 		Assert.True(Enemy.Instance.isBoss);
 		Engine.Run(31);
 		Assert.Equal("Time's up!", Show("TitleText"));
-		Assert.NotNull(GameObject.Find("Elf(Clone)"));
+		GameObject elf = GameObject.Find("Elf(Clone)");
+		Assert.NotNull(elf);
+		Press("Canvas/HUD/SideMenu/Menu/HeroesButton");
+		Assert.Equal(1, PlayerPrefs.GetInt("ContextualBoss"));
 		Engine.Run(2);
 		Assert.False(Enemy.Instance.isBoss);
 		Assert.Equal("5", Show("stageLevelText"));
 		Assert.True(TutorialManager.Instance.isBossContextualTutorial);
+		Assert.True(Vector3.Distance(elf.transform.position, GameObject.Find("ElfTarget3").transform.position) < 0.5f);
 	}
 
 	[Fact]

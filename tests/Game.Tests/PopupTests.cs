@@ -40,13 +40,15 @@ public class PopupTests : GameSceneTest
 			Engine.Step(0.02f);
 			Press(Panels + "VideoPanel(Clone)/mainAndOtherButton");
 			Engine.Run(15);
-			Assert.Equal(251, Money.Instance.gems);
+			Assert.Equal(255, Money.Instance.gems);
 
 			Money.Instance.BringUpgradesMenu(3);
 			Engine.Step(0.02f);
 			Press(Panels + "VideoPanel(Clone)/otherSponsorButton");
 			Engine.Run(1);
-			Assert.Contains(Object.FindObjectsOfType<PlayerSkills>(), s => s.isVideoSkillRunning);
+			// The countdown shows on the running skill's own icon.
+			PlayerSkills skill = Object.FindObjectsOfType<PlayerSkills>().Single(s => s.isVideoSkillRunning);
+			Assert.EndsWith(" Sec", skill.transform.Find("VideoRun/Content/Overlay/counterTxt").GetComponent<UnityEngine.UI.Text>().text);
 			Assert.Equal(shown + 3, AdStandIn.Shown);
 		}
 		finally { AdStandIn.Loaded = false; }
@@ -75,12 +77,22 @@ public class PopupTests : GameSceneTest
 		try
 		{
 			Play();
+			Animator offer = GameObject.Find("Canvas/HUD/VideoOfferPanel").GetComponent<Animator>();
+			// Either answer lowers the offer, and the next TV raises it again.
+			Engine.Click(OpenChestTV());
+			Engine.Run(1);
+			Assert.True(offer.GetBool("Showed"));
+			Press("Canvas/HUD/VideoOfferPanel/Dont");
+			Assert.False(offer.GetBool("Showed"));
+			Engine.Run(3);
 			GameObject tv = OpenChestTV();
 			Engine.Click(tv);
 			Engine.Run(1);
+			Assert.True(offer.GetBool("Showed"));
 			Assert.Equal("30", Show("rewardValueTxt"));
 			Assert.True(Vector3.Distance(tv.transform.position, TVTarget.Instance.transform.position) < 0.5f);
 			Press("Canvas/HUD/VideoOfferPanel/Watch");
+			Assert.False(offer.GetBool("Showed"));
 			Engine.Run(15);
 			Assert.False(tv);
 			Assert.Equal(30, Money.Instance.coins);
@@ -119,6 +131,8 @@ public class PopupTests : GameSceneTest
 		Engine.Run(1.1f);
 		Assert.Equal(2, PlayerPrefs.GetInt("Rate"));
 		Engine.Run(1);
+		Assert.Null(GameObject.Find("RatePopup(Clone)"));
+		Press("Canvas/HUD/RateButton");
 		Assert.Null(GameObject.Find("RatePopup(Clone)"));
 	}
 
