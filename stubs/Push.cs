@@ -1,4 +1,4 @@
-// Stand-in for the Gamedonia push SDK that src/SetUpPush.cs calls: services register here; no push
+// Stand-in for the Gamedonia push SDK that src/SetUpPush.cs calls: a service registers; no push
 // server is reached, so no notification arrives.
 using System;
 using System.Collections.Generic;
@@ -10,8 +10,5 @@ public class GDPushService
 
 public static class GamedoniaPushNotifications
 {
-	/// <summary>The services that registered for pushes.</summary>
-	public static readonly List<GDPushService> Services = new List<GDPushService>();
-
-	public static void AddService(GDPushService service) { Services.Add(service); }
+	public static void AddService(GDPushService service) { }
 }

@@ -37,6 +37,7 @@ public class GameJobsTests : GameSceneTest
 		Assert.Equal(new[] { "DPS - 1", "DPS - 2" }, rows.Select(r => r.dpsTxt.text));
 		Assert.Equal("3 DPS Heroes", Show("heroDPStxt"));
 		Assert.Equal("0", Show("coinsTxt"));
+		Assert.Equal(3, PlayerPrefs.GetInt("unlockedHeroCounter"));
 		// The heroes fire at the enemy on their own.
 		Press("Canvas/HUD/CloseMenus");
 		Engine.Run(7);
@@ -117,6 +118,10 @@ public class GameJobsTests : GameSceneTest
 		TapDamage tap = TapDamage.Instance;
 		Press("Canvas/HUD/SkillBar/Slot1/Skill1");
 		Assert.Equal(2, tap.ExtraHammerTapDamage);
+		// A thunder tap shakes the camera's target, which settles back at rest.
+		Transform target = GameObject.Find("CameraTarget").transform;
+		Tap(1);
+		Assert.NotEqual(new Vector3(0, 0.9f, 0), target.localPosition);
 		for (int i = 2; i <= 6; i++)
 			Press("Canvas/HUD/SkillBar/Slot" + i + "/Skill" + i);
 		Assert.Equal(2, tap.ExtraPlayerTapDamage);
@@ -136,6 +141,7 @@ public class GameJobsTests : GameSceneTest
 		Assert.Equal("00:59", Show("Canvas/HUD/SkillBar/Slot1/Skill1/resetTimeOnIconExt"));
 		Assert.Equal("05:59", Show("Canvas/HUD/SkillBar/Slot6/Skill6/resetTimeOnIconExt"));
 		Engine.Run(10);
+		Assert.Equal(new Vector3(0, 0.9f, 0), target.localPosition);
 		Press("Canvas/HUD/SkillBar/Slot1/Skill1");
 		Assert.NotNull(GameObject.Find("DownBy50Button(Clone)"));
 		Press("Canvas/HUD/SkillBar/Slot1/Skill1");

@@ -58,10 +58,12 @@ public class PartsTests : TestScene
 	}
 
 	[Fact]
-	public void TheFollowCameraFacesItsTarget()
+	public void TheArchwaySpinsInGameTimeAndTheFollowCameraFacesIt()
 	{
 		Transform follow = GameObject.Find("FollowCamera").transform, archway = GameObject.Find("Archway").transform;
-		Engine.Run(1);
+		Engine.Run(13);
+		// Started on the first frame, so 13 s at 30 degrees a second, wrapped at 360.
+		Assert.Equal(30f, archway.localEulerAngles.y, 1);
 		Assert.Equal(0, Vector3.Angle(follow.forward, archway.position - follow.position), 1);
 	}
 }

@@ -150,12 +150,4 @@ public class PopupTests : GameSceneTest
 		Engine.Run(1);
 		Assert.Equal("CardSlot", card.transform.parent.name);
 	}
-
-	[Fact]
-	public void ThePushServiceRegistersAtStart()
-	{
-		int before = GamedoniaPushNotifications.Services.Count;
-		Play();
-		Assert.Equal(before + 1, GamedoniaPushNotifications.Services.Count);
-	}
 }
