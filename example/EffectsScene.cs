@@ -1,8 +1,8 @@
 // The effects demo scene as the Unity editor held it: the ground and the scene settings, the
-// player's MageRobot with its casting responders, Constructor NPCs roaming on waypoint loops with
-// their target responders and implants, the selection manager, the camera, and the demo interface
-// whose button bars launch the spells that EffectsSpells builds. Art is blank placeholders; all
-// behaviour is the package's own scripts.
+// player's MageRobot with its casting and target responders, Constructor NPCs and an NPC of the
+// TEMPLATE rig roaming on waypoint loops with their responders and implants, the selection manager,
+// the camera, and the demo interface whose button bars launch the spells that EffectsSpells builds.
+// Art is blank placeholders; all behaviour is the package's own scripts.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -33,6 +33,9 @@ public static class EffectsScene
 		terrain.layer = Ground;
 		terrain.AddComponent<Terrain>();
 		terrain.AddComponent<TerrainCollider>();
+		TerrainEjectaImplant ejecta = terrain.AddComponent<TerrainEjectaImplant>();
+		ejecta.ejectaNamePrefix = "Terrain";
+		ejecta.ejectaDustEffect = EffectsSpells.TerrainDust();
 
 		GameObject player = MageRobot();
 		Add<SceneManager>("Scene Manager").playerAvatar = player;
@@ -47,14 +50,23 @@ public static class EffectsScene
 		tracker.distance = 8;
 		tracker.height = 4;
 
-		// Each NPC walks the loop it starts on, in and out of the Ring of Fire's reach.
-		GameObject corpse = Prefab("Constructor Ragdoll", go => Chain(go.transform, "Bip001/Bip001 Pelvis", new Vector3(0, 1, 0)));
+		// Each NPC walks the loop it starts on, in and out of the Ring of Fire's reach. A dead one's
+		// ragdoll lies for three seconds, then fades away before it goes; Constructor A's burns are
+		// harmless.
+		GameObject corpse = Prefab("Constructor Ragdoll", go =>
+		{
+			Chain(go.transform, "Bip001/Bip001 Pelvis", new Vector3(0, 1, 0));
+			go.AddComponent<EffectResponderImplantALRITRA>();
+			EffectsSpells.Swappable(Painted(Add<MeshRenderer>("Mesh", go.transform)).gameObject, "Dematerialize");
+		});
+		NamedEffectALRITRA dispose = EffectsSpells.Dematerialize("Dematerialize", true).GetComponent<Dematerialize>();
+		dispose.transform.Find("Swap And Fade").GetComponent<DurationTimingALRITRA>().delay = 3f;
 		Waypoints("Waypoints A", new Vector3(8, 0, 4), new Vector3(16, 0, 4), new Vector3(16, 0, 10), new Vector3(8, 0, 10));
 		Waypoints("Waypoints B", new Vector3(-6, 0, 8), new Vector3(-3, 0, 14), new Vector3(-9, 0, 14));
 		Waypoints("Waypoints C", new Vector3(2, 0, 9), new Vector3(6, 0, 12), new Vector3(0, 0, 14));
-		Constructor("Constructor A", new Vector3(8, 0, 4), corpse);
-		Constructor("Constructor B", new Vector3(-6, 0, 8), corpse);
-		Constructor("Constructor C", new Vector3(2, 0, 9), corpse);
+		Constructor("Constructor A", new Vector3(8, 0, 4), corpse, dispose, false);
+		Constructor("Constructor B", new Vector3(-6, 0, 8), corpse, dispose);
+		Constructor("Constructor C", new Vector3(2, 0, 9), corpse, dispose);
 
 		RolloverSelectionManagerALRITRA selection = Add<RolloverSelectionManagerALRITRA>("Rollover Selection Manager");
 		selection.rolloverLight = Add<Light>("Rollover Light", selection.transform);
@@ -70,6 +82,9 @@ public static class EffectsScene
 		Chain(player.transform, MageRobotResponderBase.HierarchyPath.LeftFootToe, new Vector3(0f, -0.1f, 0.15f));
 		Chain(player.transform, MageRobotResponderBase.HierarchyPath.RightFootToe, new Vector3(0f, -0.1f, 0.15f));
 		More(player, Responder<BBP_TargetResponder_MageRobot>("Basic Bootprints", EffectsSpells.BootprintFeet));
+		// The player as a target: its own Earthquake Romp, burns and the Basic Character's anchors.
+		More(player, Responder<EQR_TargetResponder_MageRobot>("Earthquake Romp SC"), Responder<UIF_TargetResponder_MageRobot>("Up In Flames"),
+			Responder<BCHAR_Responder_MageRobot>("Basic Character"));
 		foreach (string npc in new[] { "Constructor A", "Constructor B", "Constructor C" })
 		{
 			More(GameObject.Find(npc), Responder<BCHAR_Responder_Constructor>("Basic Character"), Responder<SELE_TargetResponder_Constructor>("Basic Selectron"));
@@ -84,12 +99,18 @@ public static class EffectsScene
 		demo.helpDescription = Asset<TextAsset>("help");
 		demo.helpDescription.text = "Keys 1 to 8 launch the bar's effects, PageUp and PageDown change bars, T the time scale, H hides this.";
 
-		// The bars, in page order, each action a Launcher of its builder in EffectsSpells.
+		// The bars, in page order, each action a Launcher of its builder in EffectsSpells. Constructor
+		// B casts the Spells bar's spells too.
+		GameObject romp = EffectsSpells.EarthquakeRomp(), broil = EffectsSpells.FlameBroil(), ring = EffectsSpells.RingOfFire();
+		GameObject b = GameObject.Find("Constructor B");
 		Bar(demo, "1 Spells", "Spells",
-			Launcher("Earthquake Romp", EffectsSpells.EarthquakeRomp(), Targeting.Use_Selected_Target),
-			Launcher("Flame Broil", EffectsSpells.FlameBroil(), Targeting.Use_Selected_Target),
-			Launcher("Ring Of Fire", EffectsSpells.RingOfFire(), Targeting.Target_Nothing),
-			Launcher("Mage Casting Aura", EffectsSpells.MageCastingAura(), Targeting.Target_Nothing));
+			Launcher("Earthquake Romp", romp, Targeting.Use_Selected_Target),
+			Launcher("Flame Broil", broil, Targeting.Use_Selected_Target),
+			Launcher("Ring Of Fire", ring, Targeting.Target_Nothing),
+			Launcher("Mage Casting Aura", EffectsSpells.MageCastingAura(), Targeting.Target_Nothing),
+			Launcher("Earthquake Romp (Constructor B)", romp, Targeting.Use_Selected_Target, true, b),
+			Launcher("Flame Broil (Constructor B)", broil, Targeting.Use_Selected_Target, true, b),
+			Launcher("Ring Of Fire (Constructor B)", ring, Targeting.Target_Nothing, true, b));
 		Bar(demo, "2 Burning", "Burning",
 			Launcher("Up In Flames", EffectsSpells.UpInFlames().gameObject, Targeting.Use_Selected_Target, false));
 
@@ -146,6 +167,66 @@ public static class EffectsScene
 			Launcher("Dematerialize", EffectsSpells.Dematerialize(), Targeting.Use_Selected_Target, false),
 			Launcher("Basic Bootprints", EffectsSpells.BasicBootprints(), Targeting.Target_Self),
 			Launcher("Basic Object Spawn", EffectsSpells.BasicObjectSpawn(), Targeting.Use_Free_Target));
+
+		Caster(b, cam.transform);
+		// The player's spells on itself, and the TEMPLATE rig's NPC casting at the selected NPC.
+		GameObject template = TemplateNpc();
+		Bar(demo, "5 Characters", "Characters",
+			Launcher("Earthquake Romp (Self)", romp, Targeting.Target_Self),
+			Launcher("Up In Flames (Self)", EffectsSpells.UpInFlames().gameObject, Targeting.Target_Self, false),
+			Launcher("Burning Fallout (Self)", EffectsSpells.BurningFallout(), Targeting.Target_Self, false),
+			Launcher("Earthquake Romp (Template NPC)", romp, Targeting.Use_Selected_Target, true, template),
+			Launcher("Flame Broil (Template NPC)", broil, Targeting.Use_Selected_Target, true, template),
+			Launcher("Ring Of Fire (Template NPC)", ring, Targeting.Target_Nothing, true, template));
+	}
+
+	// Constructor B's casting responders for the Spells bar, and its third-person camera, from which
+	// its Sparks of the Tempest starts a cinema camera.
+	static void Caster(GameObject npc, Transform cam)
+	{
+		More(npc, Responder<EQR_CastingResponder_Constructor>("Earthquake Romp", r => r.dramaticPause = 0.5f),
+			Responder<FB_CastingResponder_Constructor>("Flame Broil", r => r.dramaticPause = 0.5f),
+			Responder<ROF_CastingResponder_Constructor>("Ring Of Fire", r =>
+			{
+				r.dramaticPause = 0.5f;
+				r.armUpDuration = 1f;
+				r.castingPrefab = EffectsSpells.RingOfFireHandFlame();
+			}));
+		npc.AddComponent<ThirdPersonCamera_CS_ALRITRA>().cameraTransform = cam;
+		SOTT_CastingResponder_Constructor.SOTT_CinemaCamera cinema = npc.GetComponent<EffectResponderImplantALRITRA>().effectResponders
+			.OfType<SOTT_CastingResponder_Constructor>().Single().cinematicCamera;
+		cinema.enable = true;
+		cinema.heightOffset = 2f;
+		cinema.distanceOffset = 4f;
+		cinema.dampeningCurve = AnimationCurve.EaseInOut(0f, 2f, 90f, 8f);
+	}
+
+	// An NPC of the TEMPLATE rig, on a loop beside the player: the Bip001 bones that its Basic
+	// Character names and the Bip01 spine of its Up In Flames, which burns it to death. It is
+	// selected, burned and knocked about, and casts the Spells bar's spells.
+	static GameObject TemplateNpc()
+	{
+		Waypoints("Waypoints D", new Vector3(2, 0, 1), new Vector3(2, 0, -1.5f), new Vector3(0, 0, -2));
+		GameObject npc = Npc("Template NPC", new Vector3(2, 0, 1), AnimClip("ArmsWideSummoning", 1.5f));
+		Chain(npc.transform, UIF_TargetResponder_TEMPLATE.HierarchyPath.Spine, new Vector3(0, 1f, 0));
+		Chain(npc.transform, "Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1/Bip001 Neck/Bip001 L Clavicle/Bip001 L UpperArm/Bip001 L Forearm/Bip001 L Hand", new Vector3(-0.35f, 0.2f, 0.2f));
+		Chain(npc.transform, "Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1/Bip001 Neck/Bip001 R Clavicle/Bip001 R UpperArm/Bip001 R Forearm/Bip001 R Hand", new Vector3(0.35f, 0.2f, 0.2f));
+		npc.GetComponent<EffectResponderImplantALRITRA>().effectResponders = new EffectResponderALRITRA[]
+		{
+			Responder<SELE_TargetResponder_Generic>("Basic Selectron"),
+			Responder<BCHAR_Responder_TEMPLATE>("Basic Character"),
+			Responder<UIF_TargetResponder_TEMPLATE>("Up In Flames"),
+			Responder<UIF_TargetResponder_Generic>("Flame Broil Impact", r => r.transformPath = UIF_TargetResponder_TEMPLATE.HierarchyPath.Spine),
+			Responder<EQR_CastingResponder_TEMPLATE>("Earthquake Romp", r => r.dramaticPause = 0.5f),
+			Responder<FB_CastingResponder_TEMPLATE>("Flame Broil", r =>
+			{
+				r.dramaticPause = 0.5f;
+				r.igniteTime = 1f;
+				r.releaseTime = 1.5f;
+			}),
+			Responder<ROF_CastingResponder_TEMPLATE>("Ring Of Fire", r => r.dramaticPause = 0.5f),
+		};
+		return npc;
 	}
 
 	// The player: a MageRobot (Mecanim) with the casting responders of the Spells bar.
@@ -172,9 +253,25 @@ public static class EffectsScene
 		return robot;
 	}
 
-	// A Constructor NPC (legacy Animation, footstep events on its walk) roaming the nearest free
-	// waypoint loop: selectable, knocked back by forces, and a ragdoll when fire kills it.
-	static void Constructor(string name, Vector3 at, GameObject corpse)
+	// A Constructor NPC: its target responders, and a ragdoll when fire kills it, which the dispose
+	// effect takes away. When its burns aren't lethal, they only stop it for a while.
+	static void Constructor(string name, Vector3 at, GameObject corpse, NamedEffectALRITRA dispose, bool lethal = true)
+	{
+		GameObject npc = Npc(name, at, AnimClip("idle", 2f), AnimClip("idle_summoning", 1f));
+		npc.GetComponent<EffectResponderImplantALRITRA>().effectResponders = new EffectResponderALRITRA[]
+		{
+			Responder<EQR_TargetResponder_Constructor>("Earthquake Romp SC"),
+			Responder<UIF_TargetResponder_Generic>("Flame Broil Impact"),
+			Responder<UIF_TargetResponder_Constructor>("Up In Flames", r => r.isLethal = lethal),
+		};
+		RagdollImplantALRITRA ragdoll = npc.AddComponent<RagdollImplantALRITRA>();
+		ragdoll.corpseDummy = corpse.transform;
+		ragdoll.corpseDisposeFX = dispose;
+	}
+
+	// An NPC of the Bip001 rig (legacy Animation with the given clips, footstep events on its walk)
+	// roaming the nearest free waypoint loop: selectable, and knocked back by forces.
+	static GameObject Npc(string name, Vector3 at, params AnimationClip[] clips)
 	{
 		GameObject npc = Obj(name, null, at.x, at.y, at.z);
 		npc.tag = "NPC";
@@ -182,7 +279,7 @@ public static class EffectsScene
 		Animation anim = npc.AddComponent<Animation>();
 		AnimationClip walk = AnimClip("walk_AE", 1f), jump = AnimClip("jump_pose", 0.5f);
 		EffectResponderImplantALRITRA.AddFootstepEvents(walk, 15, 45);
-		foreach (AnimationClip clip in new[] { walk, jump, AnimClip("idle", 2f), AnimClip("idle_summoning", 1f) })
+		foreach (AnimationClip clip in clips.Concat(new[] { walk, jump }))
 			anim.AddClip(clip, clip.name);
 		anim["walk_AE"].wrapMode = WrapMode.Loop;
 		CharacterController controller = npc.AddComponent<CharacterController>();
@@ -204,16 +301,10 @@ public static class EffectsScene
 
 		EffectResponderImplantALRITRA implant = npc.AddComponent<EffectResponderImplantALRITRA>();
 		implant.characterCollider = controller;
-		implant.effectResponders = new EffectResponderALRITRA[]
-		{
-			Responder<EQR_TargetResponder_Constructor>("Earthquake Romp SC"),
-			Responder<UIF_TargetResponder_Generic>("Flame Broil Impact"),
-			Responder<UIF_TargetResponder_Constructor>("Up In Flames"),
-		};
 		body.AddComponent<EffectResponderImplantProxyALRITRA>().effectResponderImplant = implant;
 		npc.AddComponent<SelectableObjectImplantALRITRA>();
 		npc.AddComponent<ForceableConstructorImplant>().physicalCollider = capsule;
-		npc.AddComponent<RagdollImplantALRITRA>().corpseDummy = corpse.transform;
+		return npc;
 	}
 
 	static void Waypoints(string name, params Vector3[] at)
@@ -244,13 +335,15 @@ public static class EffectsScene
 		implant.effectResponders = all;
 	}
 
-	static DemoEffectLauncherALRITRA Launcher(string title, GameObject prefab, Targeting targeting, bool sourceResponderRequired = true)
+	// The source is the demo's player when none is given.
+	static DemoEffectLauncherALRITRA Launcher(string title, GameObject prefab, Targeting targeting, bool sourceResponderRequired = true, GameObject source = null)
 	{
 		DemoEffectLauncherALRITRA launcher = Add<DemoEffectLauncherALRITRA>(title);
 		launcher.effectInfo.title = title;
 		launcher.launchThisEffect = prefab.GetComponent<NamedEffectALRITRA>();
 		launcher.targeting = targeting;
 		launcher.sourceResponderRequired = sourceResponderRequired;
+		launcher.effectSource = source;
 		return launcher;
 	}
 

@@ -71,6 +71,8 @@ public static partial class EffectsSpells
 		{
 			FlameBroil spell = go.AddComponent<FlameBroil>();
 			spell.effectName = "Flame Broil";
+			// How long a Constructor or TEMPLATE caster holds still for the cast.
+			spell.castingDuration = 2f;
 			spell.childEffects.conjuringPrefab = Prefab("FB Conjuring FX", c =>
 			{
 				c.AddComponent<FB_Conjuring>();
@@ -160,6 +162,16 @@ public static partial class EffectsSpells
 			spell.childEffects.burnEffectPrefab = UpInFlames();
 			spell.childEffects.hideChildEffects = true;
 		});
+	}
+
+	// The Constructor's casting flame for Ring of Fire, which follows its right hand.
+	public static EffectGroupALRITRA RingOfFireHandFlame()
+	{
+		return Prefab("ROF Casting FX (Constructor)", go =>
+		{
+			go.AddComponent<ROF_CastingFX_Constructor>();
+			Leaf<ROF_HandFlame_Constructor>(go.transform, "Hand Flame", 1.5f, typeof(ParticleSystem)).GetComponent<ParticleSystem>().startLifetime = 0.5f;
+		}).GetComponent<ROF_CastingFX_Constructor>();
 	}
 
 	// Flames on the target, following its "Anchor", until their time is up.

@@ -118,7 +118,7 @@ public static partial class EffectsSpells
 		});
 	}
 
-	// An impact that throws up burning debris, each piece trailing smoke.
+	// An impact that throws up burning debris, each piece trailing smoke and raising dust where it lands.
 	public static LightningImpact BallisticDebrisBarrage()
 	{
 		return Impact("Ballistic Debris Barrage", g =>
@@ -128,6 +128,9 @@ public static partial class EffectsSpells
 			{
 				u.AddComponent<SSB_BallisticDebrisUnit>();
 				u.AddComponent<Rigidbody>();
+				// Ejecta where it lands.
+				u.AddComponent<SphereCollider>();
+				u.AddComponent<MeteoriteImplantALRITRA>();
 				Painted(u.AddComponent<MeshRenderer>());
 				SSB_DebrisTrail trail = Leaf<SSB_DebrisTrail>(u.transform, "Trail", 2f, typeof(ParticleSystem));
 				trail.selfDestructFailsafe = true;

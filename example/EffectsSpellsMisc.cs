@@ -1,6 +1,7 @@
 // The effects demo's other spell prefabs and the selection markers, as the Unity editor held them:
-// Burning Fallout, a Fiery Orb of its own, Dematerialize, Basic Bootprints, Basic Object Spawn, and
-// the selectrons that mark the selected target and the free-targeting point. Blank placeholder art.
+// Burning Fallout, a Fiery Orb of its own, Dematerialize, Basic Bootprints, Basic Object Spawn, the
+// dust that the ground throws up, and the selectrons that mark the selected target and the
+// free-targeting point. Blank placeholder art.
 using System;
 using UnityEngine;
 using static Kit;
@@ -86,6 +87,16 @@ public static partial class EffectsSpells
 		}).GetComponent<BBP_StepFX>();
 		feet.leftFootProperties.footstepFX = feet.rightFootProperties.footstepFX = step;
 		feet.leftFootProperties.footAnglesOffset = feet.rightFootProperties.footAnglesOffset = new Vector3(0f, 90f, 0f);
+	}
+
+	// The dust that the ground throws up where something lands hard on it.
+	public static EffectGroupALRITRA TerrainDust()
+	{
+		return Prefab("Terrain Dust", go =>
+		{
+			go.AddComponent<EffectGroupALRITRA>();
+			Leaf<ParticleSystemALRITRA>(go.transform, "Dust", 1f, typeof(ParticleSystem)).GetComponent<ParticleSystem>().startLifetime = 1f;
+		}).GetComponent<EffectGroupALRITRA>();
 	}
 
 	// A crate that fades in where it is spawned, rises, and fades out at the end of its lifetime.

@@ -98,6 +98,12 @@ static class Program
 				GUI.Click(arg);
 				Engine.Step(Engine.FrameTime);
 				break;
+			case "hover":
+				if (!GUI.Hover(arg)) throw new Exception("No GUI control \"" + arg + "\"");
+				// The control sees the pointer in the next pass, and what it shows comes in the one after.
+				Engine.Step(Engine.FrameTime);
+				Engine.Step(Engine.FrameTime);
+				break;
 			case "find":
 				foreach (GameObject go in Objects(null))
 					if (Path(go).Contains(arg)) Console.WriteLine(Path(go));

@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine's immediate-mode GUI (OnGUI): GUI, GUILayout, styles, skins and
 // events. Nothing is drawn: each frame runs a Layout then a Repaint pass over the scripts' OnGUI,
 // lays the controls out plainly (areas, rows, columns, fixed and flexible space), records the
-// labels and buttons that the Repaint pass drew, and a click that the host queues on a button's
-// text makes that button return true in one pass (a MouseUp event) of the next frame.
+// labels and buttons that the Repaint pass drew (and where), a click that the host queues on a
+// button's text makes that button return true in one pass (a MouseUp event) of the next frame, and
+// the host can put the mouse pointer over a drawn control.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -159,6 +160,7 @@ namespace UnityEngine
 	{
 		internal static readonly List<string> clicks = new List<string>();
 		static List<string> drawing = new List<string>();
+		static List<Rect> placing = new List<Rect>(), places = new List<Rect>();
 		static string click;
 
 		public static GUISkin skin { get; } = new GUISkin();
@@ -174,6 +176,16 @@ namespace UnityEngine
 		/// button returns true, once.</summary>
 		public static void Click(string buttonText) { clicks.Add(buttonText); }
 
+		/// <summary>Host: puts the mouse pointer on the middle of the control that the last frame's OnGUI pass drew with
+		/// that text (as Drawn names it); false when it drew none.</summary>
+		public static bool Hover(string text)
+		{
+			int i = Drawn.ToList().FindIndex(line => line.Substring(line.IndexOf(": ") + 2) == text);
+			if (i < 0) return false;
+			Input.mousePosition = new Vector3(places[i].center.x, Screen.height - places[i].center.y, 0);
+			return true;
+		}
+
 		internal static List<string> TakeClicks()
 		{
 			List<string> taken = clicks.ToList();
@@ -188,13 +200,18 @@ namespace UnityEngine
 			Event.current = new Event { type = type, mousePosition = new Vector2(mouse.x, Screen.height - mouse.y) };
 			click = pendingClick;
 			drawing = new List<string>();
+			placing = new List<Rect>();
 			GUILayout.BeginPass();
 		}
 
 		// Whether the pass's click was taken.
 		internal static bool EndPass()
 		{
-			if (Event.current.type == EventType.Repaint) Drawn = drawing.AsReadOnly();
+			if (Event.current.type == EventType.Repaint)
+			{
+				Drawn = drawing.AsReadOnly();
+				places = placing;
+			}
 			GUILayout.EndPass();
 			return click == null;
 		}
@@ -208,7 +225,9 @@ namespace UnityEngine
 
 		internal static void Record(string kind, string text)
 		{
-			if (Event.current.type == EventType.Repaint) drawing.Add(kind + ": " + text);
+			if (Event.current.type != EventType.Repaint) return;
+			drawing.Add(kind + ": " + text);
+			placing.Add(GUILayout.lastRect);
 		}
 
 		internal static bool Pressed(string text)
@@ -230,6 +249,9 @@ namespace UnityEngine
 			public RectOffset padding;
 			public int index, flexCount;
 			public float cursor, flexUnit, along, across;
+			// A group laid out in another: the size it took there, and its options.
+			public Vector2 placed;
+			public GUILayoutOption[] options;
 		}
 
 		// What a group held at the last Layout pass: fixed size along its axis, size across, flexible spaces.
@@ -307,18 +329,21 @@ namespace UnityEngine
 			groups.Push(g);
 		}
 
+		// Its content and padding, as its options size it.
+		static Vector2 Outer(Measure m, bool horizontal, RectOffset p, GUILayoutOption[] options)
+		{
+			Vector2 size = horizontal ? new Vector2(m.along, m.across) : new Vector2(m.across, m.along);
+			return Sized(size + new Vector2(p.left + p.right, p.top + p.bottom), options);
+		}
+
 		static void BeginGroup(bool horizontal, GUIStyle style, GUILayoutOption[] options)
 		{
-			// Sized as it was at the last Layout pass: its content and padding.
-			Vector2 size = Vector2.zero;
-			if (counter < known.Count)
-			{
-				Measure m = known[counter];
-				RectOffset p = style != null ? style.padding : new RectOffset(0, 0, 0, 0);
-				size = horizontal ? new Vector2(m.along, m.across) : new Vector2(m.across, m.along);
-				size += new Vector2(p.left + p.right, p.top + p.bottom);
-			}
-			Push(Place(Sized(size, options), true), horizontal, style);
+			// Sized as it was at the last Layout pass.
+			RectOffset p = style != null ? style.padding : new RectOffset(0, 0, 0, 0);
+			Vector2 size = Outer(counter < known.Count ? known[counter] : new Measure(), horizontal, p, options);
+			Push(Place(size, true), horizontal, style);
+			groups.Peek().placed = size;
+			groups.Peek().options = options;
 		}
 
 		static void EndGroup()
@@ -327,6 +352,15 @@ namespace UnityEngine
 			Group g = groups.Pop();
 			while (measuring.Count <= g.index) measuring.Add(new Measure());
 			measuring[g.index] = new Measure { along = g.along, across = g.across, flexCount = g.flexCount };
+			if (g.options == null) return;
+			// Where its content has grown or shrunk since, what follows it in its parent moves with it,
+			// so that a pass lays out its groups at the sizes they take.
+			Vector2 size = Outer(measuring[g.index], g.horizontal, g.padding, g.options);
+			Group parent = groups.Peek();
+			float grow = parent.horizontal ? size.x - g.placed.x : size.y - g.placed.y;
+			parent.cursor += grow;
+			parent.along += grow;
+			parent.across = Math.Max(parent.across, parent.horizontal ? size.y : size.x);
 		}
 
 		static void Control(GUIContent content, GUIStyle style, GUILayoutOption[] options)

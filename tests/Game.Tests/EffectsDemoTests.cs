@@ -128,6 +128,96 @@ public class EffectsDemoTests : TestScene
 	}
 
 	[Fact]
+	public void ConstructorBCastsTheSpellsBarsSpellsWithItsCastingEffects()
+	{
+		StartDemo();
+		Click("Constructor C");
+		GameObject b = GameObject.Find("Constructor B");
+		Transform hand = b.transform.Find("Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1/Bip001 Neck/Bip001 R Clavicle/Bip001 R UpperArm/Bip001 R Forearm/Bip001 R Hand");
+		// Earthquake Romp: held in its summoning idle for the pause, then it stomps where it stands.
+		Key(KeyCode.Alpha5);
+		Engine.Run(0.3f);
+		Assert.True(b.GetComponent<Animation>().IsPlaying("idle_summoning"));
+		Assert.True(b.GetComponent<DemoRoamingNPCMotorALRITRA>().IsSuspended());
+		Engine.Run(0.3f);
+		Assert.True(Vector3.Distance(b.transform.position, GameObject.Find("EQR Stomp FX (caster)").transform.position) < 0.5f);
+		Assert.Equal(1, Implant("Constructor C").GetActiveEffectCountByName("Earthquake Romp SC"));
+		// Flame Broil: the conjuring at its feet, the fireball in its lifted hand, then at the target.
+		Key(KeyCode.Alpha6);
+		Engine.Run(0.7f);
+		Assert.True(Vector3.Distance(b.transform.position, GameObject.Find("FB Conjuring FX").transform.position) < 0.5f);
+		Engine.Run(1.4f);
+		Assert.Equal(hand.position, GameObject.Find("Fiery Orb(Clone)").transform.position);
+		Engine.Run(1.5f);
+		Assert.Equal(1, Implant("Constructor C").GetActiveEffectCountByName("Flame Broil Impact"));
+		// Ring of Fire: a flame in its raised hand, then the ring around it.
+		Key(KeyCode.Alpha7);
+		Engine.Run(0.8f);
+		Assert.Equal(hand.position, GameObject.Find("ROF Casting (Constructor)/Hand Flame").transform.position);
+		Engine.Run(1.5f);
+		Assert.True(Vector3.Distance(b.transform.position, GameObject.Find("ROF FireRing FX").transform.position) < 1f);
+		Engine.Run(12f);
+		Assert.Null(GameObject.Find("ROF Casting (Constructor)"));
+		Assert.Null(GameObject.Find("Ring Of Fire(Clone)"));
+		Assert.False(b.GetComponent<DemoRoamingNPCMotorALRITRA>().IsSuspended());
+	}
+
+	[Fact]
+	public void TheTemplateNpcIsKnockedAboutCastsAndBurnsToDeath()
+	{
+		StartDemo();
+		// Before the first bar, the last: Characters.
+		Key(KeyCode.PageUp);
+		GameObject npc = GameObject.Find("Template NPC");
+		// The player's stomp on itself throws the NPC off its feet, and it walks on where it lands.
+		Key(KeyCode.Alpha1);
+		Engine.Run(0.7f);
+		Assert.True(npc.GetComponent<DemoRoamingNPCMotorALRITRA>().IsSuspended());
+		Assert.True(npc.transform.position.y > 0.05f);
+		Engine.Run(1f);
+		Assert.False(npc.GetComponent<DemoRoamingNPCMotorALRITRA>().IsSuspended());
+		Assert.True(npc.GetComponent<Rigidbody>().isKinematic);
+		// It casts Flame Broil at the selected NPC, the fireball at its feet until released.
+		Click("Constructor C");
+		Key(KeyCode.Alpha5);
+		Engine.Run(1.6f);
+		Assert.True(Implant("Template NPC").InWarmupPhase());
+		Assert.Equal(npc.transform.position, GameObject.Find("Fiery Orb(Clone)").transform.position);
+		Engine.Run(2.2f);
+		Assert.False(Implant("Template NPC").InWarmupPhase());
+		Assert.Equal(1, Implant("Constructor C").GetActiveEffectCountByName("Flame Broil Impact"));
+		// Selected and set on fire, it dies.
+		Click("Template NPC");
+		Engine.Run(0.2f);
+		Assert.Equal(1, Implant("Template NPC").GetActiveEffectCountByName("Basic Selectron"));
+		Key(KeyCode.PageDown);
+		Key(KeyCode.PageDown);
+		Key(KeyCode.Alpha1);
+		Engine.Run(1.5f);
+		Assert.True(Drawn("label: Template NPC, killed by fire"));
+		Engine.Run(2f);
+		Assert.Null(GameObject.Find("Template NPC"));
+	}
+
+	[Fact]
+	public void AHarmlessBurnStopsConstructorAForAWhileAndLeavesItAlive()
+	{
+		StartDemo();
+		Key(KeyCode.PageDown);
+		GameObject a = Click("Constructor A");
+		Key(KeyCode.Alpha1);
+		Engine.Run(1.5f);
+		Assert.True(a.GetComponent<DemoRoamingNPCMotorALRITRA>().IsSuspended());
+		Assert.True(a.GetComponent<Animation>().IsPlaying("idle"));
+		Engine.Run(2f);
+		Assert.False(a.GetComponent<DemoRoamingNPCMotorALRITRA>().IsSuspended());
+		Engine.Run(6f);
+		Assert.Null(GameObject.Find("Up In Flames(Clone)"));
+		Assert.NotNull(GameObject.Find("Constructor A"));
+		Assert.Null(GameObject.Find("Constructor Ragdoll(Clone)"));
+	}
+
+	[Fact]
 	public void RingOfFireSwirlsOutAndBurnsTheNpcsItCatches()
 	{
 		StartDemo();
@@ -181,6 +271,27 @@ public class EffectsDemoTests : TestScene
 		Assert.True(Drawn("label: Effect Warmup Interrupted: [Ring Of Fire]"));
 	}
 
+	// The pointer resting on a control of the bar opens the info box: the button's effect, the bar,
+	// the help.
+	[Fact]
+	public void HoveringTheBarShowsTheInfoOfWhatThePointerRestsOn()
+	{
+		StartDemo();
+		Hover("1");
+		Assert.True(Drawn("textarea: Earthquake Romp\n\nButton 1"));
+		Hover("Spells:");
+		Assert.True(Drawn("textarea: Spells\n\n[Current Bar Description Goes Here]"));
+		Hover("A little help.");
+		Assert.True(Drawn("textarea: HELP\n\n" + GameObject.Find("Demo Interface").GetComponent<DemoInterfaceManagerALRITRA>().helpDescription.text));
+	}
+
+	static void Hover(string control)
+	{
+		Assert.True(GUI.Hover(control));
+		Engine.Step(0.02f);
+		Engine.Step(0.02f);
+	}
+
 	[Fact]
 	public void PageKeysTurnTheBarsAndNumberKeysLaunchTheShownBar()
 	{
@@ -200,7 +311,7 @@ public class EffectsDemoTests : TestScene
 		// Before the first bar comes the last.
 		Key(KeyCode.PageUp);
 		Engine.Step(0.02f);
-		Assert.True(Drawn("button: Misc:"));
+		Assert.True(Drawn("button: Characters:"));
 	}
 
 	[Fact]

@@ -78,6 +78,8 @@ public class EffectsLightningTests : TestScene
 		Assert.True(caster.GetComponent<DemoRoamingNPCMotorALRITRA>().IsSuspended());
 		Assert.True(caster.GetComponent<EffectResponderImplantALRITRA>().GetEffectData("RightArmLifted", out object lifted) && (bool)lifted);
 		Assert.True(Within(5f, () => Responses("MageRobot", "Sparks Of The Tempest Impact") == 1));
+		// Its cinema camera, taken from its third-person camera, follows the missile.
+		Assert.NotNull(GameObject.Find("Main Camera(Clone)"));
 		Engine.Run(3f);
 		Assert.Null(GameObject.Find("Sparks Of The Tempest(Clone)"));
 		Assert.Equal(0, Responses("MageRobot", "Sparks Of The Tempest Impact"));
@@ -140,7 +142,9 @@ public class EffectsLightningTests : TestScene
 		Transform[] debris = UnityEngine.Object.FindObjectsOfType<SSB_BallisticDebrisUnit>().Select(u => u.transform).ToArray();
 		Assert.InRange(debris.Length, 5, 8);
 		Assert.All(debris, unit => Assert.True(unit.position.y > 1f && unit.Find("Trail") != null));
-		Engine.Run(4f);
+		// Landing, it throws up dust from the ground.
+		Assert.True(Within(2f, () => GameObject.Find("Terrain (ejecta)/Dust") != null));
+		Engine.Run(3f);
 		Assert.Null(GameObject.Find("Ballistic Debris Barrage(Clone)"));
 	}
 

@@ -91,12 +91,16 @@ public class EffectsMiscTests : TestScene
 		// Up In Flames, from the Burning bar, kills: the flames follow the ragdoll until they end.
 		while (!GUI.Drawn.Contains("button: Burning:")) Key(KeyCode.PageUp);
 		Key(KeyCode.Alpha1);
-		Engine.Run(3f);
+		Engine.Run(3.5f);
 		Assert.Null(GameObject.Find("Constructor B"));
 		Transform corpse = GameObject.Find("Constructor Ragdoll(Clone)").transform;
 		Assert.Equal(corpse.Find("Bip001/Bip001 Pelvis").position, GameObject.Find("Up In Flames(Clone)").transform.position);
+		// The corpse fades away with its dispose effect before it goes.
+		Assert.Same(corpse.gameObject, GameObject.Find("Dematerialize(Clone)").GetComponent<Dematerialize>().effectTarget);
 		Engine.Run(6f);
 		Assert.Null(GameObject.Find("Up In Flames(Clone)"));
+		Assert.Null(GameObject.Find("Constructor Ragdoll(Clone)"));
+		Assert.Null(GameObject.Find("Dematerialize(Clone)"));
 	}
 
 	[Fact]
@@ -187,5 +191,26 @@ public class EffectsMiscTests : TestScene
 		Engine.Run(4.5f);
 		Assert.Null(GameObject.Find("Basic Bootprints(Clone)/LF Footstep FX"));
 		Assert.NotNull(GameObject.Find("Basic Bootprints(Clone)"));
+	}
+
+	[Fact]
+	public void EarthquakeRompOnThePlayerPausesItsBootprintsUntilItEnds()
+	{
+		StartMisc();
+		Key(KeyCode.Alpha5);
+		Key(KeyCode.PageDown);
+		Key(KeyCode.Alpha1);
+		Engine.Run(1f);
+		// Its own step quake goes off at the footfall, the bootprint doesn't.
+		GameObject robot = GameObject.Find("MageRobot");
+		robot.SendMessage("OnWalkFootstepEvent", "LF");
+		Engine.Step(0.02f);
+		Assert.NotNull(GameObject.Find("EQR Step FX (LF)"));
+		Assert.Null(GameObject.Find("Basic Bootprints(Clone)/LF Footstep FX"));
+		Engine.Run(12f);
+		Assert.Null(GameObject.Find("Earthquake Romp(Clone)"));
+		robot.SendMessage("OnWalkFootstepEvent", "LF");
+		Engine.Step(0.02f);
+		Assert.NotNull(GameObject.Find("Basic Bootprints(Clone)/LF Footstep FX"));
 	}
 }
