@@ -113,6 +113,12 @@ static class Program
 				GUI.Click(arg);
 				Engine.Step(Engine.FrameTime);
 				break;
+			case "hover":
+				if (!GUI.Hover(arg)) throw new Exception("No GUI control \"" + arg + "\"");
+				// The control sees the pointer in the next pass, and what it shows comes in the one after.
+				Engine.Step(Engine.FrameTime);
+				Engine.Step(Engine.FrameTime);
+				break;
 			case "find":
 				foreach (GameObject go in Objects(null))
 					if (Path(go).Contains(arg)) Console.WriteLine(Path(go));
@@ -127,7 +133,7 @@ static class Program
 				Application.Quit();
 				break;
 			default:
-				Console.WriteLine("Commands: wait S, tap [N], press PATH, click PATH, key NAME, hold NAME [V], release NAME, name TEXT, show [PATH], pose PATH, gui, guiclick TEXT, find [TEXT], prefs, ad on|off, quit");
+				Console.WriteLine("Commands: wait S, tap [N], press PATH, click PATH, key NAME, hold NAME [V], release NAME, name TEXT, show [PATH], pose PATH, gui, guiclick TEXT, hover TEXT, find [TEXT], prefs, ad on|off, quit");
 				break;
 		}
 	}
