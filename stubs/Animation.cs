@@ -291,6 +291,8 @@ namespace UnityEngine
 				if (s.name == name) Stop(s);
 		}
 
+		public bool IsPlaying(string name) { return All().Any(s => s.name == name && s.playing); }
+
 		internal void Step(float dt)
 		{
 			if (!started && playAutomatically && clip != null)

@@ -5,26 +5,13 @@ using Xunit;
 
 // The lightning spells of the effects demo's Lightning bar, launched as a player would: the NPC
 // clicked first, then the spell's number key.
-public class EffectsLightningTests : TestScene
+public class EffectsLightningTests : EffectsSceneTest
 {
 	// The demo on its Lightning bar, with the named NPC selected (none when null).
 	static void StartOnLightningBar(string target)
 	{
-		EffectsScene.Register();
-		Engine.LoadLevel(0);
-		Engine.Step(0.02f);
-		for (int i = 0; i < 9 && !GUI.Drawn.Contains("button: Lightning:"); i++) Key(KeyCode.PageDown);
-		if (target == null) return;
-		Engine.Click(GameObject.Find(target));
-		Engine.Step(0.02f);
-		Input.ReleaseMouse(0);
-		Engine.Step(0.02f);
-	}
-
-	static void Key(KeyCode key)
-	{
-		Input.PressKey(key);
-		Engine.Step(0.02f);
+		StartOn("Lightning");
+		if (target != null) Click(target);
 	}
 
 	// Runs frames until the condition holds, for at most the given seconds.
@@ -32,16 +19,6 @@ public class EffectsLightningTests : TestScene
 	{
 		for (float t = 0f; t < seconds && !condition(); t += 0.02f) Engine.Step(0.02f);
 		return condition();
-	}
-
-	static int Count(string name)
-	{
-		return UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == name);
-	}
-
-	static int Responses(string character, string effectName)
-	{
-		return GameObject.Find(character).GetComponent<EffectResponderImplantALRITRA>().GetActiveEffectCountByName(effectName);
 	}
 
 	[Fact]
@@ -57,12 +34,12 @@ public class EffectsLightningTests : TestScene
 		Engine.Run(0.5f);
 		Assert.Equal(GameObject.Find("Right_Wrist_Joint_01").transform.position, GameObject.Find("SOTT Missile(Clone)").transform.position);
 		Assert.NotNull(GameObject.Find("Main Camera(Clone)"));
-		Assert.True(Within(4f, () => Responses("Constructor A", "Sparks Of The Tempest Impact") == 1));
+		Assert.True(Within(4f, () => Implant("Constructor A").GetActiveEffectCountByName("Sparks Of The Tempest Impact") == 1));
 		Assert.NotNull(GameObject.Find("Lightning Impact(Clone)"));
 		Engine.Run(3f);
 		Assert.Null(GameObject.Find("Sparks Of The Tempest(Clone)"));
 		Assert.Null(GameObject.Find("SOTT Casting FX"));
-		Assert.Equal(0, Responses("Constructor A", "Sparks Of The Tempest Impact"));
+		Assert.Equal(0, Implant("Constructor A").GetActiveEffectCountByName("Sparks Of The Tempest Impact"));
 		Assert.Null(GameObject.Find("Sparks Of The Tempest Responder(Clone)"));
 		Engine.Run(4f);
 		Assert.Null(GameObject.Find("Main Camera(Clone)"));
@@ -77,12 +54,12 @@ public class EffectsLightningTests : TestScene
 		GameObject caster = GameObject.Find("Constructor B");
 		Assert.True(caster.GetComponent<DemoRoamingNPCMotorALRITRA>().IsSuspended());
 		Assert.True(caster.GetComponent<EffectResponderImplantALRITRA>().GetEffectData("RightArmLifted", out object lifted) && (bool)lifted);
-		Assert.True(Within(5f, () => Responses("MageRobot", "Sparks Of The Tempest Impact") == 1));
+		Assert.True(Within(5f, () => Implant("MageRobot").GetActiveEffectCountByName("Sparks Of The Tempest Impact") == 1));
 		// Its cinema camera, taken from its third-person camera, follows the missile.
 		Assert.NotNull(GameObject.Find("Main Camera(Clone)"));
 		Engine.Run(3f);
 		Assert.Null(GameObject.Find("Sparks Of The Tempest(Clone)"));
-		Assert.Equal(0, Responses("MageRobot", "Sparks Of The Tempest Impact"));
+		Assert.Equal(0, Implant("MageRobot").GetActiveEffectCountByName("Sparks Of The Tempest Impact"));
 		Assert.False(caster.GetComponent<DemoRoamingNPCMotorALRITRA>().IsSuspended());
 	}
 
@@ -95,7 +72,7 @@ public class EffectsLightningTests : TestScene
 		Transform strike = GameObject.Find("Lightning Strike(Clone)").transform;
 		Assert.True(Vector3.Distance(strike.position, GameObject.Find("Constructor C").transform.position) < 1f);
 		// The target's responder lets the strike go on: it grows and meets the ground.
-		Assert.Equal(1, Responses("Constructor C", "Lightning Strike"));
+		Assert.Equal(1, Implant("Constructor C").GetActiveEffectCountByName("Lightning Strike"));
 		Assert.True(strike.localScale.y > 0f);
 		Assert.NotNull(GameObject.Find("Lightning Impact/Scorched Earth"));
 		Assert.True(GUI.Drawn.Contains("label: Launched Lightning Strike targeting Constructor C"));
@@ -112,7 +89,7 @@ public class EffectsLightningTests : TestScene
 		Key(KeyCode.Alpha4);
 		Engine.Run(0.1f);
 		Assert.NotNull(GameObject.Find("Lightning Impact(Clone)/Tendrils"));
-		Assert.Equal(1, Responses("Constructor B", "Lightning Impact"));
+		Assert.Equal(1, Implant("Constructor B").GetActiveEffectCountByName("Lightning Impact"));
 		Engine.Run(5f);
 		Assert.Null(GameObject.Find("Lightning Impact(Clone)"));
 	}
@@ -124,7 +101,7 @@ public class EffectsLightningTests : TestScene
 		Key(KeyCode.Alpha5);
 		Engine.Run(2.5f);
 		Assert.InRange(Count("Lightning Strike(Clone)"), 4, 6);
-		Assert.Equal(Count("Lightning Strike(Clone)") + 1, Responses("Constructor C", "Lightning Strike"));
+		Assert.Equal(Count("Lightning Strike(Clone)") + 1, Implant("Constructor C").GetActiveEffectCountByName("Lightning Strike"));
 		Engine.Run(4f);
 		Assert.Equal(0, Count("Lightning Strike(Clone)"));
 		Assert.Null(GameObject.Find("Lightning Strike Barrage(Clone)"));

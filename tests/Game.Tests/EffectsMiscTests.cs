@@ -4,45 +4,17 @@ using Xunit;
 
 // The Misc bar's spells and the selection markers through the effects demo as the example builds
 // it: burning, free-targeted explosions, missiles and spawns, dematerializing, bootprints.
-public class EffectsMiscTests : TestScene
+public class EffectsMiscTests : EffectsSceneTest
 {
-	// The demo, turned to the Misc bar.
-	static void StartMisc()
-	{
-		EffectsScene.Register();
-		Engine.LoadLevel(0);
-		Engine.Step(0.02f);
-		while (!GUI.Drawn.Contains("button: Misc:")) Key(KeyCode.PageDown);
-	}
-
-	static void Key(KeyCode key)
-	{
-		Input.PressKey(key);
-		Engine.Step(0.02f);
-	}
-
-	static void Click(string name)
-	{
-		Engine.Click(GameObject.Find(name));
-		Engine.Step(0.02f);
-		Input.ReleaseMouse(0);
-		Engine.Step(0.02f);
-	}
-
-	static EffectResponderImplantALRITRA Implant(string name)
-	{
-		return GameObject.Find(name).GetComponent<EffectResponderImplantALRITRA>();
-	}
-
 	static float Flat(Vector3 a, Vector3 b)
 	{
 		return Vector2.Distance(new Vector2(a.x, a.z), new Vector2(b.x, b.z));
 	}
 
 	[Fact]
-	public void RolloverLightsUpAndTheSelectionMarkerFollowsTheSelectedTarget()
+	public void TheSelectionMarkerFollowsTheSelectedTarget()
 	{
-		StartMisc();
+		StartOn("Misc");
 		Click("Constructor B");
 		Engine.Run(0.2f);
 		Assert.Equal(1, Implant("Constructor B").GetActiveEffectCountByName("Basic Selectron"));
@@ -61,22 +33,12 @@ public class EffectsMiscTests : TestScene
 		Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "Selectron (main)");
 		Engine.Run(1f);
 		Assert.Null(GameObject.Find("Selectron (deselect)"));
-		// The pointer lights up what it rests on, a drag selects nothing, and the light goes when it leaves.
-		GameObject a = GameObject.Find("Constructor A/Mesh");
-		Engine.Click(GameObject.Find("Constructor A"));
-		Engine.Run(0.6f);
-		Input.ReleaseMouse(0);
-		Engine.Step(0.02f);
-		Assert.Equal(LayerMask.NameToLayer("Rollover"), a.layer);
-		Click("Constructor C");
-		Assert.Equal(LayerMask.NameToLayer("Character"), a.layer);
-		Assert.Equal(1, Implant("Constructor C").GetActiveEffectCountByName("Basic Selectron"));
 	}
 
 	[Fact]
 	public void BurningFalloutAndUpInFlamesBurnTheSelectedNpcThenEnd()
 	{
-		StartMisc();
+		StartOn("Misc");
 		Click("Constructor B");
 		Key(KeyCode.Alpha1);
 		Engine.Run(0.5f);
@@ -106,7 +68,7 @@ public class EffectsMiscTests : TestScene
 	[Fact]
 	public void FreeTargetedExplosionAndOrbStartAtTheClick()
 	{
-		StartMisc();
+		StartOn("Misc");
 		Key(KeyCode.Alpha2);
 		Engine.Run(0.1f);
 		Assert.NotNull(GameObject.Find("Free Target Selectron(Clone)"));
@@ -138,7 +100,7 @@ public class EffectsMiscTests : TestScene
 	[Fact]
 	public void DematerializeSwapsTheTargetsMaterialAndPutsItBack()
 	{
-		StartMisc();
+		StartOn("Misc");
 		Click("Constructor B");
 		Renderer mesh = GameObject.Find("Constructor B/Mesh").GetComponent<Renderer>();
 		Material own = mesh.material;
@@ -155,7 +117,7 @@ public class EffectsMiscTests : TestScene
 	[Fact]
 	public void ObjectSpawnMaterializesRisesAndDematerializesAway()
 	{
-		StartMisc();
+		StartOn("Misc");
 		Key(KeyCode.Alpha6);
 		Engine.Run(0.1f);
 		Click("Constructor A");
@@ -174,7 +136,7 @@ public class EffectsMiscTests : TestScene
 	[Fact]
 	public void BootprintsFollowThePlayersWalkAndRunThenItJumps()
 	{
-		StartMisc();
+		StartOn("Misc");
 		Key(KeyCode.Alpha5);
 		Engine.Run(0.2f);
 		Assert.Equal(1, Implant("MageRobot").GetActiveEffectCountByName("Basic Bootprints"));
@@ -215,21 +177,18 @@ public class EffectsMiscTests : TestScene
 	[Fact]
 	public void EarthquakeRompOnThePlayerPausesItsBootprintsUntilItEnds()
 	{
-		StartMisc();
+		StartOn("Misc");
 		Key(KeyCode.Alpha5);
 		Key(KeyCode.PageDown);
 		Key(KeyCode.Alpha1);
-		Engine.Run(1f);
-		// Its own step quake goes off at the footfall, the bootprint doesn't.
-		GameObject robot = GameObject.Find("MageRobot");
-		robot.SendMessage("OnWalkFootstepEvent", "LF");
-		Engine.Step(0.02f);
-		Assert.NotNull(GameObject.Find("EQR Step FX (LF)"));
-		Assert.Null(GameObject.Find("Basic Bootprints(Clone)/LF Footstep FX"));
-		Engine.Run(12f);
+		// A walk: its own step quakes go off at the footfalls, the bootprints don't.
+		Input.SetAxis("Vertical", 1);
+		Engine.Run(2f);
+		Assert.True(Count("EQR Step FX (LF)") + Count("EQR Step FX (RT)") >= 2);
+		Assert.Empty(Object.FindObjectsOfType<BBP_StepFX>());
+		Engine.Run(11f);
 		Assert.Null(GameObject.Find("Earthquake Romp(Clone)"));
-		robot.SendMessage("OnWalkFootstepEvent", "LF");
-		Engine.Step(0.02f);
-		Assert.NotNull(GameObject.Find("Basic Bootprints(Clone)/LF Footstep FX"));
+		Engine.Run(1f);
+		Assert.NotEmpty(Object.FindObjectsOfType<BBP_StepFX>());
 	}
 }

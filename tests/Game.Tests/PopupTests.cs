@@ -7,12 +7,6 @@ public class PopupTests : GameSceneTest
 {
 	const string Panels = "CameraRig/Main Camera/Panels/";
 
-	static void Key(KeyCode key)
-	{
-		Input.PressKey(key);
-		Engine.Run(0.1f);
-	}
-
 	static GameObject OpenChestTV()
 	{
 		OpenChest chest = Object.FindObjectOfType<OpenChest>();
@@ -105,10 +99,12 @@ public class PopupTests : GameSceneTest
 	{
 		Play();
 		Key(KeyCode.Escape);
+		Engine.Run(0.1f);
 		Press("QuitPopup(Clone)/Stay");
 		Engine.Run(3);
 		Assert.Null(GameObject.Find("QuitPopup(Clone)"));
 		Key(KeyCode.Escape);
+		Engine.Run(0.1f);
 		Press("QuitPopup(Clone)/Exit");
 		Assert.NotEqual("", PlayerPrefs.GetString("quitTime"));
 		Assert.False(Engine.QuitRequested);

@@ -17,9 +17,11 @@ public abstract class TestScene : IDisposable
 		UnityEngine.Random.InitState(1);
 	}
 
-	protected static T Add<T>(string name) where T : Component
+	// A key pressed for one frame.
+	protected static void Key(KeyCode key)
 	{
-		return new GameObject(name).AddComponent<T>();
+		Input.PressKey(key);
+		Engine.Step(0.02f);
 	}
 
 	// No script may have thrown along the way.
