@@ -66,7 +66,7 @@ namespace UnityEngine
 		public static void AddScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
 
 		/// <summary>Builds objects as a loaded scene holds them: their messages begin once the builder is done.</summary>
-		public static void Build(Action build)
+		static void Build(Action build)
 		{
 			int before = objects.Count;
 			loading = true;

@@ -7,12 +7,21 @@ public class PopupTests : GameSceneTest
 {
 	const string Panels = "CameraRig/Main Camera/Panels/";
 
+	// The fairy's chest, opened past level 10 with an ad loaded, drops the video TV; then the level
+	// and the ads are as they were.
 	static GameObject OpenChestTV()
 	{
+		bool loaded = AdStandIn.Loaded;
+		int level = Enemy.Instance.enemyLevel;
+		AdStandIn.Loaded = true;
+		Enemy.Instance.enemyLevel = 11;
 		OpenChest chest = Object.FindObjectOfType<OpenChest>();
-		GameObject tv = (GameObject)Object.Instantiate(chest.VideoRewardTV, new Vector3(0, 1, 2), Quaternion.identity);
+		chest.isOpen = false;
+		chest.OpenChestFunc();
+		AdStandIn.Loaded = loaded;
+		Enemy.Instance.enemyLevel = level;
 		Engine.Step(0.02f);
-		return tv;
+		return Object.FindObjectOfType<WatchVideoTV>().gameObject;
 	}
 
 	[Fact]
