@@ -184,7 +184,7 @@ namespace UnityEngine
 		/// <summary>Host: the mouse button released this frame.</summary>
 		public static void ReleaseMouse(int button) { mouseUp[button] = true; }
 
-		// The frame's presses end; held keys and axes too when all is cleared.
+		// The frame's presses end; held keys, axes and the pointer's place too when all is cleared.
 		internal static void Clear(bool all = false)
 		{
 			touches.Clear();
@@ -193,6 +193,7 @@ namespace UnityEngine
 			{
 				keysHeld.Clear();
 				axes.Clear();
+				mousePosition = Vector3.zero;
 			}
 			Array.Clear(mouseDown, 0, 3);
 			Array.Clear(mouseUp, 0, 3);
