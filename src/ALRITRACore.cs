@@ -456,14 +456,13 @@ public class ALRITRACore
 			GameObject gssgo = new GameObject("Global Scene Settings");
 			globalSceneSettings = gssgo.AddComponent<GlobalSceneSettingsALRITRA>();
 			globalSceneSettings.hideFlags |= HideFlags.NotEditable;
-			// NameToLayer returns a layer index, not a bit, so this assigns the mask value equal
-			// to that index. For "Default", index 0, that is an empty mask.
-			globalSceneSettings.walkable = LayerMask.NameToLayer("Default");
-			globalSceneSettings.forceable = LayerMask.NameToLayer("Default");
-			globalSceneSettings.projectable = LayerMask.NameToLayer("Default");
-			globalSceneSettings.character = LayerMask.NameToLayer("Default");
-			globalSceneSettings.rollover = LayerMask.NameToLayer("Default");
-			globalSceneSettings.ragdoll = LayerMask.NameToLayer("Default");
+			// NameToLayer returns a layer index, not a bit, so each mask takes that layer's bit.
+			globalSceneSettings.walkable = 1 << LayerMask.NameToLayer("Default");
+			globalSceneSettings.forceable = 1 << LayerMask.NameToLayer("Default");
+			globalSceneSettings.projectable = 1 << LayerMask.NameToLayer("Default");
+			globalSceneSettings.character = 1 << LayerMask.NameToLayer("Default");
+			globalSceneSettings.rollover = 1 << LayerMask.NameToLayer("Default");
+			globalSceneSettings.ragdoll = 1 << LayerMask.NameToLayer("Default");
 			globalSceneSettings.doNotHideEffects = false;
 			// With the generated defaults, verbose logging is on.
 			globalSceneSettings.verboseLogging = true;

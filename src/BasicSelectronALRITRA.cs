@@ -140,8 +140,8 @@ public class BasicSelectronALRITRA : NamedEffectALRITRA
         }
     }
     /// <summary>
-    /// Samples the ground once around mountPoint. Later calls reuse the stored result until
-    /// OnRenderObject clears the flag.
+    /// Samples the ground around mountPoint. Once the ground is found, later calls reuse it until
+    /// OnRenderObject clears the flag; a failed sample is tried again on the next call.
     /// </summary>
     public bool GetGroundConformedData(out float groundHeight, out Vector3 groundNormal) {
         if (didGroundConform) {
@@ -149,10 +149,10 @@ public class BasicSelectronALRITRA : NamedEffectALRITRA
             groundNormal = this.groundNormal;
             return true;
         }
-        didGroundConform = true;
         if (mountPoint != null) {
             bool groundConformed = ALRITRACore.SampleGroundInRange(mountPoint.position, walkable, 0.5f, 0.5f, out this.groundHeight, out this.groundNormal);
             if (groundConformed) { 
+                didGroundConform = true;
                 groundNormal = this.groundNormal;
                 groundHeight = this.groundHeight; 
                 return true;

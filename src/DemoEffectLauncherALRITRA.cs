@@ -66,10 +66,14 @@ public class DemoEffectLauncherALRITRA : DemoActionALRITRA
 	public override void Launch()
 	{
 		if(targeting == TargetingMethod.Use_Free_Target) {
+			if(launchThisEffect == null) {
+				Debug.LogWarning(GetType().Name + ": Launch failed, launchThisEffect is missing. => " + name);
+				return;
+			}
 			// This generic targeting mechanism will activate a placement indicator. When the user clicks on the
 			// screen, it will fire OnFreeTargetPlacement() below.
 			RolloverSelectionManagerALRITRA.BeginFreeTargeting(this.gameObject);
-			// Free targeting skips the pre-launch tests. The effect is created later, when the
+			// Free targeting skips the other pre-launch tests. The effect is created later, when the
 			// click arrives, without any responder or warmup checks.
 			return;
 		}

@@ -259,7 +259,7 @@ public class DemoInterfaceManagerALRITRA : MonoBehaviour {
 		if( GUILayout.Button( buttonBars[ currentBar ].barName + ":", barLabelStyle, GUILayout.Height( 38.0f ) ) ) {
 			GoToNextBarPage();
 			
-			rollover_what = ButtonID.NONE; // resets it so the next item is properly recorded as invoked...
+			rollover_what = last_rollover_what = ButtonID.NONE; // resets both so the next item is properly recorded as invoked...
 			showInfoBox = false;
 			infoBoxText = " ";
 			

@@ -97,7 +97,7 @@ public class DemoRoamingNPCMotorALRITRA : MonoBehaviour, IMotorALRITRA {
 			float distance = DistanceToWaypoint( goalWaypoint );
 			if( distance < waypointThresholdDistance ) {
 				goalWaypoint = GetNextWaypoint( goalWaypoint );
-				motor.inputJump = ( Random.Range( 0, 10 ) > 9 );
+				motor.inputJump = ( Random.Range( 0, 10 ) >= 9 );
 			}
 			
 			var goalPoint = roamingWaypoints[ goalWaypoint ].position;

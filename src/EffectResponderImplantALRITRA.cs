@@ -99,7 +99,7 @@ public class EffectResponderImplantALRITRA : MonoBehaviour
         this.eventMask       |= pendingEventMask;
 
         this.pendingEventMask =  ALRITRACore.EventBits.NONE;
-        if (this.liveMotor != null) {
+        if (this.manufactureLandingEvents && this.liveMotor != null) {
             // A landing is derived from the motor's airborne flag dropping from true to false, so
             // it fires once per touchdown and not on every grounded frame.
             if (this.wasJumping && !liveMotor.IsAirborne()) {

@@ -91,7 +91,7 @@ public class ForceableConstructorImplant : ForceableObjectImplantBaseALRITRA
 				skeleton.CrossFadeQueued("walk_AE", 0.3f, QueueMode.CompleteOthers);
 			}
 			
-			forceableRigidbody.AddExplosionForce(power, position, radius, upwardsMod, ForceMode.Impulse);
+			forceableRigidbody.AddExplosionForce(power, position, radius, upwardsMod, mode);
 		}
 	}
 

@@ -239,23 +239,24 @@ public class RolloverSelectionManagerALRITRA : MonoBehaviour
         if (!isFreeTargeting)
             return;
 
-        // Cleared before notifying, so the receiver can start a new free-targeting session in its
-        // handler.
+        // This session, its anchor and selectron are ended before notifying, so the receiver can
+        // start a new free-targeting session in its handler.
         isFreeTargeting = false;
-        if (null != freeTargetingReceiver)
-        {
-            OnFreeTargetPlacementArg arg = new OnFreeTargetPlacementArg();
-            arg.anchor = freeTargetingAnchor.transform;
-            arg.selectron = liveFreeTargetSelectron;
-            freeTargetingReceiver.SendMessage("OnFreeTargetPlacement", arg);
-        }
-
+        NamedEffectALRITRA selectron = liveFreeTargetSelectron;
         if (null != liveFreeTargetSelectron)
         {
             freeTargetingAnchor.gameObject.SetActive(false);
             // Wait until the next update frame to remove
             StartCoroutine(InterruptSelectron_Routine(liveFreeTargetSelectron));
             liveFreeTargetSelectron = null;
+        }
+
+        if (null != freeTargetingReceiver)
+        {
+            OnFreeTargetPlacementArg arg = new OnFreeTargetPlacementArg();
+            arg.anchor = freeTargetingAnchor.transform;
+            arg.selectron = selectron;
+            freeTargetingReceiver.SendMessage("OnFreeTargetPlacement", arg);
         }
     }
 
