@@ -377,7 +377,7 @@ public class CustomatizationManager : Singleton<CustomatizationManager>
 				{
 					Money.Instance.UpdateGems(-clickTouchPrice[xClickTouchNumber - 4]);
 					//Calculate extra chest coins
-					extraChestCoinsTouchClick += (int)(CalculateValue(xClickTouchNumber) * 10);
+					extraChestCoinsTouchClick += CalculateValue(xClickTouchNumber) * 10;
 					PlayerPrefs.SetFloat("extraChestCoinsTouchClick", extraChestCoinsTouchClick);
 					//SetUp
 					SetupClickTouch(xClickTouchNumber);
@@ -393,7 +393,7 @@ public class CustomatizationManager : Singleton<CustomatizationManager>
 				if (PrestigeManager.Instance.prestige >= (xClickTouchNumber * 5) + (xClickTouchNumber * xClickTouchNumber * xClickTouchNumber))
 				{
 					//Calculate extra chest coins
-					extraChestCoinsTouchClick += (int)(CalculateValue(xClickTouchNumber) * 10);
+					extraChestCoinsTouchClick += CalculateValue(xClickTouchNumber) * 10;
 					PlayerPrefs.SetFloat("extraChestCoinsTouchClick", extraChestCoinsTouchClick);
 					//SetUp
 					SetupClickTouch(xClickTouchNumber);

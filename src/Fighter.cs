@@ -188,9 +188,8 @@ public class Fighter : MonoBehaviour
 
         if (!isKilled && PRINOFEN.Singleton<HeroUpgradesUI>.Exists && upgradeBtn != null)
         {
-            // The test is strictly greater than, so coins exactly equal to the price still show
-            // the "can't buy" colour, even though UpgradeLevel accepts equality.
-            if (moneyInstance.coins > upgradePrice)
+            // Coins equal to the price can buy, as UpgradeLevel accepts equality.
+            if (moneyInstance.coins >= upgradePrice)
             {
                 upgradeBtn.image.color = canBuyColor;
             }
@@ -369,7 +368,8 @@ public class Fighter : MonoBehaviour
             PlayerPrefs.SetInt(AI_CharacterName + "level", level);
             // The price uses the damage from before this upgrade, because UpgradeDamage runs after
             // it. For example, level 2, price 100, damage 10 gives 6+100+50=156.
-            upgradePrice = (int)(1.5f * level * level + upgradePrice + 5f * damage);
+            // The sum is capped before the cast, so a value past the int range cannot wrap.
+            upgradePrice = (int)Mathf.Min(1.5f * level * level + upgradePrice + 5f * damage, 2e+09f);
             UpgradeDamage();
             if (upgradePrice < 50)
             {
@@ -580,9 +580,9 @@ public class Fighter : MonoBehaviour
                 }
                 heroProfileImage.color = Color.white;
                 levelProgressBarObj.transform.parent.parent.parent.transform.localPosition = new Vector3(0, 274, 0);
-                // The displayed DPS divides by 5, which matches the default fireTime of 5 seconds.
-                damageText.text = "DPS - " + (damage / 5).ToString();
-                nextDamageText.text = "+ " + (nextDamageValue / 5) + " DPS";
+                // The displayed DPS is one shot's damage over fireTime, the wait between shots.
+                damageText.text = "DPS - " + (damage / fireTime).ToString();
+                nextDamageText.text = "+ " + (nextDamageValue / fireTime) + " DPS";
                 if (heroUpgradesPriceText != null)
                 {
                     heroUpgradesPriceText.text = upgradePrice.ToString();

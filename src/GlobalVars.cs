@@ -17,6 +17,8 @@ public class GlobalVars : PRINOFEN.Singleton<GlobalVars>
     /// 3000 seconds gives the maximum.
     /// </summary>
     private float chestCounter = 600.0f; //600 * 5 = 3000sec.aprox//50 mins
+    // The session time already counted in totalPlayTime, as of the last save.
+    private float savedPlayTime;
 
 
 
@@ -96,8 +98,11 @@ public class GlobalVars : PRINOFEN.Singleton<GlobalVars>
         // The time is stored in the current culture's text format, and Convert.ToDateTime parses
         // it back with that culture. A culture change between the two can make the parse fail.
         PlayerPrefs.SetString("quitTime", DateTime.Now.ToString());
-        // Stores the loaded total plus this session's real time.
-        PlayerPrefs.SetFloat("totalPlayTime", totalPlayTime + Time.realtimeSinceStartup);
+        // Adds the session time since the last save, so a reload of the saved total between two
+        // saves does not count it twice.
+        totalPlayTime += Time.realtimeSinceStartup - savedPlayTime;
+        savedPlayTime = Time.realtimeSinceStartup;
+        PlayerPrefs.SetFloat("totalPlayTime", totalPlayTime);
 
         //these parameters are crucial to save.
         Debug.Log("Data Save on Quit!");

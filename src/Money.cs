@@ -206,9 +206,9 @@ public class Money : Singleton<Money> {
 
     public void UpdateGold(int x)
     {
-        // Gold, unlike coins and gems, is not written to PlayerPrefs here.
         goldBars += (x);
         goldShopTxt.text = goldBars.ToString();
+        PlayerPrefs.SetInt("goldBars", goldBars);
     }
     public void UpdateGems(int x)
     {

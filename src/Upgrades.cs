@@ -57,6 +57,8 @@ public class Upgrades : PRINOFEN.Singleton<Upgrades> {
         swordPrestige = PlayerPrefs.GetInt("swordPrestige", swordPrestige);
         playerLevel = PlayerPrefs.GetInt("playerLevel", 1);
         playerDamage = PlayerPrefs.GetInt("playerDamage", 1);
+        // The damage before the item and hero bonuses; a save without it falls back to the damage.
+        prevDamage = PlayerPrefs.GetInt("prevDamage", playerDamage);
 
         levelUpPrice = PlayerPrefs.GetInt("levelUpPrice", 2 * playerLevel * playerLevel + playerDamage * 5);
 
@@ -92,12 +94,14 @@ public class Upgrades : PRINOFEN.Singleton<Upgrades> {
         PlayerPrefs.SetInt("barValue", barValue);
         PlayerPrefs.SetInt("playerLevel", playerLevel);
 
-        prevDamage = playerDamage;
         // Integer division in both terms. Level 30 gives 900/45 + 30/10 = 20 + 3 = 23; below level
         // 7 the formula gives 0, so the bump below keeps damage rising by at least 1.
         playerDamage = (playerLevel * playerLevel / 45) + (playerLevel / 10);
         if (playerDamage <= prevDamage)
             playerDamage = prevDamage + 1;
+        // The bump compares bases, so the bonuses below are added once and never compound.
+        prevDamage = playerDamage;
+        PlayerPrefs.SetInt("prevDamage", prevDamage);
         // The item multiplier and hero bonus are applied to the fresh base, after the at-least-one
         // bump.
         playerDamage += (int)(playerDamage * (PRINOFEN.Singleton<PlayerItemUpgrades>.Instance.extraAllDamage));
@@ -112,16 +116,16 @@ public class Upgrades : PRINOFEN.Singleton<Upgrades> {
 
         moneyInstance.UpdateCoins(-levelUpPrice);
         // Price uses the new level and damage, matching the default used on load. Level 10 with
-        // damage 3 gives 200 + 15 = 215.
-        levelUpPrice = (2 * playerLevel * playerLevel) + (playerDamage * 5);
+        // damage 3 gives 200 + 15 = 215. It is summed in long and capped before the cast, so a large
+        // damage cannot wrap it negative.
+        levelUpPrice = (int)System.Math.Min((2L * playerLevel * playerLevel) + (playerDamage * 5L), 2000000000);
 
         if(levelUpPrice >= 2000000000)
             levelUpPrice = 2000000000;
 
         PlayerPrefs.SetInt("levelUpPrice", levelUpPrice);
-        // Runs on every purchase, so swordPrestige keeps increasing on each buy while
-        // playerRealLevel sits on a multiple of levelTarget.
-        if (playerRealLevel % levelTarget == 0)
+        // Once per milestone: only on the buy that reached a multiple of levelTarget (barValue reset).
+        if (barValue == 0 && playerRealLevel % levelTarget == 0)
         {
             swordPrestige++;
             PlayerPrefs.SetInt("swordPrestige", swordPrestige);

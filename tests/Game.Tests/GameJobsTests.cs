@@ -105,6 +105,18 @@ public class GameJobsTests : GameSceneTest
 		Engine.Run(2);
 		Assert.Null(GameObject.Find("Canvas/HUD/GemOnLevelUp/LevelUpGem(Clone)"));
 		Assert.Equal("x251", Show("gemsTxt"));
+
+		// The item and hero bonuses go on each level's own damage, once; a price past the int range
+		// stays at its cap.
+		PlayerItemUpgrades.Instance.extraAllDamage = 0.5f;
+		Press(PlayerPanel + "PlayerUpgradeButton");
+		Press(PlayerPanel + "PlayerUpgradeButton");
+		Assert.Equal("Damage 18", Show(PlayerPanel + "PlayerDPTTxt"));
+		PlayerItemUpgrades.Instance.extraAllDamage = 0;
+		IncreaseFromHeroSkills.Instance.IncreaseTapDamage = 500000000;
+		Press(PlayerPanel + "PlayerUpgradeButton");
+		Assert.Equal("Damage 500000013", Show(PlayerPanel + "PlayerDPTTxt"));
+		Assert.Equal("2000000000", Show(PlayerPanel + "PlayerPriceTxt"));
 	}
 
 	[Fact]
@@ -196,6 +208,8 @@ public class GameJobsTests : GameSceneTest
 		Assert.Equal(0.04f, PlayerPrefs.GetFloat("allExtraDamage"));
 		Press(Card("Outfit", 4).upgradeBtn);
 		Assert.Equal(0.04f, PlayerPrefs.GetFloat("tunderStrikeOutfit"));
+		Press(Card("ClickTouch", 4).upgradeBtn);
+		Assert.Equal(0.4, PlayerPrefs.GetFloat("extraChestCoinsTouchClick"), 5);
 		Press(Card("Weapon", 0).upgradeBtn);
 		Assert.Equal(0, PlayerPrefs.GetInt("weaponCounter"));
 		Assert.NotNull(GameObject.Find("Player/HandLeft/Weapon0(Clone)"));

@@ -116,6 +116,7 @@ public class GameTests : GameSceneTest
 	{
 		Play(baseHP: 1);
 		Tap(1);
+		Money.Instance.UpdateGold(2);
 		Engine.Run(13);
 		Application.Quit();
 		Assert.Equal(3, PlayerPrefs.GetInt("coins"));
@@ -133,6 +134,7 @@ public class GameTests : GameSceneTest
 		Assert.False(GameObject.Find("Canvas").transform.Find("NamePanel").gameObject.activeSelf);
 		Assert.Null(GameObject.Find("Elf(Clone)"));
 		Assert.Equal("3", Show("coinsTxt"));
+		Assert.Equal("2", Show("goldShopTxt"));
 		OpenChest4ComeBackReward[] chests = UnityEngine.Object.FindObjectsOfType<OpenChest4ComeBackReward>();
 		Assert.Equal(2, chests.Length);
 		Engine.Click(chests[0].gameObject);
