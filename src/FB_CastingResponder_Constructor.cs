@@ -70,6 +70,9 @@ public class FB_CastingResponder_Constructor : ConstructorResponderBase
 			liveSpellCaster.EngageCharacterMotor();
 		}
 
+		// Before the base lowers the arm, so that its cleanup stays scheduled: the pending arm,
+		// ignite and release callbacks of the interrupted spell don't fire.
+		CancelInvoke();
 		base.InterruptEffectResponse(implant);
 		// Switching the delegate keeps Update_Live from ending the warmup or re-engaging the motor
 		// a second time.

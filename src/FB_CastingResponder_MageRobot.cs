@@ -99,6 +99,11 @@ public class FB_CastingResponder_MageRobot : MageRobotResponderBase
 		}
 
 		base.InterruptEffectResponse( implant );
+
+		// Keeps Update_Active from ending the warmup or re-engaging the motor a second time, and
+		// the Invokes from continuing, igniting or releasing the interrupted spell.
+		updateDelegate = Update_DoNothing;
+		CancelInvoke();
 	}
 
 	public override Transform GetConstraintTransform (

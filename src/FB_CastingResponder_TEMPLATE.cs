@@ -52,7 +52,8 @@ public class FB_CastingResponder_TEMPLATE : EffectResponderALRITRA
         
     /// <summary>
     /// The motor is restored before the base class interrupts the effect and schedules destruction.
-    /// Stopping the coroutine keeps it from later ending a warmup or re-engaging the motor.
+    /// Stopping the coroutine keeps it from later ending a warmup or re-engaging the motor, and
+    /// cancelling the Invokes keeps ignite and release from firing for the interrupted spell.
     /// </summary>
     public override void InterruptEffectResponse(EffectResponderImplantALRITRA implant)
     {
@@ -61,6 +62,7 @@ public class FB_CastingResponder_TEMPLATE : EffectResponderALRITRA
         }
         base.InterruptEffectResponse(implant);
         StopAllCoroutines();
+        CancelInvoke();
     }
 
     protected override void Start() {

@@ -206,10 +206,10 @@ public class SOTT_CastingResponder_Constructor : ConstructorResponderBase
         if ( camClone != null ) {
             Camera camScript = camClone.GetComponent<Camera>();
             if ( camScript != null ) {
-                // Clearing the tag keeps the clone from being found as the main camera. The
+                // Untagging the clone keeps it from being found as the main camera. The
                 // listener is disabled so only one AudioListener is active, and depth + 1 draws
                 // the clone over the caster camera.
-                camScript.tag = string.Empty;
+                camScript.tag = "Untagged";
                 camScript.GetComponent<AudioListener>().enabled = false;
                 camScript.depth += 1;
             }
@@ -312,6 +312,9 @@ public class SOTT_CastingResponder_Constructor : ConstructorResponderBase
             implant.EngageCharacterMotor();
         }
 
+        // Before the base lowers the arm, so that its cleanup stays scheduled: the pending arm,
+        // ignite and release callbacks of the interrupted spell don't fire.
+        CancelInvoke();
         base.InterruptEffectResponse( implant );
         // Stops both the casting and camera routines. The camera clone remains until OnDestroy.
         StopAllCoroutines();

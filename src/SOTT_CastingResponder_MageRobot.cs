@@ -112,9 +112,10 @@ public class SOTT_CastingResponder_MageRobot : MageRobotResponderBase
 
 		base.InterruptEffectResponse( implant );
 		
-		// Stopping all coroutines also ends the cinema camera tracking, but Invokes that were
-		// already scheduled will still fire.
+		// Stopping all coroutines also ends the cinema camera tracking; cancelling the Invokes keeps
+		// ignite and release from firing for the interrupted spell.
 		StopAllCoroutines();
+		CancelInvoke();
 	}
 
 	public override bool ModifyEffectParameters(EffectResponderImplantALRITRA implant, object paramObject)
@@ -271,7 +272,7 @@ public class SOTT_CastingResponder_MageRobot : MageRobotResponderBase
 				}
 
 				// Main automatically becomes secondary, so it can't exist anymore.
-				copy_cam.tag = string.Empty;
+				copy_cam.tag = "Untagged";
 				
 				// Higher compared to orignal main.camera depth.
 				copy_cam.depth += 1;

@@ -44,7 +44,7 @@ public class UIF_TargetResponder_Constructor : ConstructorResponderBase
             Invoke( "DeathByFire_CALLBACK", timeSum );
         }
 
-        if ( reactionPrefab != null ) {
+        if ( reactionPrefab != null && victimImplant != null ) {
             // The reaction effect spawns at the victim's position at the time of the callback.
             EffectGroupALRITRA reaction = Instantiate( reactionPrefab, victimImplant.transform.position, Quaternion.identity ) as EffectGroupALRITRA;
             if ( reaction != null ) {
@@ -71,6 +71,9 @@ public class UIF_TargetResponder_Constructor : ConstructorResponderBase
 
             // Movement comes back after one idle cycle.
             Invoke( "RestoreMotor_CALLBACK", timeSum );
+        } else {
+            // With no idle to play, movement comes back at once.
+            Invoke( "RestoreMotor_CALLBACK", 0f );
         }
     }
 

@@ -57,6 +57,7 @@ public class UIF_TargetResponder_TEMPLATE : EffectResponderALRITRA
         }
         if (victimAnim != null) {
         }
+        Invoke("RestoreMotor_CALLBACK", 0.0f);
     }
     
     /* reaction to a lethal hit: the victim dies and is disposed of */

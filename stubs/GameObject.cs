@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
-	public class UnityException : Exception { }
+	public class UnityException : Exception { public UnityException(string message = null) : base(message) { } }
 
 	public sealed class GameObject : Object
 	{
@@ -33,7 +33,13 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return this; } }
 
-		public string tag { get; set; } = "Untagged";
+		// Unity throws on a tag that the project doesn't define, and none is empty.
+		public string tag
+		{
+			get { return tagValue; }
+			set { if (string.IsNullOrEmpty(value)) throw new UnityException("Tag: " + value + " is not defined."); tagValue = value; }
+		}
+		string tagValue = "Untagged";
 
 		public int layer { get; set; }
 

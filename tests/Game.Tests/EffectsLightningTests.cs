@@ -30,10 +30,11 @@ public class EffectsLightningTests : EffectsSceneTest
 		Assert.True(GameObject.Find("MageRobot").GetComponent<Animator>().GetBool("ReachUp"));
 		Assert.NotNull(GameObject.Find("SOTT Casting FX/Tendrils A"));
 		Assert.True(GUI.Drawn.Contains("label: Launched Sparks Of The Tempest targeting Constructor A"));
-		// Ignited: the missile sits in the caster's hand, and a cinema camera waits to follow it.
+		// Ignited: the missile sits in the caster's hand, and an untagged cinema camera waits to
+		// follow it.
 		Engine.Run(0.5f);
 		Assert.Equal(GameObject.Find("Right_Wrist_Joint_01").transform.position, GameObject.Find("SOTT Missile(Clone)").transform.position);
-		Assert.NotNull(GameObject.Find("Main Camera(Clone)"));
+		Assert.Equal("Untagged", GameObject.Find("Main Camera(Clone)").tag);
 		Assert.True(Within(4f, () => Implant("Constructor A").GetActiveEffectCountByName("Sparks Of The Tempest Impact") == 1));
 		Assert.NotNull(GameObject.Find("Lightning Impact(Clone)"));
 		Engine.Run(3f);
@@ -55,8 +56,8 @@ public class EffectsLightningTests : EffectsSceneTest
 		Assert.True(caster.GetComponent<DemoRoamingNPCMotorALRITRA>().IsSuspended());
 		Assert.True(caster.GetComponent<EffectResponderImplantALRITRA>().GetEffectData("RightArmLifted", out object lifted) && (bool)lifted);
 		Assert.True(Within(5f, () => Implant("MageRobot").GetActiveEffectCountByName("Sparks Of The Tempest Impact") == 1));
-		// Its cinema camera, taken from its third-person camera, follows the missile.
-		Assert.NotNull(GameObject.Find("Main Camera(Clone)"));
+		// Its cinema camera, taken from its third-person camera and untagged, follows the missile.
+		Assert.Equal("Untagged", GameObject.Find("Main Camera(Clone)").tag);
 		Engine.Run(3f);
 		Assert.Null(GameObject.Find("Sparks Of The Tempest(Clone)"));
 		Assert.Equal(0, Implant("MageRobot").GetActiveEffectCountByName("Sparks Of The Tempest Impact"));
