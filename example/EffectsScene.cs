@@ -82,8 +82,9 @@ public static class EffectsScene
 		Chain(player.transform, MageRobotResponderBase.HierarchyPath.LeftFootToe, new Vector3(0f, -0.1f, 0.15f));
 		Chain(player.transform, MageRobotResponderBase.HierarchyPath.RightFootToe, new Vector3(0f, -0.1f, 0.15f));
 		More(player, Responder<BBP_TargetResponder_MageRobot>("Basic Bootprints", EffectsSpells.BootprintFeet));
-		// The player as a target: its own Earthquake Romp, burns and the Basic Character's anchors.
-		More(player, Responder<EQR_TargetResponder_MageRobot>("Earthquake Romp SC"), Responder<UIF_TargetResponder_MageRobot>("Up In Flames"),
+		// The player as a target: its own Earthquake Romp (without grunts), burns and the Basic
+		// Character's anchors.
+		More(player, Responder<EQR_TargetResponder_MageRobot>("Earthquake Romp SC", r => r.grunting = false), Responder<UIF_TargetResponder_MageRobot>("Up In Flames"),
 			Responder<BCHAR_Responder_MageRobot>("Basic Character"));
 		foreach (string npc in new[] { "Constructor A", "Constructor B", "Constructor C" })
 		{

@@ -120,6 +120,8 @@ public class EarthquakeRomp : SpellEffectALRITRA
 		if (spellCaster == null || spellTarget == null)
 		{
 			UnityEngine.Object.Destroy(this.gameObject);
+			// Destroy is deferred, so LateUpdate still runs this frame and needs a delegate.
+			updateDelegate = Update_Postroll;
 			return;
 		}
 
@@ -241,8 +243,8 @@ public class EarthquakeRomp : SpellEffectALRITRA
 	}
 
 	/// <summary>
-	/// If the caster is also the target, OnEndEffect is still called twice, once with effectName
-	/// and once with specCondName, while OnBeginEffect was called only with effectName.
+	/// Ends each OnBeginEffect that Start made; a caster that is also the target began only under
+	/// effectName.
 	/// </summary>
 	private void OnSpellDeactivate()
 	{
@@ -252,7 +254,8 @@ public class EarthquakeRomp : SpellEffectALRITRA
 
 		// Clean up
 		spellCaster.OnEndEffect(effectName, this.gameObject);
-		spellTarget.OnEndEffect(specCondName, this.gameObject);
+		if (spellTarget != spellCaster)
+			spellTarget.OnEndEffect(specCondName, this.gameObject);
 		UnityEngine.Object.Destroy(this.gameObject); // self destruct
 	}
 
@@ -378,9 +381,7 @@ public class EarthquakeRomp : SpellEffectALRITRA
 			}
 		}
 
-		// The caster's parameters are changed under specCondName, not effectName, which is the
-		// same key the target uses.
-		responder.ModifyEffectParameters(specCondName, casterSpellParameters);
+		responder.ModifyEffectParameters(effectName, casterSpellParameters);
 
 		// Cast points
 		castingAnchor = responder.GetConstraintTransform(effectName, "Casting Anchor");

@@ -63,9 +63,11 @@ public class FlameBroil : SpellEffectALRITRA
 		spellCaster  = ResolveSpellCaster();
 		spellTarget  = ResolveSpellTarget();
 
+		// Destroy is deferred, so LateUpdate still runs this frame and needs a delegate.
 		if (spellCaster == null  ||  spellTarget == null)
 		{
 			GameObject.Destroy(gameObject);
+			updateDelegate = new UpdateDelegate(Update_DoNothing);
 			return;
 		}
 
@@ -74,12 +76,14 @@ public class FlameBroil : SpellEffectALRITRA
 		{
 			Debug.LogWarning(GetType().Name + ": Cannot cast, spellCaster and spellTarget are the same. => " + name);
 			GameObject.Destroy(gameObject);
+			updateDelegate = new UpdateDelegate(Update_DoNothing);
 			return;
 		}
 
 		if (!ParametersAreValid())
 		{
 			GameObject.Destroy(gameObject);
+			updateDelegate = new UpdateDelegate(Update_DoNothing);
 			return;
 		}
 

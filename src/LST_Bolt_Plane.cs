@@ -54,6 +54,7 @@ public class LST_Bolt_Plane : MeshALRITRA
 			float dt = owner.duration / owner.flickerCount;
 
 			lightning_flickers = new float[owner.flickerCount];
+			nflickers = (uint) owner.flickerCount;
 			float  ft = 0.0f;
 
 
@@ -104,5 +105,10 @@ public class LST_Bolt_Plane : MeshALRITRA
 
 			break;
 		}
+
+		// Between flickers the bolt is dark.
+		Color boltColor = GetComponent<Renderer>().material.GetColor("_TintColor");
+		boltColor.a = cfade;
+		GetComponent<Renderer>().material.SetColor("_TintColor", boltColor);
 	}
 }

@@ -50,6 +50,8 @@ public class MageCastingAura : SpellEffectALRITRA
 		if (spellCaster == null || childEffects.castingFXPrefab == null)
 		{
 			Destroy(gameObject);
+			// Destroy is deferred, so LateUpdate still runs this frame and needs a delegate.
+			updateDelegate = Update_WaitForContinue;
 			return;
 		}
 		spellCaster.OnBeginEffect(effectName, effectTarget, gameObject);

@@ -148,7 +148,7 @@ public class ROF_FireRing_MobBurner : TechEffectALRITRA
 			}
 		}
 		// Only characters that respond to the burn effect are counted at all.
-		if (effectResponderImplantALRITRA != null && effectResponderImplantALRITRA.HasMatchingEffectResponder(launchThisEffect.effectName))
+		if (effectResponderImplantALRITRA != null && launchThisEffect != null && effectResponderImplantALRITRA.HasMatchingEffectResponder(launchThisEffect.effectName))
 		{
 			return effectResponderImplantALRITRA;
 		}

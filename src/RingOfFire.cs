@@ -74,6 +74,8 @@ public class RingOfFire : SpellEffectALRITRA
 		if (spellCaster == null)
 		{
 			Object.Destroy(base.gameObject);
+			// Destroy is deferred, so LateUpdate still runs this frame and needs a delegate.
+			updateDelegate = Update_WaitForContinue;
 			return;
 		}
 		spellParameters.spellCaster = effectSource;

@@ -33,11 +33,8 @@ public class SELE_OnFire_Flame : UIF_OscillatingFlame {
     /// </summary>
     /// <returns><c>false</c> if the params are flawed.</returns>
     protected override bool PreLaunchCheck() {
-        base.PreLaunchCheck();
-
-        // Launch depends only on the owner and its selectron being present; the base result is not
-        // used.
-        return owner != null && owner.selectron != null;
+        // Launch requires the owner and its selectron, and the base check.
+        return owner != null && owner.selectron != null && base.PreLaunchCheck();
     }
 
     /// <summary>

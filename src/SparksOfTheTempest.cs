@@ -395,7 +395,7 @@ public class SparksOfTheTempest : SpellEffectALRITRA {
             liveMissileEffect.SendMessage("OnMissileEngage", effectTarget, SendMessageOptions.DontRequireReceiver);
         }
 
-        if (spellParameters.missileIsObjectOfInterest) {
+        if (spellParameters.missileIsObjectOfInterest && liveMissileEffect != null) {
             ALRITRACore.PostObjectOfInterest (liveMissileEffect.transform);
         }
 

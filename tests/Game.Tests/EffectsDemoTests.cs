@@ -53,7 +53,8 @@ public class EffectsDemoTests : EffectsSceneTest
 		Assert.True(GameObject.Find("MageRobot").GetComponent<MageRobotController>().IsSuspended());
 		Assert.Equal(1, Implant("Constructor A").GetActiveEffectCountByName("Earthquake Romp SC"));
 		Engine.Run(1.2f);
-		Assert.NotNull(GameObject.Find("EQR Stomp FX (caster)"));
+		// The caster's stomp grunts: the player's parameters as a target (no grunts) don't reach it.
+		Assert.True(GameObject.Find("EQR Stomp FX (caster)").GetComponent<EQR_StompFX>().grunting);
 		Assert.NotNull(GameObject.Find("EQR Stomp FX"));
 		Assert.False(GameObject.Find("MageRobot").GetComponent<MageRobotController>().IsSuspended());
 		// The target's walk sets off a step quake at each footfall.

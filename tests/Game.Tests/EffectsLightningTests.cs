@@ -76,6 +76,10 @@ public class EffectsLightningTests : EffectsSceneTest
 		Assert.True(strike.localScale.y > 0f);
 		Assert.NotNull(GameObject.Find("Lightning Impact/Scorched Earth"));
 		Assert.True(GUI.Drawn.Contains("label: Launched Lightning Strike targeting Constructor C"));
+		// Its bolts flash up, then die down.
+		Material bolt = strike.Find("Bolt A").GetComponent<Renderer>().material;
+		Assert.True(Within(0.5f, () => bolt.GetColor("_TintColor").a > 0.5f));
+		Assert.True(Within(0.8f, () => bolt.GetColor("_TintColor").a < 0.2f));
 		Engine.Run(3f);
 		Assert.Null(GameObject.Find("Lightning Strike(Clone)"));
 		Engine.Run(2f);
