@@ -117,7 +117,7 @@ public class AutoTapDamage : PlayerSkills
 
         // Before destroying, the tornado drifts toward y = 15 and is removed once it passes 14,
         // since Lerp alone would only approach 15.
-        while (tornadoTempObj.transform.position.y <14f)
+        while (tornadoTempObj != null && tornadoTempObj.transform.position.y <14f)
         {
             tornadoTempObj.transform.position = Vector3.Lerp(tornadoTempObj.transform.position, tempPos, Time.deltaTime * 2);
             yield return null;

@@ -404,9 +404,9 @@ public class RichMobsTap : PlayerSkills
         PRINOFEN.Singleton<TapDamage>.Instance.richBobsLevel = skillLevel;
         
         Text counterVideoSkill = animParameterSetterCom.GetComponentInChildren<Text>();
-        // Counts down from durationTime for the label, while the run itself ends with
-        // isVideoSkillRunning.
-        float tempTimeCounter = durationTime;
+        // Counts down from durationTimeStart, the video run's length, for the label, while the run
+        // itself ends with isVideoSkillRunning.
+        float tempTimeCounter = durationTimeStart;
         // Only one ice object is made even if the normal and video runs overlap.
         if (iceTempObj == null)
         {
@@ -421,6 +421,9 @@ public class RichMobsTap : PlayerSkills
             yield return null;
         }
 
+        // A normal run still going keeps the protection and the ice, and clears them at its end.
+        if (isInUse)
+            yield break;
         PRINOFEN.Singleton<TapDamage>.Instance.isProtectHeroes = false;
 
         if (iceTempObj != null)
@@ -451,6 +454,11 @@ public class RichMobsTap : PlayerSkills
             yield return null;
         }
 
+        // Each upgrade bought a second on top of the start value that the run's end put back.
+        durationTime = durationTimeStart + skillLevel;
+        // A video run still going keeps the protection and the ice, and clears them at its end.
+        if (isVideoSkillRunning)
+            yield break;
         PRINOFEN.Singleton<TapDamage>.Instance.isProtectHeroes = false;
 
         if (iceTempObj != null)

@@ -128,12 +128,14 @@ public class PlayerUpgradesUI : Singleton<PlayerUpgradesUI> {
 	{
 		Money.OnUpdateCoins += CheckUpgradesFunc;
 
-		// OnEnable can run before Start, so the prestige manager is fetched here if it is still
-		// missing.
+		// OnEnable can run before Start, and coins can change in between, so the managers that the
+		// handler and the text read are fetched here too.
 		if(prestigeManagerInstance==null)
 		{
 			prestigeManagerInstance = PRINOFEN.Singleton<PrestigeManager>.Instance;
 		}
+		upgradesInstance = Upgrades.Instance;
+		moneyInstance = Money.Instance;
 		prestigeLevelTxt.text = prestigeManagerInstance.prestige.ToString();
 	}
 	void OnDisable()

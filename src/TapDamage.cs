@@ -188,9 +188,8 @@ public class TapDamage : PRINOFEN.Singleton<TapDamage>
         {
             animationControlerInstance.TriggerAttack();
         }
-        if (!isNewEnemy)
+        if (!isNewEnemy && OnClicked != null)
         {
-            // Raising the event with no subscribers throws a NullReferenceException.
             OnClicked();
         }
 

@@ -65,6 +65,21 @@ public class GameJobsTests : GameSceneTest
 	}
 
 	[Fact]
+	public void AHeroRowThatABuyUnlockedLightsItsSkillIcon()
+	{
+		PlayerPrefs.SetInt("coins", 100000);
+		Play();
+		Press(Menu + "HeroesButton");
+		Engine.Run(1);
+		Press(HeroRow + "upgradeBtn");
+		HeroUISingleObj cleopatra = Object.FindObjectsOfType<HeroUISingleObj>()[1];
+		for (int i = 0; i < 9; i++)
+			Press(cleopatra.upgradeBtn);
+		Assert.Equal("2", cleopatra.levelTxt.text);
+		Assert.Equal(Color.white, cleopatra.heroSkills[0].color);
+	}
+
+	[Fact]
 	public void UpgradesSpendCoinsAndTooFewChangeNothing()
 	{
 		PlayerPrefs.SetInt("coins", 20);
@@ -95,6 +110,15 @@ public class GameJobsTests : GameSceneTest
 		Assert.Equal("Multiply x2", Show(PlayerPanel + "CoinMultiplier_DPSTxt"));
 		Assert.Equal("305", Show(PlayerPanel + "CoinMultiplier_PriceTxt"));
 		Assert.Equal("50", Show("coinsTxt"));
+		// The bought second lasts past a run, which ends with the protection.
+		Press("Canvas/HUD/CloseMenus");
+		Press("Canvas/HUD/SkillBar/Slot5/Skill5");
+		Engine.Run(10.5f);
+		Assert.True(TapDamage.Instance.isProtectHeroes);
+		Engine.Run(1);
+		Assert.False(TapDamage.Instance.isProtectHeroes);
+		Press(Menu + "PlayerButton");
+		Assert.Equal("Time 11", Show(PlayerPanel + "RichMobs_DPSTxt"));
 
 		// The ninth buy raises the real level, and its gem flies to the counter.
 		Money.Instance.UpdateCoins(5000);
@@ -105,6 +129,13 @@ public class GameJobsTests : GameSceneTest
 		Engine.Run(2);
 		Assert.Null(GameObject.Find("Canvas/HUD/GemOnLevelUp/LevelUpGem(Clone)"));
 		Assert.Equal("x251", Show("gemsTxt"));
+
+		// A hero bought in the frame that opens this panel, before the panel's Start, is bought whole.
+		Press(Menu + "HeroesButton");
+		Engine.Run(1);
+		GameObject.Find(Menu + "PlayerButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Press(HeroRow + "upgradeBtn");
+		Assert.Equal("1 DPS Heroes", Show("heroDPStxt"));
 	}
 
 	[Fact]
