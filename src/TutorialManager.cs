@@ -159,8 +159,9 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 
 	private IEnumerator HeroUpgradeTutorial()
 	{
-		// Holds until at least 30 coins are held and the current enemy is not a boss.
-		while (moneyInstance.coins < 30 || PRINOFEN.Singleton<Enemy>.Instance.isBoss)
+		// Holds until at least 30 coins are held, the current enemy is not a boss and the intro has
+		// destroyed its character (a character with no arrow is the intro's).
+		while (moneyInstance.coins < 30 || PRINOFEN.Singleton<Enemy>.Instance.isBoss || (_elfTemp != null && arrowObjTemp == null))
 		{
 			yield return null;
 		}

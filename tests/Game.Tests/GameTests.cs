@@ -25,6 +25,11 @@ public class GameTests : GameSceneTest
 		Assert.Equal("1 Tap Damage", Show("tapDPStxt"));
 		Assert.Equal("x250", Show("gemsTxt"));
 		Assert.Equal("Ann", PlayerPrefs.GetString("playerName"));
+		// Coins enough for the hero step before the intro ends: its guide stays with the arrow.
+		Money.Instance.coins = 30;
+		Engine.Run(20);
+		Assert.NotNull(GameObject.Find("Arrow(Clone)"));
+		Assert.NotNull(GameObject.Find("Elf(Clone)"));
 	}
 
 	[Fact]
