@@ -33,6 +33,8 @@ public class AdManager : PRINOFEN.Singleton<AdManager>
 
  	void OnVideoFinished (bool ad_was_shown)
 	{
+		if (!ad_was_shown)
+			return;
 		StopCoroutine ("TurnOff_RewardWindow");
 		StartCoroutine ("TurnOff_RewardWindow");
 	}

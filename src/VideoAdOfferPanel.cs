@@ -10,8 +10,8 @@ public class VideoAdOfferPanel : Singleton<VideoAdOfferPanel>
 
     SoundManager soundManagerInstance;
     /// <summary>
-    /// Listeners are added on every enable, so re-enabling the panel adds duplicates and one click
-    /// runs the handler several times.
+    /// Listeners are set on every enable; those of an earlier enable are removed first, so one
+    /// click runs the handler once.
     /// </summary>
     void OnEnable()
     {
@@ -22,8 +22,10 @@ public class VideoAdOfferPanel : Singleton<VideoAdOfferPanel>
 
     void ButtonSetupWatchVideo(Button button1, Button button2)
     {
-        button1.onClick.AddListener(() => { HandleWatchVideoBtn(); });
-        button2.onClick.AddListener(() => { DontWatchVideoAd(); });
+        button1.onClick.RemoveListener(HandleWatchVideoBtn);
+        button2.onClick.RemoveListener(DontWatchVideoAd);
+        button1.onClick.AddListener(HandleWatchVideoBtn);
+        button2.onClick.AddListener(DontWatchVideoAd);
     }
     void HandleWatchVideoBtn()
     {

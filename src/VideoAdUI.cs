@@ -7,8 +7,8 @@ public class VideoAdUI : Singleton<VideoAdUI>
     public Button mainSponsorButton, mainAndOtherButton, otherSponsorButton;
 
     /// <summary>
-    /// The labels and listeners are set on each enable, and listeners pile up when the object is
-    /// enabled again.
+    /// The labels and listeners are set on each enable; the listeners of an earlier enable are
+    /// removed first, so one click shows one ad.
     /// </summary>
     void OnEnable()
     {
@@ -23,6 +23,9 @@ public class VideoAdUI : Singleton<VideoAdUI>
         UnityEngine.Events.UnityAction showOtherAd = () => { ShowVideoAdFunc(3); };
 
 
+        mainSponsorButton.onClick.RemoveAllListeners();
+        mainAndOtherButton.onClick.RemoveAllListeners();
+        otherSponsorButton.onClick.RemoveAllListeners();
         mainSponsorButton.onClick.AddListener(showMainAd);
         mainAndOtherButton.onClick.AddListener(showMainAndOtherToooAd);
         otherSponsorButton.onClick.AddListener(showOtherAd);

@@ -23,6 +23,8 @@ namespace UnityEngine.Events
 	{
 		public void AddListener(UnityAction call) { listeners.Add(call); }
 
+		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
+
 		// A listener that throws is logged and the others still run, as Unity does.
 		public void Invoke()
 		{

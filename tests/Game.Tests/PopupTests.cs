@@ -35,6 +35,10 @@ public class PopupTests : GameSceneTest
 			Money.Instance.BringUpgradesMenu(3);
 			Engine.Step(0.02f);
 			Assert.Equal("30 Gold", Show("mainSponsorPriceTxt"));
+			// Hidden and shown again, the panel shows one video a click.
+			GameObject panel = GameObject.Find(Panels + "VideoPanel(Clone)");
+			panel.SetActive(false);
+			panel.SetActive(true);
 			Press(Panels + "VideoPanel(Clone)/mainSponsorButton");
 			Engine.Run(15);
 			Assert.Equal(30, Money.Instance.coins);
