@@ -312,10 +312,25 @@ public static class GameScene
 	{
 		return Prefab(name, go =>
 		{
-			go.AddComponent<Animator>();
+			go.AddComponent<Animator>().runtimeAnimatorController = EnemyMecanim();
 			go.AddComponent<BoxCollider>();
 			go.AddComponent<AnimationControlerEnemy>();
 		});
+	}
+
+	// An enemy's controller: Idle, and Attack01 on its trigger, whose clip clashes the swords halfway.
+	static RuntimeAnimatorController EnemyMecanim()
+	{
+		AnimationClip attack = Asset<AnimationClip>("Attack01");
+		attack.length = 1;
+		attack.AddEvent(new AnimationEvent { functionName = "TriggerSoundClashSword", time = 0.5f });
+		AnimatorState idle = new AnimatorState { name = "Idle" };
+		AnimatorState attacking = new AnimatorState { name = "Attack01", clips = new[] { attack } };
+		idle.transitions = new[] { new AnimatorTransition { destinationState = attacking, parameter = "TriggerAttack01", mode = AnimatorConditionMode.If } };
+		attacking.transitions = new[] { new AnimatorTransition { destinationState = idle, hasExitTime = true } };
+		RuntimeAnimatorController controller = Asset<RuntimeAnimatorController>("Enemy");
+		controller.states = new[] { idle, attacking };
+		return controller;
 	}
 
 	static GameObject Hero(string name, int index, GameObject fireBall)

@@ -105,6 +105,11 @@ public class GameTests : GameSceneTest
 		Assert.True(Enemy.Instance.isBoss);
 		Engine.Run(31);
 		Assert.Equal("Time's up!", Show("TitleText"));
+		// Its attacks clash swords over where the enemy stands.
+		Vector3 stand = GameObject.Find("EnemyStand").transform.position;
+		Transform[] clashes = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == "SwordClashFX(Clone)").ToArray();
+		Assert.NotEmpty(clashes);
+		Assert.All(clashes, t => Assert.True(t.position.x == stand.x && t.position.z == stand.z && t.position.y - stand.y <= 1.5f));
 		GameObject elf = GameObject.Find("Elf(Clone)");
 		Assert.NotNull(elf);
 		Press("Canvas/HUD/SideMenu/Menu/HeroesButton");
