@@ -54,6 +54,8 @@ public class BrintToFrontUI : UIPopup
 	{
 		if (!isPress)
 		{
+			// A close still pending would put the object back behind this opening.
+			StopCoroutine("SetBackParent");
 			objToMoveChangeParent.transform.parent = tvTargetInstance.transform;
 			StartCoroutine(FlipBackToFront());
 			// Stopped before restarting so two movement loops never fight over the transform.
@@ -94,7 +96,7 @@ public class BrintToFrontUI : UIPopup
 
 	/// <summary>
 	/// isPress is cleared 0.05 s after the animation flag; reparenting and snapping follow 0.5 s
-	/// later, when the loop has eased back toward parentObj.
+	/// later, when the loop has eased back toward parentObj. Started by name so that an open stops it.
 	/// </summary>
 	private IEnumerator SetBackParent()
 	{
@@ -110,7 +112,7 @@ public class BrintToFrontUI : UIPopup
 
 	private void ClosePopup()
 	{
-		StartCoroutine(SetBackParent());
+		StartCoroutine("SetBackParent");
 		soundManagerInstance.uiNegativeapSound.Play();
 	}
 }

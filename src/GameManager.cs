@@ -188,11 +188,12 @@ public class GameManager : Singleton<GameManager>
     IEnumerator GiveComeBackReward()
     {
         yield return new WaitForSeconds(2.0f);
-        // A throwaway object supplies a random yaw for the chest. It is never destroyed.
+        // A throwaway object supplies a random yaw for the chest; it is destroyed once used.
         GameObject tempRotation = new GameObject();
         tempRotation.transform.Rotate(Vector3.up*Random.Range(0,360));
         // The chest lands within -2 to 3 on x and z, offset by a quarter of the camera position.
         Instantiate(Coins4RPChestObj, Vector3.zero + new Vector3(Random.Range(-2.0f, 3.0f), 0, Random.Range(-2.0f, 3.0f)) + Camera.main.transform.position / 4, tempRotation.transform.rotation);
+        Destroy(tempRotation);
     }
 
     void Update()

@@ -41,9 +41,7 @@ namespace PRINOFEN
             // Uses realtime, so throttling still works while Time.timeScale is 0.
             if (clip && lastPlayedTime + minTimeBetweenSounds <= Time.realtimeSinceStartup)
             {
-                // The stored volume is used rather than volumeScale, so the argument has no effect
-                // on loudness.
-                source.PlayOneShot(clip, volume);
+                source.PlayOneShot(clip, volumeScale);
                 lastPlayedTime = Time.realtimeSinceStartup;
             }
         }
