@@ -107,8 +107,9 @@ public class LST_Bolt_Plane : MeshALRITRA
 		}
 
 		// Between flickers the bolt is dark.
-		Color boltColor = GetComponent<Renderer>().material.GetColor("_TintColor");
+		Material boltMaterial = GetComponent<Renderer>().material;
+		Color boltColor = boltMaterial.GetColor("_TintColor");
 		boltColor.a = cfade;
-		GetComponent<Renderer>().material.SetColor("_TintColor", boltColor);
+		boltMaterial.SetColor("_TintColor", boltColor);
 	}
 }

@@ -116,9 +116,9 @@ public class Upgrades : PRINOFEN.Singleton<Upgrades> {
 
         moneyInstance.UpdateCoins(-levelUpPrice);
         // Price uses the new level and damage, matching the default used on load. Level 10 with
-        // damage 3 gives 200 + 15 = 215. It is summed in long and capped before the cast, so a large
-        // damage cannot wrap it negative.
-        levelUpPrice = (int)System.Math.Min((2L * playerLevel * playerLevel) + (playerDamage * 5L), 2000000000);
+        // damage 3 gives 200 + 15 = 215. It is summed in long and kept within int before the cast, so
+        // a large damage cannot wrap it negative; the cap below applies as before.
+        levelUpPrice = (int)System.Math.Min((2L * playerLevel * playerLevel) + (playerDamage * 5L), int.MaxValue);
 
         if(levelUpPrice >= 2000000000)
             levelUpPrice = 2000000000;
