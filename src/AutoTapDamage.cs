@@ -41,7 +41,7 @@ public class AutoTapDamage : PlayerSkills
 
     public override IEnumerator TakeAShotVidoAdSkillRunningIE()
     {
-		Singleton<SoundManager>.Instance.playerScream04.Play();
+		SoundManager.Instance.playerScream04.Play();
 	    var counterVideoSkill =
             animParameterSetterCom.GetComponentInChildren<UnityEngine.UI.Text>();
         // Local countdown for the label only; it starts at durationTime and drops 0.25 per tick,
@@ -58,21 +58,21 @@ public class AutoTapDamage : PlayerSkills
                 tornadoTempObj = Instantiate(tornadoObj, Vector3.zero, Quaternion.identity);
             }
 
-            if (Singleton<Enemy>.Exists)
+            if (Enemy.Exists)
 			{
-				Singleton<Enemy>.Instance.TakeDamage(Singleton<Upgrades>.Instance.playerDamage);
-				Singleton<TapDamage>.Instance.InstantiateNumberFunc(Singleton<Upgrades>.Instance.playerDamage); 
+				Enemy.Instance.TakeDamage(Upgrades.Instance.playerDamage);
+				TapDamage.Instance.InstantiateNumberFunc(Upgrades.Instance.playerDamage); 
 				// isTornado stays true for the whole run and is cleared only after the loop ends.
-				if (!Singleton<TapDamage>.Instance.isTornado)
+				if (!TapDamage.Instance.isTornado)
 				{
-					Singleton<TapDamage>.Instance.isTornado = true;
+					TapDamage.Instance.isTornado = true;
 				}
 			}
 
             yield return new WaitForSeconds(0.25f);
             tempTimeCounter -= 0.25f;
 		}
-        Singleton<TapDamage>.Instance.isTornado = false;
+        TapDamage.Instance.isTornado = false;
 
         if (tornadoTempObj != null)
         {
@@ -82,13 +82,13 @@ public class AutoTapDamage : PlayerSkills
 
     public override IEnumerator TakeAShotIE()
     {
-		Singleton<SoundManager>.Instance.playerScream04.Play();
+		SoundManager.Instance.playerScream04.Play();
         // Restarting by name makes sure a single UpdateTime coroutine drives durationTime.
         StopCoroutine("UpdateTime");
         StartCoroutine("UpdateTime");
         if (durationTime == durationTimeStart)
         {
-            Singleton<SoundManager>.Instance.playerScream04.Play();
+            SoundManager.Instance.playerScream04.Play();
         }
 
         // Runs while the timer is counting; durationTime equal to durationTimeStart is treated as
@@ -100,20 +100,20 @@ public class AutoTapDamage : PlayerSkills
                 tornadoTempObj = Instantiate(tornadoObj, Vector3.zero, Quaternion.identity);
             }
 
-			if (Singleton<Enemy>.Exists)
+			if (Enemy.Exists)
 			{
-				Singleton<Enemy>.Instance.TakeDamage(Singleton<Upgrades>.Instance.playerDamage);
-				Singleton<TapDamage>.Instance.InstantiateNumberFunc(Singleton<Upgrades>.Instance.playerDamage); 
-				if (!Singleton<TapDamage>.Instance.isTornado)
+				Enemy.Instance.TakeDamage(Upgrades.Instance.playerDamage);
+				TapDamage.Instance.InstantiateNumberFunc(Upgrades.Instance.playerDamage); 
+				if (!TapDamage.Instance.isTornado)
 				{
-					Singleton<TapDamage>.Instance.isTornado = true;
+					TapDamage.Instance.isTornado = true;
 				}
 			}
 
             yield return new WaitForSeconds(0.25f);
 
 		}
-        Singleton<TapDamage>.Instance.isTornado = false;
+        TapDamage.Instance.isTornado = false;
 
         // Before destroying, the tornado drifts toward y = 15 and is removed once it passes 14,
         // since Lerp alone would only approach 15.

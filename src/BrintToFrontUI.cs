@@ -31,8 +31,8 @@ public class BrintToFrontUI : UIPopup
 	{
 		// Helper object used only to hold a target rotation; flipping it turns the panel around.
 		tempRotationObj = new GameObject();
-		soundManagerInstance = PRINOFEN.Singleton<SoundManager>.Instance;
-		tvTargetInstance = PRINOFEN.Singleton<TVTarget>.Instance;
+		soundManagerInstance = SoundManager.Instance;
+		tvTargetInstance = TVTarget.Instance;
 		targetParentT = tvTargetInstance.targetHeroSkillsUI;
 		ButtonSetupWatchVideo(leftBtn, rightBtn);
 		yield return new WaitForSeconds(10f);

@@ -37,7 +37,7 @@ public class CointsCount_X_times : PlayerSkills
     {
 		// The video bonus gives at least x2, even at level 0 where the timed skill would give only
 		// x1.
-		Singleton<Money> .Instance.coinsCountFor_X_Times_value = skillLevel == 0 ? 2 : skillLevel + 1;
+		Money.Instance.coinsCountFor_X_Times_value = skillLevel == 0 ? 2 : skillLevel + 1;
        
         var counterVideoSkill =
                                     animParameterSetterCom.GetComponentInChildren<UnityEngine.UI.Text>();
@@ -52,7 +52,7 @@ public class CointsCount_X_times : PlayerSkills
 	       yield return null;
 		}
 
-		Singleton<Money> .Instance.coinsCountFor_X_Times_value = 1;
+		Money.Instance.coinsCountFor_X_Times_value = 1;
     }
 
 	public override IEnumerator TakeAShotIE()
@@ -60,7 +60,7 @@ public class CointsCount_X_times : PlayerSkills
         StopCoroutine("UpdateTime");
 		StartCoroutine("UpdateTime");
 
-		Singleton<Money> .Instance.coinsCountFor_X_Times_value = skillLevel + 1;
+		Money.Instance.coinsCountFor_X_Times_value = skillLevel + 1;
 
 		while (this.durationTime > 0 && this.durationTime != durationTimeStart)
 		{
@@ -68,6 +68,6 @@ public class CointsCount_X_times : PlayerSkills
 		}
 		
 		// Always put back to 1 so later coin counting is not left multiplied.
-		Singleton<Money> .Instance.coinsCountFor_X_Times_value = 1;
+		Money.Instance.coinsCountFor_X_Times_value = 1;
     }
 }

@@ -60,7 +60,7 @@ public class CollectGem : CollectCoin
 	protected override void UpdateMoney ()
 	{
 		// Always one gem regardless of tempRandCoins.
-		PRINOFEN.Singleton<Money>.Instance.UpdateGems (1);
+		Money.Instance.UpdateGems (1);
 	}
 
 

@@ -34,7 +34,7 @@ public class CollectVideoRewardCoin : CollectCoin
 
 	protected override void PrepareUpdateMoney ()
 	{
-		this.tempRandCoins = PRINOFEN.Singleton<AdManager>.Instance.CalcalateReward ();
+		this.tempRandCoins = AdManager.Instance.CalcalateReward ();
 	}
 
 	protected override void UpdateMoney ()

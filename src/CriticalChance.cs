@@ -29,7 +29,7 @@ public class CriticalChance : PlayerSkills
     public override void UpgradeLevel()
     {
         // Too few coins buy nothing, not even the chance step.
-        if (Singleton<Money>.Instance.coins < skillUpgradePrice)
+        if (Money.Instance.coins < skillUpgradePrice)
             return;
         base.UpgradeLevel();
         // Each upgrade raises the per-level bonus by 0.02, so after two upgrades tempChance is
@@ -48,10 +48,10 @@ public class CriticalChance : PlayerSkills
 			return;
 		PlayerUpgradesUI.Instance.CriticalTap_LevelTxt.text = skillRealLevel.ToString ();
 		PlayerUpgradesUI.Instance.CriticalTap_DPSTxt.text = 
-			"Damage " + (Singleton<Upgrades>.Instance.playerDamage+ tempChance*skillLevel).ToString ("F2");
+			"Damage " + (Upgrades.Instance.playerDamage+ tempChance*skillLevel).ToString ("F2");
 		// The next-damage text works out to tempChance, because playerDamage and the level terms
 		// cancel.
-		PlayerUpgradesUI.Instance.CriticalTap_NextDamageTxt.text = "+ "+(Singleton<Upgrades>.Instance.playerDamage + tempChance * (skillLevel + 1) -(Singleton<Upgrades>.Instance.playerDamage + tempChance * skillLevel)).ToString ("F2") + " Damage";
+		PlayerUpgradesUI.Instance.CriticalTap_NextDamageTxt.text = "+ "+(Upgrades.Instance.playerDamage + tempChance * (skillLevel + 1) -(Upgrades.Instance.playerDamage + tempChance * skillLevel)).ToString ("F2") + " Damage";
 		PlayerUpgradesUI.Instance.CriticalTap_PriceTxt.text = skillUpgradePrice.ToString ();
 		// Uses 0.0175 rather than 0.01, so this bar reaches full scale at a barValue of about 57.
 		PlayerUpgradesUI.Instance.CriticalTapProgressbarObj.transform.localScale = new Vector3 (barValue*0.0175f, PlayerUpgradesUI.Instance.CriticalTapProgressbarObj.transform.localScale.y, PlayerUpgradesUI.Instance.CriticalTapProgressbarObj.transform.localScale.z);
@@ -62,12 +62,12 @@ public class CriticalChance : PlayerSkills
         // At level 0 or 1 the video bonus treats the level as 2 and skips the criticalDamageOrc
         // bonus; with playerDamage 10 and tempChance 1.5 this gives 13.
         if (skillLevel <=1){
-            totalDamage = (int)(Singleton<Upgrades>.Instance.playerDamage + tempChance*2);
+            totalDamage = (int)(Upgrades.Instance.playerDamage + tempChance*2);
 	    }
         else {
-            totalDamage = (int)(Singleton<Upgrades>.Instance.playerDamage + tempChance*skillLevel);
+            totalDamage = (int)(Upgrades.Instance.playerDamage + tempChance*skillLevel);
             // Adds a fraction of the base amount, truncated; for example 13 with 0.5 becomes 19.
-            totalDamage += (int)(totalDamage * Singleton<CustomatizationManager>.Instance.criticalDamageOrc);
+            totalDamage += (int)(totalDamage * CustomatizationManager.Instance.criticalDamageOrc);
         }
 			
 		var counterVideoSkill =
@@ -84,10 +84,10 @@ public class CriticalChance : PlayerSkills
             switch (Random.Range(0, 2))
             {
                 case 0:
-                    Singleton<TapDamage>.Instance.ExtraCriticalTapDamage = (int)totalDamage;
+                    TapDamage.Instance.ExtraCriticalTapDamage = (int)totalDamage;
                     break;
                 case 1:
-		            Singleton<TapDamage>.Instance.ExtraCriticalTapDamage = 0;
+		            TapDamage.Instance.ExtraCriticalTapDamage = 0;
                     break;
             }
             yield return new WaitForSeconds(0.5f);
@@ -95,7 +95,7 @@ public class CriticalChance : PlayerSkills
 	       
 		}
 
-		Singleton<TapDamage>.Instance.ExtraCriticalTapDamage = 0;
+		TapDamage.Instance.ExtraCriticalTapDamage = 0;
     }
 
 	public override IEnumerator TakeAShotIE()
@@ -103,24 +103,24 @@ public class CriticalChance : PlayerSkills
         StopCoroutine("UpdateTime");
         StartCoroutine("UpdateTime");
 
-        totalDamage = (int)(Singleton<Upgrades>.Instance.playerDamage + tempChance*skillLevel);
-		totalDamage += (int)(totalDamage * Singleton<CustomatizationManager>.Instance.criticalDamageOrc);
+        totalDamage = (int)(Upgrades.Instance.playerDamage + tempChance*skillLevel);
+		totalDamage += (int)(totalDamage * CustomatizationManager.Instance.criticalDamageOrc);
 
 		while (this.durationTime > 0 && this.durationTime != durationTimeStart)
 		{
 			switch (Random.Range(0, 2))
 			{
 				case 0:
-					Singleton<TapDamage>.Instance.ExtraCriticalTapDamage = (int)totalDamage;
+					TapDamage.Instance.ExtraCriticalTapDamage = (int)totalDamage;
 					break;
 				case 1:
-					Singleton<TapDamage>.Instance.ExtraCriticalTapDamage = 0;
+					TapDamage.Instance.ExtraCriticalTapDamage = 0;
 					break;
 			}
 	       yield return new WaitForSeconds(0.5f);
 		}
 		// Cleared on exit so taps made after the skill ends get no extra damage.
-		Singleton<TapDamage>.Instance.ExtraCriticalTapDamage = 0;
+		TapDamage.Instance.ExtraCriticalTapDamage = 0;
     }
 
 }

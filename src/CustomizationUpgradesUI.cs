@@ -46,10 +46,10 @@ public class CustomizationUpgradesUI : PRINOFEN.Singleton<CustomizationUpgradesU
     /// then started one frame apart, which spreads the card instantiation over several frames.
     /// </summary>
     IEnumerator Start() {
-        gameManagerInstance = PRINOFEN.Singleton<GameManager>.Instance;
-        prestigeManagerInstance = PRINOFEN.Singleton<PrestigeManager>.Instance;
-        customatizationManagerInstance = PRINOFEN.Singleton<CustomatizationManager>.Instance;
-        soundManagerInstance = PRINOFEN.Singleton<SoundManager>.Instance;
+        gameManagerInstance = GameManager.Instance;
+        prestigeManagerInstance = PrestigeManager.Instance;
+        customatizationManagerInstance = CustomatizationManager.Instance;
+        soundManagerInstance = SoundManager.Instance;
         moneyInstance = Money.Instance;
         StartCoroutine(SetUpItemWeapon());
         yield return new WaitForEndOfFrame();

@@ -33,7 +33,7 @@ public class ExitGame : UIPopup
 		soundManagerInstance.uiConfirmPlaySound.Play();
 		StartCoroutine(PrepareToDestroyTV());
 		// Saves before the 1 s delay so state is kept even if quitting ends the app straight away.
-		PRINOFEN.Singleton<GlobalVars>.Instance.SaveApplicationState();
+		GlobalVars.Instance.SaveApplicationState();
 		yield return new WaitForSeconds(1f);
 		Application.Quit();
 	}

@@ -186,7 +186,7 @@ public class Fighter : MonoBehaviour
             yield break;
         }
 
-        if (!isKilled && PRINOFEN.Singleton<HeroUpgradesUI>.Exists && upgradeBtn != null)
+        if (!isKilled && HeroUpgradesUI.Exists && upgradeBtn != null)
         {
             // Coins equal to the price can buy, as UpgradeLevel accepts equality.
             if (moneyInstance.coins >= upgradePrice)
@@ -288,7 +288,7 @@ public class Fighter : MonoBehaviour
     {
         // Random jitter of up to one second keeps heroes from firing in unison.
         yield return new WaitForSeconds(fireTime + UnityEngine.Random.Range(0, 1f));
-        if (PRINOFEN.Singleton<Enemy>.Exists)
+        if (Enemy.Exists)
         {
             aIAnimatorComp.TriggerAttack();
             
@@ -546,7 +546,7 @@ public class Fighter : MonoBehaviour
 
     public void PrintInfo()
     {
-        if (PRINOFEN.Singleton<HeroUpgradesUI>.Exists)
+        if (HeroUpgradesUI.Exists)
         {
             levelText.text = heroRealLevel.ToString();
 

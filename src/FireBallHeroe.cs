@@ -14,7 +14,7 @@ public class FireBallHeroe : CameraScript {
         if (target == null)
         {
             // Falls back to the hero target when none was assigned in the inspector.
-            target = PRINOFEN.Singleton<FighterManager>.Instance.heroTarget;
+            target = FighterManager.Instance.heroTarget;
         }
         distanceX = Random.Range(0.0f, 1f);
         // Random offsets spread projectiles around the hero; Y ranges from 2 below to 1 above.
