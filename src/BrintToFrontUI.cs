@@ -19,11 +19,11 @@ public class BrintToFrontUI : UIPopup
 	/// </summary>
 	private void OnDisable()
 	{
-		if ((bool)objToMoveChangeParent && isPress)
+		if (objToMoveChangeParent && isPress)
 		{
-			Object.Destroy(objToMoveChangeParent);
+			Destroy(objToMoveChangeParent);
 		}
-		Object.Destroy(tempRotationObj);
+		Destroy(tempRotationObj);
 		Debug.Log("Close");
 	}
 

@@ -139,7 +139,7 @@ public class CollectCoin : MonoBehaviour
 		if (this.hasBeenClicked) {
 			return;
 		}
-		this.tempObj = (GameObject)Instantiate (this.textInfoObj, transform.position, Quaternion.identity);
+		this.tempObj = Instantiate (this.textInfoObj, transform.position, Quaternion.identity);
 		// Shows the credited value times the multiplier, e.g. 7 coins with a multiplier of 2 reads
 		// "+14".
 		this.tempObj.GetComponentInChildren<Text> ().text = "+" + (this.tempRandCoins * moneyInstance.coinsCountFor_X_Times_value);

@@ -84,7 +84,7 @@ public class CriticalChance : PlayerSkills
             switch (Random.Range(0, 2))
             {
                 case 0:
-                    TapDamage.Instance.ExtraCriticalTapDamage = (int)totalDamage;
+                    TapDamage.Instance.ExtraCriticalTapDamage = totalDamage;
                     break;
                 case 1:
 		            TapDamage.Instance.ExtraCriticalTapDamage = 0;
@@ -111,7 +111,7 @@ public class CriticalChance : PlayerSkills
 			switch (Random.Range(0, 2))
 			{
 				case 0:
-					TapDamage.Instance.ExtraCriticalTapDamage = (int)totalDamage;
+					TapDamage.Instance.ExtraCriticalTapDamage = totalDamage;
 					break;
 				case 1:
 					TapDamage.Instance.ExtraCriticalTapDamage = 0;

@@ -196,7 +196,7 @@ public class CustomatizationManager : Singleton<CustomatizationManager>
 			Destroy(_tempWeaponObj.gameObject);
 		}
 		//Spawn instance
-		GameObject weaponObj = (GameObject)Instantiate(weapons[xWeaponNumber], Vector3.zero, Quaternion.identity);
+		GameObject weaponObj = Instantiate(weapons[xWeaponNumber], Vector3.zero, Quaternion.identity);
 		// The parent is set first, and then local position and rotation are zeroed, so the model
 		// sits exactly on the hand's origin whatever the spawn pose was.
 		weaponObj.transform.parent = handLeft.transform;
@@ -275,7 +275,7 @@ public class CustomatizationManager : Singleton<CustomatizationManager>
 			Destroy(_tempOrbObj.gameObject);
 		}
 		//Spawn instance
-		GameObject orbObj = (GameObject)Instantiate(orbs[xOrbNumber], Vector3.zero, Quaternion.identity);
+		GameObject orbObj = Instantiate(orbs[xOrbNumber], Vector3.zero, Quaternion.identity);
 		// Orbs attach to the right hand, while weapons attach to the left.
 		orbObj.transform.parent = handRight.transform;
 		orbObj.transform.localPosition = Vector3.zero;
@@ -351,7 +351,7 @@ public class CustomatizationManager : Singleton<CustomatizationManager>
 			Destroy(_tempHatObj.gameObject);
 		}
 		//Spawn instance
-		GameObject hatObj = (GameObject)Instantiate(hats[xHatNumber], Vector3.zero, Quaternion.identity);
+		GameObject hatObj = Instantiate(hats[xHatNumber], Vector3.zero, Quaternion.identity);
 		hatObj.transform.parent = head.transform;
 		hatObj.transform.localPosition = Vector3.zero;
 		hatObj.transform.localRotation = Quaternion.identity;

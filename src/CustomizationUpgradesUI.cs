@@ -76,7 +76,7 @@ public class CustomizationUpgradesUI : PRINOFEN.Singleton<CustomizationUpgradesU
             if (x > weaponObj.Length - 1) {
                 yield break;
             }
-            tempObj = Instantiate(customizationItemContainerUIObj, targetParentWeapon.transform.position, targetParentWeapon.transform.rotation) as GameObject;
+            tempObj = Instantiate(customizationItemContainerUIObj, targetParentWeapon.transform.position, targetParentWeapon.transform.rotation);
             // Assigning transform.parent keeps the world position, so the card sits where the
             // target parent is; the scale is then reset to one because reparenting under a scaled
             // canvas changes it.
@@ -138,7 +138,7 @@ public class CustomizationUpgradesUI : PRINOFEN.Singleton<CustomizationUpgradesU
             if (x > orbsObj.Length - 1) {
                 yield break;
             }
-            tempObj = Instantiate(customizationItemContainerUIObj, targetParentGloves.transform.position, targetParentGloves.transform.rotation) as GameObject;
+            tempObj = Instantiate(customizationItemContainerUIObj, targetParentGloves.transform.position, targetParentGloves.transform.rotation);
             tempObj.transform.parent = targetParentGloves.transform;
             tempObj.transform.localScale = Vector3.one;
             tempHeroUISingleObjOrbComp[x] = tempObj.GetComponent<CustomUISingle>();
@@ -184,7 +184,7 @@ public class CustomizationUpgradesUI : PRINOFEN.Singleton<CustomizationUpgradesU
             if (x > hatObj.Length - 1) {
                 yield break;
             }
-            tempObj = Instantiate(customizationItemContainerUIObj, targetParentHat.transform.position, targetParentHat.transform.rotation) as GameObject;
+            tempObj = Instantiate(customizationItemContainerUIObj, targetParentHat.transform.position, targetParentHat.transform.rotation);
             tempObj.transform.parent = targetParentHat.transform;
             tempObj.transform.localScale = Vector3.one;
             tempHeroUISingleObjHatComp[x] = tempObj.GetComponent<CustomUISingle>();
@@ -228,7 +228,7 @@ public class CustomizationUpgradesUI : PRINOFEN.Singleton<CustomizationUpgradesU
             if (x > clickTouchObj.Length - 1) {
                 yield break;
             }
-            tempObj = Instantiate(customizationItemContainerUIObj, targetParentClickTouch.transform.position, targetParentClickTouch.transform.rotation) as GameObject;
+            tempObj = Instantiate(customizationItemContainerUIObj, targetParentClickTouch.transform.position, targetParentClickTouch.transform.rotation);
             tempObj.transform.parent = targetParentClickTouch.transform;
             tempObj.transform.localScale = Vector3.one;
             tempHeroUISingleObjclickTouchComp[x] = tempObj.GetComponent<CustomUISingle>();
@@ -272,7 +272,7 @@ public class CustomizationUpgradesUI : PRINOFEN.Singleton<CustomizationUpgradesU
             if (x > outfitObj.Length - 1) {
                 yield break;
             }
-            tempObj = Instantiate(customizationItemContainerUIObj, targetParentOutfit.transform.position, targetParentOutfit.transform.rotation) as GameObject;
+            tempObj = Instantiate(customizationItemContainerUIObj, targetParentOutfit.transform.position, targetParentOutfit.transform.rotation);
             tempObj.transform.parent = targetParentOutfit.transform;
             tempObj.transform.localScale = Vector3.one;
             tempHeroUISingleObjOutfitComp[x] = tempObj.GetComponent<CustomUISingle>();
@@ -316,7 +316,7 @@ public class CustomizationUpgradesUI : PRINOFEN.Singleton<CustomizationUpgradesU
             if (x > auraObj.Length - 1) {
                 yield break;
             }
-            tempObj = Instantiate(customizationItemContainerUIObj, targetParentAura.transform.position, targetParentAura.transform.rotation) as GameObject;
+            tempObj = Instantiate(customizationItemContainerUIObj, targetParentAura.transform.position, targetParentAura.transform.rotation);
             tempObj.transform.parent = targetParentAura.transform;
             tempObj.transform.localScale = Vector3.one;
             tempHeroUISingleObjAuraComp[x] = tempObj.GetComponent<CustomUISingle>();

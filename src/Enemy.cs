@@ -83,7 +83,7 @@ public class Enemy : Singleton<Enemy>
         isBoss = boss;
         stillBossFight = boss;
         GameObject prefab = boss ? bossModel : enemyModels[Random.Range(0, enemyModels.Length)];
-        model = Instantiate(prefab, enemyPosition.position, enemyPosition.rotation) as GameObject;
+        model = Instantiate(prefab, enemyPosition.position, enemyPosition.rotation);
         modelAnimation = model.GetComponent<AnimationControlerEnemy>();
         maxHP = baseHP * enemyLevel * enemyLevel * (boss ? bossHPFactor : 1);
         hp = maxHP;

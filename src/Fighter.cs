@@ -297,7 +297,7 @@ public class Fighter : MonoBehaviour
             // total.
             yield return new WaitForSeconds(0.25f);
 
-            GameObject tempFireBall = (GameObject)Instantiate(fieryBall, transform.position + Vector3.up, Quaternion.identity);
+            GameObject tempFireBall = Instantiate(fieryBall, transform.position + Vector3.up, Quaternion.identity);
 
             yield return new WaitForSeconds(0.45f);
 

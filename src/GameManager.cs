@@ -207,7 +207,7 @@ public class GameManager : Singleton<GameManager>
             }
             if (tempUIpopup == null)
             {
-                tempUIpopup = Instantiate(applicationQuitUIObj, Camera.main.transform.position, Camera.main.transform.rotation) as GameObject;
+                tempUIpopup = Instantiate(applicationQuitUIObj, Camera.main.transform.position, Camera.main.transform.rotation);
             }
         }
     }
@@ -223,7 +223,7 @@ public class GameManager : Singleton<GameManager>
             }
             if (tempUIpopup == null)
             {
-                tempUIpopup = Instantiate(applicationRateUIObj, Camera.main.transform.position, Camera.main.transform.rotation) as GameObject;
+                tempUIpopup = Instantiate(applicationRateUIObj, Camera.main.transform.position, Camera.main.transform.rotation);
             }
         }
     }
