@@ -154,8 +154,6 @@ public class AnimationControler : Singleton<AnimationControler>
 
     public void DeathFunc()
     {
-        AnimatorStateInfo stateInfo = animo.GetCurrentAnimatorStateInfo(0);
-
         animo.SetTrigger("TriggerDeath");
     }
     #endregion

@@ -188,8 +188,6 @@ public class AnimationControlerEnemy : MonoBehaviour {
 
     public void AttaackAnimationFunc(int attack_N)
     {
-        AnimatorStateInfo stateInfo = animo.GetCurrentAnimatorStateInfo(0);
-
         // Numbers outside 1 to 7 do nothing; note 1 fires TriggerAttack03 and 3 fires
         // TriggerAttack01.
         switch (attack_N)
