@@ -18,7 +18,7 @@ public class AdManager : PRINOFEN.Singleton<AdManager>
 	public GameObject gemsReward;
 	public GameObject coinReward;
 	int rewardValue;
-	int _isVideoReward;
+	int rewardKind;
 
 
 	void Start ()
@@ -42,9 +42,9 @@ public class AdManager : PRINOFEN.Singleton<AdManager>
 	/// <summary>
 	/// 1 gives coins, 2 gems, 3 a random power-up; other values grant nothing.
 	/// </summary>
-	public void ShowAd (int _x)
+	public void ShowAd (int kind)
 	{
-		this._isVideoReward = _x;
+		this.rewardKind = kind;
 		StartCoroutine (ShowRewardVideo ());
 	}
 
@@ -52,17 +52,17 @@ public class AdManager : PRINOFEN.Singleton<AdManager>
 	{
 		// Integer maths: level 10 gives (100+7)/5 = 21, times 30 is 630; at low levels the result
 		// is raised to the level, e.g. level 3 gives 3 times 30 = 90.
-		var tempVal1 = ((Enemy.Instance.enemyLevel * Enemy.Instance.enemyLevel) + ((Enemy.Instance.enemyLevel * 3) / 4)) / 5;
-		if (tempVal1 <= Enemy.Instance.enemyLevel) {
-			tempVal1 = Enemy.Instance.enemyLevel;
+		var levelReward = ((Enemy.Instance.enemyLevel * Enemy.Instance.enemyLevel) + ((Enemy.Instance.enemyLevel * 3) / 4)) / 5;
+		if (levelReward <= Enemy.Instance.enemyLevel) {
+			levelReward = Enemy.Instance.enemyLevel;
 		} 
-		rewardValue = tempVal1 * 30;
+		rewardValue = levelReward * 30;
 		return rewardValue;
 	}
 
 	public void GiveReward ()
 	{
-		switch (_isVideoReward) {
+		switch (rewardKind) {
 		case 1:
 			Instantiate (coinReward, Vector3.zero + new Vector3 (UnityEngine.Random.Range (-2, 2), UnityEngine.Random.Range (8, 12), 0) + Camera.main.transform.position / 4, Quaternion.identity);
 			break;

@@ -566,12 +566,12 @@ public class CustomatizationManager : Singleton<CustomatizationManager>
 
 	/// <summary>
 	/// Returns index × 0.01 for indices 0 to 6 (0 gives 0, 6 gives 0.06) and 0 for any other index.
-	/// All six item kinds share it, despite the parameter name.
+	/// All six item kinds share it.
 	/// </summary>
-	float CalculateValue(int xAuraNumber)
+	float CalculateValue(int xItemNumber)
 	{
 		float value = 0;
-		switch (xAuraNumber)
+		switch (xItemNumber)
 		{
 			case 0:
 				break;

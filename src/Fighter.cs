@@ -128,7 +128,7 @@ public class Fighter : MonoBehaviour
     private void LoadFunc()
     {
         respawnTime = PlayerPrefs.GetFloat(AI_CharacterName + "respawnTime", respawnTimeStart);
-        float tempRespawnTimeLoader = PlayerPrefs.GetFloat(AI_CharacterName + "respawnTime", respawnTimeStart);
+        float savedRespawnTime = PlayerPrefs.GetFloat(AI_CharacterName + "respawnTime", respawnTimeStart);
         heroRealLevelIconCont = PlayerPrefs.GetInt(AI_CharacterName + "heroRealLevelIconCont");
 
 
@@ -136,7 +136,7 @@ public class Fighter : MonoBehaviour
         {
             // If the elapsed time is longer than the saved countdown, the hero revives at once.
             // For example, 300 elapsed against 150 left means alive.
-            if (globalVarsInstance.totalSeconds > tempRespawnTimeLoader)
+            if (globalVarsInstance.totalSeconds > savedRespawnTime)
             {
                 isKilled = false;
                 PlayerPrefs.SetInt(AI_CharacterName + "isKilledCounter", 0);
@@ -145,14 +145,14 @@ public class Fighter : MonoBehaviour
             {
                 // A saved value equal to respawnTimeStart means no countdown was ever running,
                 // because a death saves respawnTimeStart - 1. The hero is treated as alive.
-                if (tempRespawnTimeLoader == respawnTimeStart)
+                if (savedRespawnTime == respawnTimeStart)
                 {
                     isKilled = false;
                     PlayerPrefs.SetInt(AI_CharacterName + "isKilledCounter", 0);
                     SetHeroe();
                     return;
                 }
-                respawnTime = tempRespawnTimeLoader;
+                respawnTime = savedRespawnTime;
                 // Subtracting the elapsed time resumes the countdown. For example, 150 saved minus
                 // 40 elapsed leaves 110 seconds.
                 respawnTime -= globalVarsInstance.totalSeconds;
@@ -513,9 +513,9 @@ public class Fighter : MonoBehaviour
     /// <summary>
     /// This formats as "45s", "3m:05s" or "1h:02m:03s". Days are not shown.
     /// </summary>
-    string PrintTimeSpan(float _secs)
+    string PrintTimeSpan(float seconds)
     {
-        TimeSpan t = TimeSpan.FromSeconds(_secs);
+        TimeSpan t = TimeSpan.FromSeconds(seconds);
         string answer;
         if (t.Minutes < 1)
         {
@@ -563,8 +563,8 @@ public class Fighter : MonoBehaviour
                     }
 
                     // The bar shrinks from about 5 wide at the full countdown toward 0.
-                    float a = 100 * respawnTime;
-                    levelProgressBarObj.transform.localScale = new Vector3(a * 0.05f / respawnTimeStart, levelProgressBarObj.transform.localScale.y, levelProgressBarObj.transform.localScale.z);
+                    float timeLeftScaled = 100 * respawnTime;
+                    levelProgressBarObj.transform.localScale = new Vector3(timeLeftScaled * 0.05f / respawnTimeStart, levelProgressBarObj.transform.localScale.y, levelProgressBarObj.transform.localScale.z);
                     levelProgressBarObj.transform.parent.parent.parent.transform.localPosition = Vector3.zero;
 
                     upgradeBtn.image.color = Color.red;
