@@ -33,13 +33,13 @@ public class CollectCoin : MonoBehaviour
 	public MoneyCanvas moneyCanvasInstance;
 	public Money moneyInstance;
 	SoundManager soundManagerInstance;
-	Enemy enemyInsytance;
+	Enemy enemyInstance;
 
 	public Vector3 tempPos = new Vector3(0, 0.75f, 0);
 	// Use this for initialization
 	void Start ()
 	{
-		this.enemyInsytance = Enemy.Instance;
+		this.enemyInstance = Enemy.Instance;
 		this.soundManagerInstance = SoundManager.Instance;
 		this.moneyInstance = Money.Instance;
 		this.gemTargetInstance = GemTarget.Instance;
