@@ -33,13 +33,13 @@ public class CollectCoin : MonoBehaviour
 	public MoneyCanvas moneyCanvasInstance;
 	public Money moneyInstance;
 	SoundManager soundManagerInstance;
-	Enemy enemyInsytance;
+	Enemy enemyInstance;
 
 	public Vector3 tempPos = new Vector3(0, 0.75f, 0);
 	// Use this for initialization
 	void Start ()
 	{
-		this.enemyInsytance = Enemy.Instance;
+		this.enemyInstance = Enemy.Instance;
 		this.soundManagerInstance = SoundManager.Instance;
 		this.moneyInstance = Money.Instance;
 		this.gemTargetInstance = GemTarget.Instance;
@@ -139,7 +139,7 @@ public class CollectCoin : MonoBehaviour
 		if (this.hasBeenClicked) {
 			return;
 		}
-		this.tempObj = (GameObject)Instantiate (this.textInfoObj, transform.position, Quaternion.identity);
+		this.tempObj = Instantiate (this.textInfoObj, transform.position, Quaternion.identity);
 		// Shows the credited value times the multiplier, e.g. 7 coins with a multiplier of 2 reads
 		// "+14".
 		this.tempObj.GetComponentInChildren<Text> ().text = "+" + (this.tempRandCoins * moneyInstance.coinsCountFor_X_Times_value);

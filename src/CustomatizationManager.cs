@@ -196,7 +196,7 @@ public class CustomatizationManager : Singleton<CustomatizationManager>
 			Destroy(_tempWeaponObj.gameObject);
 		}
 		//Spawn instance
-		GameObject weaponObj = (GameObject)Instantiate(weapons[xWeaponNumber], Vector3.zero, Quaternion.identity);
+		GameObject weaponObj = Instantiate(weapons[xWeaponNumber], Vector3.zero, Quaternion.identity);
 		// The parent is set first, and then local position and rotation are zeroed, so the model
 		// sits exactly on the hand's origin whatever the spawn pose was.
 		weaponObj.transform.parent = handLeft.transform;
@@ -275,7 +275,7 @@ public class CustomatizationManager : Singleton<CustomatizationManager>
 			Destroy(_tempOrbObj.gameObject);
 		}
 		//Spawn instance
-		GameObject orbObj = (GameObject)Instantiate(orbs[xOrbNumber], Vector3.zero, Quaternion.identity);
+		GameObject orbObj = Instantiate(orbs[xOrbNumber], Vector3.zero, Quaternion.identity);
 		// Orbs attach to the right hand, while weapons attach to the left.
 		orbObj.transform.parent = handRight.transform;
 		orbObj.transform.localPosition = Vector3.zero;
@@ -351,7 +351,7 @@ public class CustomatizationManager : Singleton<CustomatizationManager>
 			Destroy(_tempHatObj.gameObject);
 		}
 		//Spawn instance
-		GameObject hatObj = (GameObject)Instantiate(hats[xHatNumber], Vector3.zero, Quaternion.identity);
+		GameObject hatObj = Instantiate(hats[xHatNumber], Vector3.zero, Quaternion.identity);
 		hatObj.transform.parent = head.transform;
 		hatObj.transform.localPosition = Vector3.zero;
 		hatObj.transform.localRotation = Quaternion.identity;
@@ -566,12 +566,12 @@ public class CustomatizationManager : Singleton<CustomatizationManager>
 
 	/// <summary>
 	/// Returns index × 0.01 for indices 0 to 6 (0 gives 0, 6 gives 0.06) and 0 for any other index.
-	/// All six item kinds share it, despite the parameter name.
+	/// All six item kinds share it.
 	/// </summary>
-	float CalculateValue(int xAuraNumber)
+	float CalculateValue(int xItemNumber)
 	{
 		float value = 0;
-		switch (xAuraNumber)
+		switch (xItemNumber)
 		{
 			case 0:
 				break;
