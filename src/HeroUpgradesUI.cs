@@ -35,11 +35,11 @@ public class HeroUpgradesUI : Singleton<HeroUpgradesUI>
 		// Waits one frame so other objects' Start methods, such as FighterManager's, have run
 		// before the hero list is read.
 		yield return null;
-		for(int x=0;x<PRINOFEN.Singleton<FighterManager>.Instance.unlockedHeroCounter;x++)
+		for(int x=0;x<FighterManager.Instance.unlockedHeroCounter;x++)
 		{
 			// Stops once the unlocked count exceeds the fighter array, so indexing fighter[x]
 			// stays in range.
-			if(x >  PRINOFEN.Singleton<FighterManager>.Instance.fighter.Length -1)//if no more items in Fighters
+			if(x >  FighterManager.Instance.fighter.Length -1)//if no more items in Fighters
 			{
 				yield break;
 			}
@@ -50,7 +50,7 @@ public class HeroUpgradesUI : Singleton<HeroUpgradesUI>
 			tempObj.transform.localScale = Vector3.one;
 			// Yields after parenting each row, so one row is built per frame.
 			yield return new WaitForEndOfFrame();
-			tempFighterComp = PRINOFEN.Singleton<FighterManager>.Instance.fighter[x].GetComponent<Fighter>();
+			tempFighterComp = FighterManager.Instance.fighter[x].GetComponent<Fighter>();
 			tempHeroUISingleObjComp = tempObj.GetComponent<HeroUISingleObj>();
 			// Heroes beyond the portrait array fall back to the first portrait.
 			if(x < heroProfile.Length)
@@ -135,7 +135,7 @@ public class HeroUpgradesUI : Singleton<HeroUpgradesUI>
 	{
 		// With a counter of 0 the index below would be -1, so the counter must be at least 1 when
 		// this is called.
-		if(PRINOFEN.Singleton<FighterManager>.Instance.unlockedHeroCounter > PRINOFEN.Singleton<FighterManager>.Instance.fighter.Length)
+		if(FighterManager.Instance.unlockedHeroCounter > FighterManager.Instance.fighter.Length)
 		{
 			return;
 		}
@@ -144,13 +144,13 @@ public class HeroUpgradesUI : Singleton<HeroUpgradesUI>
 		tempObj = (GameObject)Instantiate(heroUIObj,targetParent.transform.position,targetParent.transform.rotation);
 		tempObj.transform.parent = targetParent.transform;
 		tempObj.transform.localScale = Vector3.one;
-		tempFighterComp = PRINOFEN.Singleton<FighterManager>.Instance.fighter[PRINOFEN.Singleton<FighterManager>.Instance.unlockedHeroCounter-1].GetComponent<Fighter>();
+		tempFighterComp = FighterManager.Instance.fighter[FighterManager.Instance.unlockedHeroCounter-1].GetComponent<Fighter>();
 		tempHeroUISingleObjComp = tempObj.GetComponent<HeroUISingleObj>();
 
 		//new hero corresponding image
-		if(PRINOFEN.Singleton<FighterManager>.Instance.unlockedHeroCounter <= heroProfile.Length)
+		if(FighterManager.Instance.unlockedHeroCounter <= heroProfile.Length)
 		{
-			tempHeroUISingleObjComp.mainImage.sprite = heroProfile[PRINOFEN.Singleton<FighterManager>.Instance.unlockedHeroCounter-1];
+			tempHeroUISingleObjComp.mainImage.sprite = heroProfile[FighterManager.Instance.unlockedHeroCounter-1];
 		}
 		else
 		{
@@ -209,12 +209,12 @@ public class HeroUpgradesUI : Singleton<HeroUpgradesUI>
 		tempHeroUISingleObjComp.fighterComponentScript = tempFighterComp;
 		
 		//add Listeners
-		buttonSetup(tempHeroUISingleObjComp.upgradeBtn,PRINOFEN.Singleton<FighterManager>.Instance.unlockedHeroCounter-1);
+		buttonSetup(tempHeroUISingleObjComp.upgradeBtn,FighterManager.Instance.unlockedHeroCounter-1);
 
 
 
 		//stimulate scroll view
-		if(PRINOFEN.Singleton<FighterManager>.Instance.unlockedHeroCounter > 4)
+		if(FighterManager.Instance.unlockedHeroCounter > 4)
 		{
 			StartCoroutine(MoveScrollBar());
 		}
@@ -249,7 +249,7 @@ public class HeroUpgradesUI : Singleton<HeroUpgradesUI>
 	}
 	void handleButton(Button b,int _x)
 	{
-		PRINOFEN.Singleton<FighterManager>.Instance.fighter[_x].GetComponent<Fighter>().UpgradeLevel();
+		FighterManager.Instance.fighter[_x].GetComponent<Fighter>().UpgradeLevel();
 	}
 
 }

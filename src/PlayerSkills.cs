@@ -113,7 +113,7 @@ public class PlayerSkills : MonoBehaviour
 
         // If more seconds passed than the cooldown had left, the cooldown is over and the skill is
         // ready at once.
-        if (PRINOFEN.Singleton<GlobalVars>.Instance.totalSeconds > tempCoolDownTime)
+        if (GlobalVars.Instance.totalSeconds > tempCoolDownTime)
         {
             ResetImageFillAmount();
             return;
@@ -129,7 +129,7 @@ public class PlayerSkills : MonoBehaviour
         // Resume the remaining cooldown minus the elapsed seconds, e.g. 30 saved and 12 passed
         // leaves 18.
         coolDownTime = tempCoolDownTime;
-        coolDownTime -= PRINOFEN.Singleton<GlobalVars>.Instance.totalSeconds;
+        coolDownTime -= GlobalVars.Instance.totalSeconds;
         isRestarted = false;
     }
     public virtual void Start()
@@ -171,11 +171,11 @@ public class PlayerSkills : MonoBehaviour
 
     public virtual void UpgradeLevel()
     {
-        if (PRINOFEN.Singleton<Money>.Instance.coins < skillUpgradePrice)
+        if (Money.Instance.coins < skillUpgradePrice)
             return;
         maskIcon.color = resetColor;
-        PRINOFEN.Singleton<SoundManager>.Instance.uiBuyTapSound.Play();
-        PRINOFEN.Singleton<Money>.Instance.UpdateCoins(-skillUpgradePrice);
+        SoundManager.Instance.uiBuyTapSound.Play();
+        Money.Instance.UpdateCoins(-skillUpgradePrice);
         skillLevel += 1;
         barValue += 10;
         // The bar grows by 10 per buy, so every ninth buy (90) wraps it to 0 and raises the
@@ -185,7 +185,7 @@ public class PlayerSkills : MonoBehaviour
             barValue = 0;
             skillRealLevel++;
             PlayerPrefs.SetInt(Skill_name + "skillRealLevel", skillRealLevel);
-            PRINOFEN.Singleton<Money>.Instance.GemAnimationOnLevelUp();
+            Money.Instance.GemAnimationOnLevelUp();
 
         }
         PlayerPrefs.SetInt(Skill_name + "barValue", barValue);
@@ -271,7 +271,7 @@ public class PlayerSkills : MonoBehaviour
 
     public virtual void PrintInfo()
     {
-        if (!PRINOFEN.Singleton<PlayerUpgradesUI>.Exists)
+        if (!PlayerUpgradesUI.Exists)
             return;
 
         coolDownTimeTxt.text = coolDownTime.ToString() + " sec";
@@ -374,12 +374,12 @@ public class RichMobsTap : PlayerSkills
     public override void UpgradeLevel()
     {
         // Too few coins buy nothing, not even the extra second.
-        if (PRINOFEN.Singleton<Money>.Instance.coins < skillUpgradePrice)
+        if (Money.Instance.coins < skillUpgradePrice)
             return;
         base.UpgradeLevel();
 
-        if (skillLevel >= 1 && PRINOFEN.Singleton<PlayerUpgradesUI>.Exists)
-             PRINOFEN.Singleton<PlayerUpgradesUI>.Instance.RichMobsImg.color = PRINOFEN.Singleton<GameManager>.Instance.canBuyColor;
+        if (skillLevel >= 1 && PlayerUpgradesUI.Exists)
+             PlayerUpgradesUI.Instance.RichMobsImg.color = GameManager.Instance.canBuyColor;
 
         // Each upgrade adds one second of duration, matching the "+ 1 Sec" label.
         durationTime += 1;
@@ -388,20 +388,20 @@ public class RichMobsTap : PlayerSkills
 
     public override void PrintInfo()
     {
-        if (!PRINOFEN.Singleton<PlayerUpgradesUI>.Exists)
+        if (!PlayerUpgradesUI.Exists)
             return;
 
-        PRINOFEN.Singleton<PlayerUpgradesUI>.Instance.RichMobs_LevelTxt.text = skillRealLevel.ToString();
-        PRINOFEN.Singleton<PlayerUpgradesUI>.Instance.RichMobs_DPSTxt.text = "Time " + durationTime.ToString();
-        PRINOFEN.Singleton<PlayerUpgradesUI>.Instance.RichMobs_NextDamageTxt.text = "+ 1 Sec";
-        PRINOFEN.Singleton<PlayerUpgradesUI>.Instance.RichMobs_PriceTxt.text = skillUpgradePrice.ToString();
-        PRINOFEN.Singleton<PlayerUpgradesUI>.Instance.RichMobsProgressbarObj.transform.localScale = new Vector3(barValue * 0.01f, PRINOFEN.Singleton<PlayerUpgradesUI>.Instance.RichMobsProgressbarObj.transform.localScale.y, PRINOFEN.Singleton<PlayerUpgradesUI>.Instance.RichMobsProgressbarObj.transform.localScale.z);
+        PlayerUpgradesUI.Instance.RichMobs_LevelTxt.text = skillRealLevel.ToString();
+        PlayerUpgradesUI.Instance.RichMobs_DPSTxt.text = "Time " + durationTime.ToString();
+        PlayerUpgradesUI.Instance.RichMobs_NextDamageTxt.text = "+ 1 Sec";
+        PlayerUpgradesUI.Instance.RichMobs_PriceTxt.text = skillUpgradePrice.ToString();
+        PlayerUpgradesUI.Instance.RichMobsProgressbarObj.transform.localScale = new Vector3(barValue * 0.01f, PlayerUpgradesUI.Instance.RichMobsProgressbarObj.transform.localScale.y, PlayerUpgradesUI.Instance.RichMobsProgressbarObj.transform.localScale.z);
     }
 
     public override IEnumerator TakeAShotVidoAdSkillRunningIE()
     {
-        PRINOFEN.Singleton<TapDamage>.Instance.isProtectHeroes = true;
-        PRINOFEN.Singleton<TapDamage>.Instance.richBobsLevel = skillLevel;
+        TapDamage.Instance.isProtectHeroes = true;
+        TapDamage.Instance.richBobsLevel = skillLevel;
         
         Text counterVideoSkill = animParameterSetterCom.GetComponentInChildren<Text>();
         // Counts down from durationTimeStart, the video run's length, for the label, while the run
@@ -424,7 +424,7 @@ public class RichMobsTap : PlayerSkills
         // A normal run still going keeps the protection and the ice, and clears them at its end.
         if (isInUse)
             yield break;
-        PRINOFEN.Singleton<TapDamage>.Instance.isProtectHeroes = false;
+        TapDamage.Instance.isProtectHeroes = false;
 
         if (iceTempObj != null)
         {
@@ -438,8 +438,8 @@ public class RichMobsTap : PlayerSkills
         StopCoroutine("UpdateTime");
         StartCoroutine("UpdateTime");
 
-        PRINOFEN.Singleton<TapDamage>.Instance.isProtectHeroes = true;
-        PRINOFEN.Singleton<TapDamage>.Instance.richBobsLevel = skillLevel;
+        TapDamage.Instance.isProtectHeroes = true;
+        TapDamage.Instance.richBobsLevel = skillLevel;
 
         if (iceTempObj == null)
         {
@@ -459,7 +459,7 @@ public class RichMobsTap : PlayerSkills
         // A video run still going keeps the protection and the ice, and clears them at its end.
         if (isVideoSkillRunning)
             yield break;
-        PRINOFEN.Singleton<TapDamage>.Instance.isProtectHeroes = false;
+        TapDamage.Instance.isProtectHeroes = false;
 
         if (iceTempObj != null)
         {

@@ -132,7 +132,7 @@ public class PlayerUpgradesUI : Singleton<PlayerUpgradesUI> {
 		// handler and the text read are fetched here too.
 		if(prestigeManagerInstance==null)
 		{
-			prestigeManagerInstance = PRINOFEN.Singleton<PrestigeManager>.Instance;
+			prestigeManagerInstance = PrestigeManager.Instance;
 		}
 		upgradesInstance = Upgrades.Instance;
 		moneyInstance = Money.Instance;

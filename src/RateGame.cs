@@ -53,7 +53,7 @@ public class RateGame : UIPopup
 	{
 		soundManagerInstance.uiConfirmPlaySound.Play();
 		StartCoroutine(PrepareToDestroyTV());
-		PRINOFEN.Singleton<GlobalVars>.Instance.SaveApplicationState();
+		GlobalVars.Instance.SaveApplicationState();
 		yield return new WaitForSeconds(1f);
 		// Stores 2 before opening the store page.
 		gameManagerInstance.rateGameVal = 2;

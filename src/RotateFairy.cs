@@ -22,7 +22,7 @@ public class RotateFairy : PRINOFEN.Singleton<RotateFairy>
     {
         enemyInstance = Enemy.Instance;
         boxColliderCom = GetComponentInChildren<BoxCollider>();
-        animatorCom = PRINOFEN.Singleton<RotateFairy>.Instance.GetComponentInChildren<Animator>();
+        animatorCom = RotateFairy.Instance.GetComponentInChildren<Animator>();
         // Coroutines started by name must be stopped by name; stopping first keeps a single timer
         // running.
         StopCoroutine("StartFairyChance");

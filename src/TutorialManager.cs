@@ -74,11 +74,11 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 	{
 		if (cameraTarget == null)
 		{
-			cameraTarget = PRINOFEN.Singleton<CameraShake>.Instance.gameObject;
+			cameraTarget = CameraShake.Instance.gameObject;
 		}
 		CheckContextual();
-		moneyInstance = PRINOFEN.Singleton<Money>.Instance;
-		soundManagerInstance = PRINOFEN.Singleton<SoundManager>.Instance;
+		moneyInstance = Money.Instance;
+		soundManagerInstance = SoundManager.Instance;
 	}
 
 	/// <summary>
@@ -161,11 +161,11 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 	{
 		// Holds until at least 30 coins are held, the current enemy is not a boss and the intro has
 		// destroyed its character (a character with no arrow is the intro's).
-		while (moneyInstance.coins < 30 || PRINOFEN.Singleton<Enemy>.Instance.isBoss || (_elfTemp != null && arrowObjTemp == null))
+		while (moneyInstance.coins < 30 || Enemy.Instance.isBoss || (_elfTemp != null && arrowObjTemp == null))
 		{
 			yield return null;
 		}
-		PRINOFEN.Singleton<TapDamage>.Instance.isNewEnemy = true;
+		TapDamage.Instance.isNewEnemy = true;
 		yield return new WaitForEndOfFrame();
 		if (arrowObjTemp == null)
 		{
@@ -198,7 +198,7 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 		bool flag3 = true;
 		while (flag3)
 		{
-			if (PRINOFEN.Singleton<HeroUpgradesUI>.Exists)
+			if (HeroUpgradesUI.Exists)
 			{
 				flag3 = false;
 			}
@@ -207,7 +207,7 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 		arrowObjTemp.transform.rotation = arrowTargets[1].rotation;
 		// Follows the second target while the panel stays open and the state is still
 		// Tut_2_Sample.
-		while (tutorialState == TutorialState.Tut_2_Sample && PRINOFEN.Singleton<HeroUpgradesUI>.Exists)
+		while (tutorialState == TutorialState.Tut_2_Sample && HeroUpgradesUI.Exists)
 		{
 			_elfTemp.transform.position = Vector3.Lerp(_elfTemp.transform.position, elfTargets[1].position, Time.deltaTime * 3f);
 			_elfTemp.transform.LookAt(Camera.main.transform);
@@ -219,7 +219,7 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 		arrowObjTemp.transform.rotation = arrowTargets[2].rotation;
 		while (flag3)
 		{
-			if (PRINOFEN.Singleton<HeroUpgradesUI>.Exists)
+			if (HeroUpgradesUI.Exists)
 			{
 				_elfTemp.transform.LookAt(Camera.main.transform);
 				_elfTemp.transform.position = Vector3.Lerp(_elfTemp.transform.position, elfTargets[2].position, Time.deltaTime * 3f);

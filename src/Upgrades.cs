@@ -87,9 +87,9 @@ public class Upgrades : PRINOFEN.Singleton<Upgrades> {
             moneyInstance.GemAnimationOnLevelUp();
 
             if(playerRealLevel >= 300)
-                PRINOFEN.Singleton<PlayerUpgradesUI>.Instance.prestigeButton.image.color = gameManagerInstance.canBuyColor;
+                PlayerUpgradesUI.Instance.prestigeButton.image.color = gameManagerInstance.canBuyColor;
             else
-                PRINOFEN.Singleton<PlayerUpgradesUI>.Instance.prestigeButton.image.color = gameManagerInstance.canNotBuyColor;
+                PlayerUpgradesUI.Instance.prestigeButton.image.color = gameManagerInstance.canNotBuyColor;
         }
         PlayerPrefs.SetInt("barValue", barValue);
         PlayerPrefs.SetInt("playerLevel", playerLevel);
@@ -104,7 +104,7 @@ public class Upgrades : PRINOFEN.Singleton<Upgrades> {
         PlayerPrefs.SetInt("prevDamage", prevDamage);
         // The item multiplier and hero bonus are applied to the fresh base, after the at-least-one
         // bump.
-        playerDamage += (int)(playerDamage * (PRINOFEN.Singleton<PlayerItemUpgrades>.Instance.extraAllDamage));
+        playerDamage += (int)(playerDamage * PlayerItemUpgrades.Instance.extraAllDamage);
         playerDamage += increaseFromHeroSkillsInstance.IncreaseTapDamage;
 
         // Clamped below int.MaxValue so later additions and the price's times-five stay in range
