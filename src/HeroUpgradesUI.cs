@@ -45,7 +45,7 @@ public class HeroUpgradesUI : Singleton<HeroUpgradesUI>
 			}
 			
 			
-			tempObj = (GameObject)Instantiate(heroUIObj,targetParent.transform.position,targetParent.transform.rotation);
+			tempObj = Instantiate(heroUIObj,targetParent.transform.position,targetParent.transform.rotation);
 			tempObj.transform.parent = targetParent.transform;
 			tempObj.transform.localScale = Vector3.one;
 			// Yields after parenting each row, so one row is built per frame.
@@ -141,7 +141,7 @@ public class HeroUpgradesUI : Singleton<HeroUpgradesUI>
 		}
 
 		//creation additional hero UI container and equipment it
-		tempObj = (GameObject)Instantiate(heroUIObj,targetParent.transform.position,targetParent.transform.rotation);
+		tempObj = Instantiate(heroUIObj,targetParent.transform.position,targetParent.transform.rotation);
 		tempObj.transform.parent = targetParent.transform;
 		tempObj.transform.localScale = Vector3.one;
 		tempFighterComp = FighterManager.Instance.fighter[FighterManager.Instance.unlockedHeroCounter-1].GetComponent<Fighter>();

@@ -21,7 +21,7 @@ public class LevelManager : Singleton<LevelManager>
     int bgCounterFalse;
 
     GameObject[] tempObjs;
-    GameObject tempObjsInstanceStart, tempObjsInstance;
+    GameObject backgroundPrefab, background;
 
     void Start()
     {
@@ -49,42 +49,42 @@ public class LevelManager : Singleton<LevelManager>
         switch (Enemy.Instance.enemyLevelStage_counter)
         {
             case 1:
-                tempObjsInstanceStart = levelBackgrounds[GetSomeBackground()].gameObject;
+                backgroundPrefab = levelBackgrounds[GetRandomBackground()];
                 break;
             case 2:
-                tempObjsInstanceStart = levelBackgroundsLevel_02[GetSomeBackground()].gameObject;
+                backgroundPrefab = levelBackgroundsLevel_02[GetRandomBackground()];
                 break;
             case 3:
-                tempObjsInstanceStart = levelBackgroundsLevel_03[GetSomeBackground()].gameObject;
+                backgroundPrefab = levelBackgroundsLevel_03[GetRandomBackground()];
                 break;
         }
 
-        tempObjsInstance = Instantiate(tempObjsInstanceStart, levelBackgroundsSlots[cameraPosCounter].transform.position, levelBackgroundsSlots[cameraPosCounter].transform.rotation) as GameObject;
+        background = Instantiate(backgroundPrefab, levelBackgroundsSlots[cameraPosCounter].transform.position, levelBackgroundsSlots[cameraPosCounter].transform.rotation);
 
-        myObjsBackgrounds[cameraPosCounter] = tempObjsInstance.gameObject;
+        myObjsBackgrounds[cameraPosCounter] = background;
         yield return null;
     }
 
-    int GetSomeBackground()
+    int GetRandomBackground()
     {
         // Any counter other than 1 to 3 returns 1, which assumes levelBackgrounds has at least two
         // entries.
-        int returnValInt = 1;
+        int index = 1;
 
         switch (Enemy.Instance.enemyLevelStage_counter)
         {
             case 1:
-                returnValInt = Random.Range(0, levelBackgrounds.Length);
+                index = Random.Range(0, levelBackgrounds.Length);
                 break;
             case 2:
-                returnValInt = Random.Range(0, levelBackgroundsLevel_02.Length);
+                index = Random.Range(0, levelBackgroundsLevel_02.Length);
                 break;
             case 3:
-                returnValInt = Random.Range(0, levelBackgroundsLevel_03.Length);
+                index = Random.Range(0, levelBackgroundsLevel_03.Length);
                 break;
         }
 
-        return returnValInt;
+        return index;
 
     }
 
@@ -96,23 +96,23 @@ public class LevelManager : Singleton<LevelManager>
             {
                 // Unknown stage counters fall back to the first set of backgrounds.
                 default:
-                    tempObjsInstanceStart = levelBackgrounds[GetSomeBackground()].gameObject;
+                    backgroundPrefab = levelBackgrounds[GetRandomBackground()];
                     break;
 
                 case 1:
-                    tempObjsInstanceStart = levelBackgrounds[GetSomeBackground()].gameObject;
+                    backgroundPrefab = levelBackgrounds[GetRandomBackground()];
                     break;
                 case 2:
-                    tempObjsInstanceStart = levelBackgroundsLevel_02[GetSomeBackground()].gameObject;
+                    backgroundPrefab = levelBackgroundsLevel_02[GetRandomBackground()];
                     break;
                 case 3:
-                    tempObjsInstanceStart = levelBackgroundsLevel_03[GetSomeBackground()].gameObject;
+                    backgroundPrefab = levelBackgroundsLevel_03[GetRandomBackground()];
                     break;
             }
 
-            tempObjsInstance = Instantiate(tempObjsInstanceStart, levelBackgroundsSlots[i].transform.position, levelBackgroundsSlots[i].transform.rotation) as GameObject;
+            background = Instantiate(backgroundPrefab, levelBackgroundsSlots[i].transform.position, levelBackgroundsSlots[i].transform.rotation);
 
-            myObjsBackgrounds.Add(tempObjsInstance.gameObject);
+            myObjsBackgrounds.Add(background);
             // The four backgrounds spawn 0.2 seconds apart rather than all in one frame.
             yield return new WaitForSeconds(0.2f);
 

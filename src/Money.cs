@@ -37,11 +37,11 @@ public class Money : Singleton<Money> {
     public Text coinsShopTxt, goldShopTxt, gemsShopTxt;
 
     public Image[] buttonsImages;
-    Color tempColor;
+    Color defaultButtonColor;
 
     Fighter fighterCom;
 
-    GameObject _tempObj;
+    GameObject openMenuObj;
 
     SoundManager soundManagerInstance;
     TapDamage tapDamageInstance;
@@ -76,7 +76,7 @@ public class Money : Singleton<Money> {
         UpdateGold(0);
         UpdateGems(0);
         // The first button's colour is kept so that the ad button can go back to it after pulsing.
-        tempColor = buttonsImages[0].color;
+        defaultButtonColor = buttonsImages[0].color;
 	}
     public void TurnOffUI()
     {
@@ -88,9 +88,9 @@ public class Money : Singleton<Money> {
         }
         tapDamageInstance.isNewEnemy = false;
 
-        if (_tempObj != null)
+        if (openMenuObj != null)
         {
-            Destroy(_tempObj.gameObject);
+            Destroy(openMenuObj.gameObject);
         }
     }
 
@@ -104,11 +104,11 @@ public class Money : Singleton<Money> {
             return;
         tapDamageInstance.isNewEnemy = true;
 
-        _tempObj = Instantiate(HelperMenuNewObj[x].gameObject, cameraUI_refPosition.transform.position, Quaternion.identity) as GameObject;
+        openMenuObj = Instantiate(HelperMenuNewObj[x], cameraUI_refPosition.transform.position, Quaternion.identity);
 
-        _tempObj.transform.parent = cameraUI_refPosition.transform;
+        openMenuObj.transform.parent = cameraUI_refPosition.transform;
 
-        _tempObj.transform.rotation = cameraUI_refPosition.transform.rotation;
+        openMenuObj.transform.rotation = cameraUI_refPosition.transform.rotation;
     }
 
 
@@ -177,9 +177,9 @@ public class Money : Singleton<Money> {
         {
             // The reset runs only while the button is still tinted or visible, so it is not
             // repeated every frame.
-            if (buttonsImages[4].color != tempColor || buttonsImages[4].isActiveAndEnabled)
+            if (buttonsImages[4].color != defaultButtonColor || buttonsImages[4].isActiveAndEnabled)
             {
-                buttonsImages[4].color = tempColor;
+                buttonsImages[4].color = defaultButtonColor;
                 buttonsImages[4].gameObject.SetActive(false);
             }
         }
@@ -194,7 +194,7 @@ public class Money : Singleton<Money> {
 
     public void GemAnimationOnLevelUp()
     {
-        GameObject getGemOnLevelUp = Instantiate(UIGemOnLevelUpObj, transform.position, Quaternion.identity) as GameObject;
+        GameObject getGemOnLevelUp = Instantiate(UIGemOnLevelUpObj, transform.position, Quaternion.identity);
         getGemOnLevelUp.transform.parent = UIparentObj.transform;
 
         // Zero offsets stretch the gem effect to fill its new UI parent.

@@ -25,7 +25,7 @@ public class RateGame : UIPopup
 
 	private void HandleRateBtn()
 	{
-		StartCoroutine(PlayerExitGameplay());
+		StartCoroutine(PlayerRateGame());
 	}
 
 	public override IEnumerator MoveTVToTarget()
@@ -36,20 +36,20 @@ public class RateGame : UIPopup
 		{
 			if (!isPress)
 			{
-				base.transform.position = Vector3.Lerp(base.transform.position, tvTargetInstance.transform.position, Time.deltaTime * 7f);
+				transform.position = Vector3.Lerp(transform.position, tvTargetInstance.transform.position, Time.deltaTime * 7f);
 				// Dividing deltaTime by maximumDeltaTime gives a small Lerp factor, so rotation
 				// eases in slowly.
-				base.transform.rotation = Quaternion.Lerp(base.transform.rotation, tvTargetInstance.transform.rotation, Time.deltaTime / Time.maximumDeltaTime);
+				transform.rotation = Quaternion.Lerp(transform.rotation, tvTargetInstance.transform.rotation, Time.deltaTime / Time.maximumDeltaTime);
 			}
 			else
 			{
-				base.transform.position = Vector3.Lerp(base.transform.position, tvTargetInstance.transform.position + new Vector3(0f, 5f, 0f), Time.deltaTime * 2f);
+				transform.position = Vector3.Lerp(transform.position, tvTargetInstance.transform.position + new Vector3(0f, 5f, 0f), Time.deltaTime * 2f);
 			}
 			yield return null;
 		}
 	}
 
-	private IEnumerator PlayerExitGameplay()
+	private IEnumerator PlayerRateGame()
 	{
 		soundManagerInstance.uiConfirmPlaySound.Play();
 		StartCoroutine(PrepareToDestroyTV());

@@ -117,7 +117,7 @@ public class SkillsManager : PRINOFEN.Singleton<SkillsManager> {
         StopCoroutine("DestroyGemBtn");
         StartCoroutine("DestroyGemBtn");
         if (_tempBtnObj) Destroy(_tempBtnObj.gameObject);
-        _tempBtnObj = Instantiate(downBy50Btn, Vector3.zero, Quaternion.identity) as GameObject;
+        _tempBtnObj = Instantiate(downBy50Btn, Vector3.zero, Quaternion.identity);
         // Parented to the skills' shared container. The anchors below place it over the chosen
         // skill's slot, and zero offsets stretch it to those anchors.
         _tempBtnObj.transform.parent = upgradesInstance.hammerStrikeInstance.transform.parent.transform;

@@ -200,7 +200,7 @@ public class TapDamage : PRINOFEN.Singleton<TapDamage>
     {
         // The number appears at one fifth of the camera position, facing the inverse of the camera
         // rotation.
-        tempObj = (GameObject)Instantiate(damageIndicator, Vector3.zero + Camera.main.transform.position / 5, Quaternion.Inverse(Camera.main.transform.rotation));
+        tempObj = Instantiate(damageIndicator, Vector3.zero + Camera.main.transform.position / 5, Quaternion.Inverse(Camera.main.transform.rotation));
         tempObj.GetComponent<UpdateText>().UpdateTxt(_damageX);
 
         // Only one effect is shown per tap, in priority thunder, then critical, then boosted, then

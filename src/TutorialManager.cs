@@ -87,8 +87,8 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 	/// </summary>
 	private void CheckContextual()
 	{
-		int @int = PlayerPrefs.GetInt("ContextualBoss", 0);
-		if (@int == 0)
+		int contextualBoss = PlayerPrefs.GetInt("ContextualBoss", 0);
+		if (contextualBoss == 0)
 		{
 			isBossContextualTutorial = false;
 		}
@@ -100,7 +100,7 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 
 	private void InstantiateElf()
 	{
-		_elfTemp = (GameObject)Object.Instantiate(tutorialElf, Vector3.zero, Quaternion.identity);
+		_elfTemp = Object.Instantiate(tutorialElf, Vector3.zero, Quaternion.identity);
 		// Parented to the main camera so the local offset below keeps the character in view as the
 		// camera moves.
 		_elfTemp.transform.parent = Camera.main.transform;
@@ -113,16 +113,16 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 
 	private void InstantiateArrow()
 	{
-		arrowObjTemp = (GameObject)Object.Instantiate(arrowObj, arrowTargets[0].position, Quaternion.identity);
+		arrowObjTemp = Object.Instantiate(arrowObj, arrowTargets[0].position, Quaternion.identity);
 	}
 
 	/// <summary>
 	/// Waits out the clip length, then stops the mouth animation and leaves the dwarf02 texture
 	/// showing.
 	/// </summary>
-	private IEnumerator StopTalkElf(PRINOFEN.Sound _clip)
+	private IEnumerator StopTalkElf(PRINOFEN.Sound sound)
 	{
-		yield return new WaitForSeconds(_clip.clip.length);
+		yield return new WaitForSeconds(sound.clip.length);
 		StopCoroutine("UpdateMouthTexture");
 		materialToChange.SetTexture("_MainTex", dwarf02);
 	}
@@ -195,12 +195,12 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 		soundManagerInstance.upgradeHeroSound.Play();
 		StartCoroutine(StopTalkElf(soundManagerInstance.upgradeHeroSound));
 		// Waits for the hero upgrades panel to open before moving the arrow to the second target.
-		bool flag3 = true;
-		while (flag3)
+		bool waiting = true;
+		while (waiting)
 		{
 			if (HeroUpgradesUI.Exists)
 			{
-				flag3 = false;
+				waiting = false;
 			}
 			yield return null;
 		}
@@ -215,9 +215,9 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 			arrowObjTemp.transform.rotation = Quaternion.Lerp(arrowObjTemp.transform.rotation, arrowTargets[1].rotation, Time.deltaTime * 3f);
 			yield return null;
 		}
-		flag3 = true;
+		waiting = true;
 		arrowObjTemp.transform.rotation = arrowTargets[2].rotation;
-		while (flag3)
+		while (waiting)
 		{
 			if (HeroUpgradesUI.Exists)
 			{
@@ -228,7 +228,7 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 			}
 			else if (tutorialState == TutorialState.Tut_3_Sample)
 			{
-				flag3 = false;
+				waiting = false;
 			}
 			else
 			{
@@ -244,7 +244,7 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 		StartCoroutine(StopTalkElf(soundManagerInstance.infoAboutHeroSound));
 		// Copy placed where the arrowObjHero prefab sits; it is destroyed with the character at
 		// the end.
-		GameObject tempSkillObj = (GameObject)Object.Instantiate(arrowObjHero, arrowObjHero.transform.position, Quaternion.identity);
+		GameObject arrowObjHeroTemp = Object.Instantiate(arrowObjHero, arrowObjHero.transform.position, Quaternion.identity);
 		// Shows the hero info for at most 7 s, or less if the state leaves Tut_3_Sample.
 		while (tutorialState == TutorialState.Tut_3_Sample && tempInfoTime < 7f)
 		{
@@ -258,7 +258,7 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 		Object.Destroy(arrowObjTemp.gameObject);
 		StartCoroutine("MoveTutorialDwarfLeft");
 		yield return new WaitForSeconds(5f);
-		Object.Destroy(tempSkillObj.gameObject);
+		Object.Destroy(arrowObjHeroTemp.gameObject);
 		Object.Destroy(_elfTemp.gameObject);
 	}
 
@@ -285,12 +285,12 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 		yield return new WaitForSeconds(soundManagerInstance.BossFailSound.clip.length + 1f);
 		StartCoroutine(MoveTutorialDwarfLeft());
 		yield return new WaitForSeconds(5f);
-		if ((bool)_elfTemp)
+		if (_elfTemp)
 		{
 			Object.Destroy(_elfTemp.gameObject);
 			Debug.Log("destroyed here");
 		}
-		if ((bool)arrowObjTemp)
+		if (arrowObjTemp)
 		{
 			Object.Destroy(arrowObjTemp.gameObject);
 		}
@@ -309,7 +309,7 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 		}
 		PlayerPrefs.SetInt("ContextualBoss", 1);
 		StopCoroutine("FailToKillBossTutorialContextual");
-		if ((bool)_elfTemp)
+		if (_elfTemp)
 		{
 			// Distance threshold 0.05 keeps the loop from running forever under an exponential
 			// Lerp.
@@ -325,7 +325,7 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 			yield return new WaitForSeconds(3f);
 			Object.Destroy(_elfTemp.gameObject);
 		}
-		if ((bool)arrowObjTemp)
+		if (arrowObjTemp)
 		{
 			Object.Destroy(arrowObjTemp.gameObject);
 		}
@@ -360,7 +360,7 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 		while (timeTempToDestroy < 3f)
 		{
 			yield return null;
-			if ((bool)_elfTemp)
+			if (_elfTemp)
 			{
 				timeTempToDestroy += Time.deltaTime;
 				_elfTemp.transform.position = Vector3.Lerp(_elfTemp.transform.position, defaultTarget.position, Time.deltaTime * 3f);
