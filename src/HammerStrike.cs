@@ -73,8 +73,8 @@ public class HammerStrike : PlayerSkills {
     {
         // The next damage step is (level+1)² + skillDamageStart + 100·prestige. For example, level
         // 2 and start 10 with no prestige gives 19.
-        int currentUpgradeLevel = ((int)(1 * (skillLevel + 1) * (skillLevel + 1) + skillDamageStart + 100 * skillPrestige + skillDamage));
-        skillNextDamage = (currentUpgradeLevel - skillDamage) * upgradesInstance.playerDamage;
+        int calcNextDamage = 1 * (skillLevel + 1) * (skillLevel + 1) + skillDamageStart + 100 * skillPrestige + skillDamage;
+        skillNextDamage = (calcNextDamage - skillDamage) * upgradesInstance.playerDamage;
         if (skillNextDamage <= 0)
         {
             skillNextDamage = 1;

@@ -108,12 +108,12 @@ public class PlayerSkills : MonoBehaviour
         durationTime = PlayerPrefs.GetFloat(Skill_name + "durationTime", durationTimeStart);
         // Reads the saved cooldown a second time so the checks below compare against the stored
         // value, not the one already assigned.
-        float tempCoolDownTime = PlayerPrefs.GetFloat(Skill_name + "coolDownTime", coolDownTimeStart);
+        float savedCoolDownTime = PlayerPrefs.GetFloat(Skill_name + "coolDownTime", coolDownTimeStart);
         barValue = PlayerPrefs.GetInt(Skill_name + "barValue", barValue);
 
         // If more seconds passed than the cooldown had left, the cooldown is over and the skill is
         // ready at once.
-        if (GlobalVars.Instance.totalSeconds > tempCoolDownTime)
+        if (GlobalVars.Instance.totalSeconds > savedCoolDownTime)
         {
             ResetImageFillAmount();
             return;
@@ -121,14 +121,14 @@ public class PlayerSkills : MonoBehaviour
 
         // A saved value equal to the start cooldown means no cooldown was running, so nothing is
         // resumed.
-        if (tempCoolDownTime == coolDownTimeStart)
+        if (savedCoolDownTime == coolDownTimeStart)
         {
             ResetImageFillAmount();
             return;
         }
         // Resume the remaining cooldown minus the elapsed seconds, e.g. 30 saved and 12 passed
         // leaves 18.
-        coolDownTime = tempCoolDownTime;
+        coolDownTime = savedCoolDownTime;
         coolDownTime -= GlobalVars.Instance.totalSeconds;
         isRestarted = false;
     }
@@ -211,10 +211,10 @@ public class PlayerSkills : MonoBehaviour
 
     public virtual void Nextdamage()
     {
-        int calcNextDamgae = 1 * (skillLevel + 1) * (skillLevel + 1) + skillDamageStart + 100 * skillPrestige + skillDamage;
+        int calcNextDamage = 1 * (skillLevel + 1) * (skillLevel + 1) + skillDamageStart + 100 * skillPrestige + skillDamage;
         // Shows only the gain of the next upgrade, at least 1; e.g. level 3, start 5, prestige 0
         // gives 16 + 5 = 21.
-        skillNextDamage = calcNextDamgae - skillDamage;
+        skillNextDamage = calcNextDamage - skillDamage;
         if (skillNextDamage <= 0)
             skillNextDamage = 1;
     }
@@ -309,8 +309,7 @@ public class PlayerSkills : MonoBehaviour
         if (maskRotate)
         {
             // Fill rises from 0 to 1 as the cooldown runs out; e.g. 15 s left of 60 gives 0.75.
-            float tempfillAmount = 1f - ((tempTimeMask * 0.01f) / coolDownTimeStart);
-            maskRotate.fillAmount = tempfillAmount;
+            maskRotate.fillAmount = 1f - ((tempTimeMask * 0.01f) / coolDownTimeStart);
             maskRotate.color = inUseColor;
             maskIcon.color = resetColor;
         }
@@ -318,7 +317,7 @@ public class PlayerSkills : MonoBehaviour
         // Formats as mm:ss, e.g. 75.4 s shows 01:15.
         int seconds = Mathf.FloorToInt(coolDownTime - minutes * 60);
         string resetTimeLeft = string.Format("{0:00}:{1:00}", minutes, seconds);
-        resetTimeOnIconExt.text = resetTimeLeft.ToString();
+        resetTimeOnIconExt.text = resetTimeLeft;
     }
     private void ResetImageFillAmount()
     {

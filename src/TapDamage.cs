@@ -55,7 +55,7 @@ public class TapDamage : PRINOFEN.Singleton<TapDamage>
     [HideInInspector]
     public bool isNewEnemy;
 
-    private GameObject tempObj;
+    private GameObject damageNumberObj;
     private int imageCounter;
     private int extraPlayerTapDamageSmalCounter;
 
@@ -160,7 +160,7 @@ public class TapDamage : PRINOFEN.Singleton<TapDamage>
         }
     }
 
-    public void TapFunc(int damageX)
+    public void TapFunc(int damage)
     {
         // Taps do nothing while an upgrade, video ad or customization panel is open.
         if (isNewEnemy || HeroUpgradesUI.Exists || PlayerUpgradesUI.Exists||VideoAdUI.Exists || CustomizationUpgradesUI.Exists)
@@ -169,9 +169,9 @@ public class TapDamage : PRINOFEN.Singleton<TapDamage>
         soundManagerInstance.touchSFX.Play();
         // The aura fraction uses the base damage before flat bonuses: base 100, aura 0.2, critical
         // 50 gives 100 + 50 + 20 = 170.
-        damageX += ExtraCriticalTapDamage + ExtraHammerTapDamage + (int)(damageX * customatizationManagerInstance.tapDamageAura);
+        damage += ExtraCriticalTapDamage + ExtraHammerTapDamage + (int)(damage * customatizationManagerInstance.tapDamageAura);
         // The multiplier applies last: with ExtraPlayerTapDamage 2 the 170 becomes 340.
-        damageX *= ExtraPlayerTapDamage;
+        damage *= ExtraPlayerTapDamage;
         
         if (bonusChestInstance.isActiveAndEnabled)
         {
@@ -181,7 +181,7 @@ public class TapDamage : PRINOFEN.Singleton<TapDamage>
 
         if (Enemy.Exists)
         {
-            enemyInstance.TakeDamage(damageX);
+            enemyInstance.TakeDamage(damage);
         }
 
         if (AnimationControler.Exists)
@@ -193,15 +193,15 @@ public class TapDamage : PRINOFEN.Singleton<TapDamage>
             OnClicked();
         }
 
-        InstantiateNumberFunc(damageX);
+        InstantiateNumberFunc(damage);
     }
 
-    public void InstantiateNumberFunc(int _damageX)
+    public void InstantiateNumberFunc(int damage)
     {
         // The number appears at one fifth of the camera position, facing the inverse of the camera
         // rotation.
-        tempObj = Instantiate(damageIndicator, Vector3.zero + Camera.main.transform.position / 5, Quaternion.Inverse(Camera.main.transform.rotation));
-        tempObj.GetComponent<UpdateText>().UpdateTxt(_damageX);
+        damageNumberObj = Instantiate(damageIndicator, Vector3.zero + Camera.main.transform.position / 5, Quaternion.Inverse(Camera.main.transform.rotation));
+        damageNumberObj.GetComponent<UpdateText>().UpdateTxt(damage);
 
         // Only one effect is shown per tap, in priority thunder, then critical, then boosted, then
         // tornado or plain.
@@ -211,8 +211,8 @@ public class TapDamage : PRINOFEN.Singleton<TapDamage>
             soundManagerInstance.criticalTap.Play();
             soundManagerInstance.playerScream03.Play();
 
-            tempObj.transform.localScale = tempObj.transform.localScale * 1.5f;
-            tempObj.GetComponent<UpdateText>().txt.color = tunderColor;
+            damageNumberObj.transform.localScale = damageNumberObj.transform.localScale * 1.5f;
+            damageNumberObj.GetComponent<UpdateText>().txt.color = tunderColor;
             // The one-shot bonuses are cleared here after display, so each applies to a single
             // tap.
             ExtraHammerTapDamage = 0;
@@ -228,15 +228,15 @@ public class TapDamage : PRINOFEN.Singleton<TapDamage>
                 case 1: soundManagerInstance.playerScream01.Play(); break;
                 case 2: soundManagerInstance.playerScream02.Play(); break;
             }
-            tempObj.transform.localScale = tempObj.transform.localScale * 1.35f;
-            tempObj.GetComponent<UpdateText>().txt.color = CriticalTapColor;
+            damageNumberObj.transform.localScale = damageNumberObj.transform.localScale * 1.35f;
+            damageNumberObj.GetComponent<UpdateText>().txt.color = CriticalTapColor;
             ExtraCriticalTapDamage = 0;
             Instantiate(criticalTapObjFx, Vector3.zero, Quaternion.identity);
         }
         else if (ExtraPlayerTapDamage != 1)
         {
-            tempObj.transform.localScale = tempObj.transform.localScale * 1.15f;
-            tempObj.GetComponent<UpdateText>().txt.color = IncreaseTapColor;
+            damageNumberObj.transform.localScale = damageNumberObj.transform.localScale * 1.15f;
+            damageNumberObj.GetComponent<UpdateText>().txt.color = IncreaseTapColor;
             cameraShakeInstance.OnCameraShake(0.5f);
 
             // The fire ring and scream play on the first boosted tap and then every 15th.
@@ -252,12 +252,12 @@ public class TapDamage : PRINOFEN.Singleton<TapDamage>
         {
             if (isTornado)
             {
-                tempObj.transform.localScale = tempObj.transform.localScale * 1.15f;
-                tempObj.GetComponent<UpdateText>().txt.color = TornadoColor;
+                damageNumberObj.transform.localScale = damageNumberObj.transform.localScale * 1.15f;
+                damageNumberObj.GetComponent<UpdateText>().txt.color = TornadoColor;
                 cameraShakeInstance.OnCameraShake(0.25f);
             }
             else
-                tempObj.GetComponent<UpdateText>().txt.color = DefautColor;
+                damageNumberObj.GetComponent<UpdateText>().txt.color = DefautColor;
         }
     }
 }
