@@ -16,7 +16,7 @@ public class GlobalVars : PRINOFEN.Singleton<GlobalVars>
     /// A chest is earned for every 600 seconds away, with at most 5 chests, so any absence past
     /// 3000 seconds gives the maximum.
     /// </summary>
-    private float chestCounter = 600.0f; //600 * 5 = 3000sec.aprox//50 mins
+    private float secondsPerChest = 600.0f; //600 * 5 = 3000sec.aprox//50 mins
     // The session time already counted in totalPlayTime, as of the last save.
     private float savedPlayTime;
 
@@ -66,10 +66,8 @@ public class GlobalVars : PRINOFEN.Singleton<GlobalVars>
     /// </summary>
     void Awake() {
         Screen.orientation = ScreenOrientation.AutoRotation;
-        bool automatic = true;
-        Screen.autorotateToLandscapeLeft = Screen.autorotateToLandscapeRight = automatic;
-        automatic = false;
-        Screen.autorotateToPortrait = Screen.autorotateToPortraitUpsideDown = automatic;
+        Screen.autorotateToLandscapeLeft = Screen.autorotateToLandscapeRight = true;
+        Screen.autorotateToPortrait = Screen.autorotateToPortraitUpsideDown = false;
         StopCoroutine("LoadApplicationState");
         StartCoroutine("LoadApplicationState");
     }
@@ -120,7 +118,7 @@ public class GlobalVars : PRINOFEN.Singleton<GlobalVars>
             totalSeconds = (float) span.TotalSeconds;
             // For example, 2500 seconds away gives 2500 / 600 = 4 chests, truncated toward zero. A
             // negative span, from a clock set back, gives none.
-            int chestEarned = (int) (totalSeconds / chestCounter);
+            int chestEarned = (int) (totalSeconds / secondsPerChest);
             if (chestEarned > 5) {
                 chestEarned = 5;
             }

@@ -58,8 +58,7 @@ public class OpenChest : MonoBehaviour
 		soundManagerInstance.collectedOpenChestSound.Play ();
 		Instantiate (OpenChest_FX, transform.position, Quaternion.identity);
 		// The integer range excludes 4, so only cases 0 to 3 ever run and case 4 is unreachable.
-		var tempRand = Random.Range (0, 4);
-		switch (tempRand) {
+		switch (Random.Range (0, 4)) {
 		case 0:
 			if (HZIncentivizedAd.isAvailable () || Advertisement.IsReady ()) {
 				// Above level 10 an available video turns the coin drop into a video TV; otherwise
@@ -106,19 +105,19 @@ public class OpenChest : MonoBehaviour
 		ResetChest ();
 	}
 
-	protected virtual void SpawnItems (int _coinOrGem, int _x)
+	protected virtual void SpawnItems (int itemType, int count)
 	{
 		
-		switch (_coinOrGem) {
+		switch (itemType) {
 		case 0:
-			for (var i = 0; i < _x; i++) {
+			for (var i = 0; i < count; i++) {
 				// Items scatter within a small box above the chest so they don't stack on one
 				// point.
 				Instantiate (coinObj, transform.position + new Vector3 (Random.Range (-1f, 1f), Random.Range (0.2f, 0.5f), Random.Range (-1.2f, 1.2f)), Quaternion.identity);
 			}
 			break;
 		case 1:
-			for (var i = 0; i < _x; i++) {
+			for (var i = 0; i < count; i++) {
 				Instantiate (gemObj, transform.position + new Vector3 (Random.Range (-1f, 1f), Random.Range (0.2f, 0.5f), Random.Range (-1.2f, 1.2f)), Quaternion.identity);
 			}
 			break;

@@ -142,10 +142,10 @@ public class PrestigeManager : PRINOFEN.Singleton<PrestigeManager>
         }
 
         // Relics = (t² + 3) / 2, truncated: t = 0 gives 1, t = 2 gives 3, t = 10 gives 51.
-        int _Xrelics = (int)((tempRelics*tempRelics + 3) / 2);
+        int relicsEarned = (int)((tempRelics*tempRelics + 3) / 2);
         
         // The relic key is written after DeleteAll, so relics survive the reset.
-        UpdateRelics(_Xrelics);
+        UpdateRelics(relicsEarned);
         yield return new WaitForSeconds(2);
         // Reloading the current scene restarts every manager from the trimmed save.
         Application.LoadLevel(Application.loadedLevel);

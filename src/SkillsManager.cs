@@ -28,17 +28,17 @@ public class SkillsManager : PRINOFEN.Singleton<SkillsManager> {
     GameObject _tempBtnObj;
     RectTransform _tempBtnObjRectComp;
 	public bool isTunderGems;
-    int checker;
+    int shownSkill;
     AnimParameterSetter _animParameterSetter;
 
     /// <summary>
-    /// The first tap on skill _x shows a temporary half-cooldown button beside it. A second tap on
+    /// The first tap on a skill shows a temporary half-cooldown button beside it. A second tap on
     /// the same skill while that button is still up spends 25 gems. A skill at level 0 never gets
     /// the button. A restarted skill fires TakeAShot instead and returns.
     /// </summary>
-    public void BringDowngradeTimeMenuBtn(int _x)
+    public void BringDowngradeTimeMenuBtn(int skill)
     {
-        switch (_x)
+        switch (skill)
         {
             case 1:
                 if (upgradesInstance.hammerStrikeInstance.skillLevel == 0 || upgradesInstance.hammerStrikeInstance.isRestarted)
@@ -97,7 +97,7 @@ public class SkillsManager : PRINOFEN.Singleton<SkillsManager> {
         }
         // This is the second tap on the same skill. The purchase needs the button's animation flag
         // still true, which DestroyGemBtn clears two seconds after it is shown.
-        if (checker == _x) 
+        if (shownSkill == skill) 
         {
 			if (moneyInstance.gems >= 25 && _animParameterSetter.Value) 
 			{
@@ -113,7 +113,7 @@ public class SkillsManager : PRINOFEN.Singleton<SkillsManager> {
 
         // Restarting the coroutine resets the timer for the new button. The previous button is
         // destroyed first, so only one exists at a time.
-        checker = _x;
+        shownSkill = skill;
         StopCoroutine("DestroyGemBtn");
         StartCoroutine("DestroyGemBtn");
         if (_tempBtnObj) Destroy(_tempBtnObj.gameObject);
@@ -124,7 +124,7 @@ public class SkillsManager : PRINOFEN.Singleton<SkillsManager> {
         _tempBtnObjRectComp = _tempBtnObj.GetComponent<RectTransform>();
         _animParameterSetter = _tempBtnObj.GetComponent<AnimParameterSetter>();
 
-        switch (_x)
+        switch (skill)
         {
             case 1:
                 _tempBtnObjRectComp.anchorMin = new Vector2(0.033f, 0f);
@@ -214,7 +214,7 @@ public class SkillsManager : PRINOFEN.Singleton<SkillsManager> {
 
     /// <summary>
     /// After 2 s the button's flag is cleared, which blocks purchases while it closes. It is
-    /// destroyed 0.5 s later, and resetting checker makes the next tap show a fresh button.
+    /// destroyed 0.5 s later, and resetting shownSkill makes the next tap show a fresh button.
     /// </summary>
     IEnumerator DestroyGemBtn()
     {
@@ -222,6 +222,6 @@ public class SkillsManager : PRINOFEN.Singleton<SkillsManager> {
         _animParameterSetter.Value = false;
         yield return new WaitForSeconds(0.5f);
         Destroy(_tempBtnObj.gameObject);
-        checker = 0;
+        shownSkill = 0;
     }
 }

@@ -56,9 +56,9 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 	/// Only Tut_2_Sample starts anything; the other states just record progress that
 	/// HeroUpgradeTutorial polls.
 	/// </summary>
-	public void UpdateTutState(TutorialState _state)
+	public void UpdateTutState(TutorialState state)
 	{
-		tutorialState = _state;
+		tutorialState = state;
 		switch (tutorialState)
 		{
 		case TutorialState.Tut_1_Sample:

@@ -143,9 +143,9 @@ public class Upgrades : PRINOFEN.Singleton<Upgrades> {
     {
         // Uses the raw formula for playerLevel + 1, without the item or hero bonuses, so the shown
         // increase can differ from what the next purchase adds; it never drops below 1.
-        float x = (((playerLevel + 1) * (playerLevel + 1) / 45) + (playerLevel + 1) / 10);
+        float nextLevelDamage = (((playerLevel + 1) * (playerLevel + 1) / 45) + (playerLevel + 1) / 10);
 
-        nextDamage = (int)x - playerDamage;
+        nextDamage = (int)nextLevelDamage - playerDamage;
         if (nextDamage <= 0)
         {
             nextDamage = 1;
@@ -157,12 +157,12 @@ public class Upgrades : PRINOFEN.Singleton<Upgrades> {
         if(PlayerUpgradesUI.Exists)
         {
             PlayerUpgradesUI.Instance.PlayerLevelTxt.text = playerRealLevel.ToString();
-            float _x = 100 * barValue;
+            float scaledBar = 100 * barValue;
             PlayerUpgradesUI.Instance.PlayerDPTTxt.text = "Damage " + playerDamage.ToString();
             PlayerUpgradesUI.Instance.PlayerNextDamageTxt.text = "+ " + nextDamage.ToString() + " Damage";
             PlayerUpgradesUI.Instance.PlayerPriceTxt.text = (levelUpPrice).ToString();
             // Width scale: barValue 90 gives 9000 * 0.0175 / 100 = 1.575.
-            PlayerUpgradesUI.Instance.playerProgressbarObj.transform.localScale = new Vector3(_x * 0.0175f / levelTarget, PlayerUpgradesUI.Instance.playerProgressbarObj.transform.localScale.y, PlayerUpgradesUI.Instance.playerProgressbarObj.transform.localScale.z);
+            PlayerUpgradesUI.Instance.playerProgressbarObj.transform.localScale = new Vector3(scaledBar * 0.0175f / levelTarget, PlayerUpgradesUI.Instance.playerProgressbarObj.transform.localScale.y, PlayerUpgradesUI.Instance.playerProgressbarObj.transform.localScale.z);
         }
     }
 }

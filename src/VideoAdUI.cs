@@ -19,7 +19,7 @@ public class VideoAdUI : Singleton<VideoAdUI>
         // Ad codes: 1 gives the gold reward, 2 gives gems, 3 gives a skill, matching the labels
         // above.
         UnityEngine.Events.UnityAction showMainAd = () => { ShowVideoAdFunc(1); };
-        UnityEngine.Events.UnityAction showMainAndOtherToooAd = () => { ShowVideoAdFunc(2); };
+        UnityEngine.Events.UnityAction showMainAndOtherAd = () => { ShowVideoAdFunc(2); };
         UnityEngine.Events.UnityAction showOtherAd = () => { ShowVideoAdFunc(3); };
 
 
@@ -27,12 +27,12 @@ public class VideoAdUI : Singleton<VideoAdUI>
         mainAndOtherButton.onClick.RemoveAllListeners();
         otherSponsorButton.onClick.RemoveAllListeners();
         mainSponsorButton.onClick.AddListener(showMainAd);
-        mainAndOtherButton.onClick.AddListener(showMainAndOtherToooAd);
+        mainAndOtherButton.onClick.AddListener(showMainAndOtherAd);
         otherSponsorButton.onClick.AddListener(showOtherAd);
     }
 
-    void ShowVideoAdFunc(int _x)
+    void ShowVideoAdFunc(int adType)
     {
-        AdManager.Instance.ShowAd(_x);
+        AdManager.Instance.ShowAd(adType);
     }
 }

@@ -54,18 +54,18 @@ public class WatchVideoTV : PRINOFEN.Singleton<WatchVideoTV>
 
 	IEnumerator PlayTVScreen ()
 	{
-		var tempCounter = 0;
+		var screenIndex = 0;
 		while (true) {
-			switch (tempCounter) {
+			switch (screenIndex) {
 			case 0:
 				// Each access to material makes an instance for this renderer, so the swap doesn't
 				// change other TVs.
 				this.screenrendererComp.material.SetTexture ("_MainTex", this.screenTexture);
-				tempCounter = 1;
+				screenIndex = 1;
 				break;
 			case 1:
 				this.screenrendererComp.material.SetTexture ("_MainTex", this.screenTexture2);
-				tempCounter = 0;
+				screenIndex = 0;
 				break;
 			}
 			yield return new WaitForSeconds (0.2f);

@@ -70,7 +70,7 @@ namespace PRINOFEN
             source.clip = clip;
         }
 
-        public void PlayLoop(float _vol)
+        public void PlayLoop(float loopVolume)
         {
             if (!source.loop)
             {
@@ -80,7 +80,7 @@ namespace PRINOFEN
             if (!source.isPlaying)
             {
                 source.clip = clip;
-                source.volume = _vol;
+                source.volume = loopVolume;
                 source.Play();
             }
         }
