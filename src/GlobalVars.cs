@@ -130,6 +130,6 @@ public class GlobalVars : PRINOFEN.Singleton<GlobalVars>
         OnLoadSkillTimeAction ();
 
         yield return new WaitForSeconds(2.0f);
-        LeaderBoardSample.Instance.SetLivePlyaerToken();
+        LeaderBoardSample.Instance.SetLivePlayerToken();
     }
 }

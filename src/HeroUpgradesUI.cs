@@ -238,18 +238,18 @@ public class HeroUpgradesUI : Singleton<HeroUpgradesUI>
 		targetParent.transform.localPosition = new Vector3(_tempRecXpos - 600,targetParent.transform.localPosition.y,targetParent.transform.localPosition.z);
 	}
 
-	void buttonSetup(Button button,int _x)
+	void buttonSetup(Button button,int index)
 	{
 		// Clearing old listeners first keeps one click from running more than one upgrade.
 		button.onClick.RemoveAllListeners();
-		// Each call captures its own _x, so every button upgrades its own fighter index.
+		// Each call captures its own index, so every button upgrades its own fighter index.
 		button.onClick.AddListener(() => {
-			handleButton(button,_x);
+			handleButton(button,index);
 		});
 	}
-	void handleButton(Button b,int _x)
+	void handleButton(Button b,int index)
 	{
-		FighterManager.Instance.fighter[_x].GetComponent<Fighter>().UpgradeLevel();
+		FighterManager.Instance.fighter[index].GetComponent<Fighter>().UpgradeLevel();
 	}
 
 }

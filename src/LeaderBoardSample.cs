@@ -33,10 +33,10 @@ public class LeaderBoardSample : Singleton<LeaderBoardSample>
             PlayerPrefs.SetInt("isFirstTime", 1);
             TutorialManager.Instance.StartCoroutine("StartTutorial");
         }
-        SetLivePlyaerToken();
+        SetLivePlayerToken();
     }
 
-    public void SetLivePlyaerToken()
+    public void SetLivePlayerToken()
     {
         if (playerName != string.Empty)
             LiveLeaderboard.SetOnline(playerName);

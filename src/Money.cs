@@ -98,13 +98,13 @@ public class Money : Singleton<Money> {
     /// Does nothing while a quit or rate popup is open. Only one menu instance is tracked, and
     /// TurnOffUI destroys it.
     /// </summary>
-    public void BringUpgradesMenu(int x)
+    public void BringUpgradesMenu(int menu)
     {
         if (gameManagerInstance.tempUIpopup != null)
             return;
         tapDamageInstance.isNewEnemy = true;
 
-        openMenuObj = Instantiate(HelperMenuNewObj[x], cameraUI_refPosition.transform.position, Quaternion.identity);
+        openMenuObj = Instantiate(HelperMenuNewObj[menu], cameraUI_refPosition.transform.position, Quaternion.identity);
 
         openMenuObj.transform.parent = cameraUI_refPosition.transform;
 
@@ -134,11 +134,11 @@ public class Money : Singleton<Money> {
         animParameterSetterCom.Value = true;
     }
 
-    public void UpdateCoins(int x)
+    public void UpdateCoins(int amount)
     {
-        // A gain is scaled by the multiplier, so x = 10 with a multiplier of 2 adds 20; spending
+        // A gain is scaled by the multiplier, so amount = 10 with a multiplier of 2 adds 20; spending
         // is not.
-        coins += x > 0 ? x * coinsCountFor_X_Times_value : x;
+        coins += amount > 0 ? amount * coinsCountFor_X_Times_value : amount;
         // Capped at two billion, which stays under int.MaxValue for a single step. A step large
         // enough to wrap past int.MaxValue would go negative before this check.
         if (coins >= 2000000000)
@@ -204,15 +204,15 @@ public class Money : Singleton<Money> {
         soundManagerInstance.collected_UI_GemLevelUPSound.Play();
     }
 
-    public void UpdateGold(int x)
+    public void UpdateGold(int amount)
     {
-        goldBars += (x);
+        goldBars += amount;
         goldShopTxt.text = goldBars.ToString();
         PlayerPrefs.SetInt("goldBars", goldBars);
     }
-    public void UpdateGems(int x)
+    public void UpdateGems(int amount)
     {
-        gems += (x);
+        gems += amount;
 
         gemsTxt.text = "x" + gems.ToString();
         gems_outlineShadow.text = "x" + gems.ToString();

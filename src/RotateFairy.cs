@@ -12,7 +12,7 @@ public class RotateFairy : PRINOFEN.Singleton<RotateFairy>
     public Transform targetTop;
     public Transform targetBottom;
 
-    private bool isFairy;
+    private bool isDown;
     private Animator animatorCom;
     private BoxCollider boxColliderCom;
     private Enemy enemyInstance;
@@ -54,7 +54,7 @@ public class RotateFairy : PRINOFEN.Singleton<RotateFairy>
     {
         
         StopCoroutine("FairyBackUp");
-        isFairy = true;
+        isDown = true;
         // Lerp with deltaTime slows as it nears the target, so the loop ends within one unit after
         // truncation, not at exact arrival.
         while ((int)transform.localPosition.y > (int)targetBottom.transform.localPosition.y + 1)
@@ -68,7 +68,7 @@ public class RotateFairy : PRINOFEN.Singleton<RotateFairy>
     {
         // Stops the descent so the two moves do not fight over the position.
         StopCoroutine("FairyDown");
-        isFairy = false;
+        isDown = false;
         animatorCom.SetTrigger("TriggerIdle");
 
         while (transform.localPosition.y < targetTop.transform.localPosition.y - 1)
@@ -89,7 +89,7 @@ public class RotateFairy : PRINOFEN.Singleton<RotateFairy>
 
     void Update()
     {
-        if (!isFairy)
+        if (!isDown)
             return;
         transform.Rotate(Vector3.up * Time.deltaTime * rotateSpeed, Space.World);
     }
