@@ -37,11 +37,11 @@ public class Money : Singleton<Money> {
     public Text coinsShopTxt, goldShopTxt, gemsShopTxt;
 
     public Image[] buttonsImages;
-    Color tempColor;
+    Color defaultButtonColor;
 
     Fighter fighterCom;
 
-    GameObject _tempObj;
+    GameObject openMenuObj;
 
     SoundManager soundManagerInstance;
     TapDamage tapDamageInstance;
@@ -76,7 +76,7 @@ public class Money : Singleton<Money> {
         UpdateGold(0);
         UpdateGems(0);
         // The first button's colour is kept so that the ad button can go back to it after pulsing.
-        tempColor = buttonsImages[0].color;
+        defaultButtonColor = buttonsImages[0].color;
 	}
     public void TurnOffUI()
     {
@@ -88,9 +88,9 @@ public class Money : Singleton<Money> {
         }
         tapDamageInstance.isNewEnemy = false;
 
-        if (_tempObj != null)
+        if (openMenuObj != null)
         {
-            Destroy(_tempObj.gameObject);
+            Destroy(openMenuObj.gameObject);
         }
     }
 
@@ -98,17 +98,17 @@ public class Money : Singleton<Money> {
     /// Does nothing while a quit or rate popup is open. Only one menu instance is tracked, and
     /// TurnOffUI destroys it.
     /// </summary>
-    public void BringUpgradesMenu(int x)
+    public void BringUpgradesMenu(int menu)
     {
         if (gameManagerInstance.tempUIpopup != null)
             return;
         tapDamageInstance.isNewEnemy = true;
 
-        _tempObj = Instantiate(HelperMenuNewObj[x].gameObject, cameraUI_refPosition.transform.position, Quaternion.identity) as GameObject;
+        openMenuObj = Instantiate(HelperMenuNewObj[menu], cameraUI_refPosition.transform.position, Quaternion.identity);
 
-        _tempObj.transform.parent = cameraUI_refPosition.transform;
+        openMenuObj.transform.parent = cameraUI_refPosition.transform;
 
-        _tempObj.transform.rotation = cameraUI_refPosition.transform.rotation;
+        openMenuObj.transform.rotation = cameraUI_refPosition.transform.rotation;
     }
 
 
@@ -134,11 +134,11 @@ public class Money : Singleton<Money> {
         animParameterSetterCom.Value = true;
     }
 
-    public void UpdateCoins(int x)
+    public void UpdateCoins(int amount)
     {
-        // A gain is scaled by the multiplier, so x = 10 with a multiplier of 2 adds 20; spending
+        // A gain is scaled by the multiplier, so amount = 10 with a multiplier of 2 adds 20; spending
         // is not.
-        coins += x > 0 ? x * coinsCountFor_X_Times_value : x;
+        coins += amount > 0 ? amount * coinsCountFor_X_Times_value : amount;
         // Capped at two billion, which stays under int.MaxValue for a single step. A step large
         // enough to wrap past int.MaxValue would go negative before this check.
         if (coins >= 2000000000)
@@ -177,9 +177,9 @@ public class Money : Singleton<Money> {
         {
             // The reset runs only while the button is still tinted or visible, so it is not
             // repeated every frame.
-            if (buttonsImages[4].color != tempColor || buttonsImages[4].isActiveAndEnabled)
+            if (buttonsImages[4].color != defaultButtonColor || buttonsImages[4].isActiveAndEnabled)
             {
-                buttonsImages[4].color = tempColor;
+                buttonsImages[4].color = defaultButtonColor;
                 buttonsImages[4].gameObject.SetActive(false);
             }
         }
@@ -194,7 +194,7 @@ public class Money : Singleton<Money> {
 
     public void GemAnimationOnLevelUp()
     {
-        GameObject getGemOnLevelUp = Instantiate(UIGemOnLevelUpObj, transform.position, Quaternion.identity) as GameObject;
+        GameObject getGemOnLevelUp = Instantiate(UIGemOnLevelUpObj, transform.position, Quaternion.identity);
         getGemOnLevelUp.transform.parent = UIparentObj.transform;
 
         // Zero offsets stretch the gem effect to fill its new UI parent.
@@ -204,15 +204,15 @@ public class Money : Singleton<Money> {
         soundManagerInstance.collected_UI_GemLevelUPSound.Play();
     }
 
-    public void UpdateGold(int x)
+    public void UpdateGold(int amount)
     {
-        goldBars += (x);
+        goldBars += amount;
         goldShopTxt.text = goldBars.ToString();
         PlayerPrefs.SetInt("goldBars", goldBars);
     }
-    public void UpdateGems(int x)
+    public void UpdateGems(int amount)
     {
-        gems += (x);
+        gems += amount;
 
         gemsTxt.text = "x" + gems.ToString();
         gems_outlineShadow.text = "x" + gems.ToString();

@@ -56,9 +56,9 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 	/// Only Tut_2_Sample starts anything; the other states just record progress that
 	/// HeroUpgradeTutorial polls.
 	/// </summary>
-	public void UpdateTutState(TutorialState _state)
+	public void UpdateTutState(TutorialState state)
 	{
-		tutorialState = _state;
+		tutorialState = state;
 		switch (tutorialState)
 		{
 		case TutorialState.Tut_1_Sample:
@@ -74,11 +74,11 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 	{
 		if (cameraTarget == null)
 		{
-			cameraTarget = PRINOFEN.Singleton<CameraShake>.Instance.gameObject;
+			cameraTarget = CameraShake.Instance.gameObject;
 		}
 		CheckContextual();
-		moneyInstance = PRINOFEN.Singleton<Money>.Instance;
-		soundManagerInstance = PRINOFEN.Singleton<SoundManager>.Instance;
+		moneyInstance = Money.Instance;
+		soundManagerInstance = SoundManager.Instance;
 	}
 
 	/// <summary>
@@ -87,8 +87,8 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 	/// </summary>
 	private void CheckContextual()
 	{
-		int @int = PlayerPrefs.GetInt("ContextualBoss", 0);
-		if (@int == 0)
+		int contextualBoss = PlayerPrefs.GetInt("ContextualBoss", 0);
+		if (contextualBoss == 0)
 		{
 			isBossContextualTutorial = false;
 		}
@@ -100,7 +100,7 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 
 	private void InstantiateElf()
 	{
-		_elfTemp = (GameObject)Object.Instantiate(tutorialElf, Vector3.zero, Quaternion.identity);
+		_elfTemp = Object.Instantiate(tutorialElf, Vector3.zero, Quaternion.identity);
 		// Parented to the main camera so the local offset below keeps the character in view as the
 		// camera moves.
 		_elfTemp.transform.parent = Camera.main.transform;
@@ -113,16 +113,16 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 
 	private void InstantiateArrow()
 	{
-		arrowObjTemp = (GameObject)Object.Instantiate(arrowObj, arrowTargets[0].position, Quaternion.identity);
+		arrowObjTemp = Object.Instantiate(arrowObj, arrowTargets[0].position, Quaternion.identity);
 	}
 
 	/// <summary>
 	/// Waits out the clip length, then stops the mouth animation and leaves the dwarf02 texture
 	/// showing.
 	/// </summary>
-	private IEnumerator StopTalkElf(PRINOFEN.Sound _clip)
+	private IEnumerator StopTalkElf(PRINOFEN.Sound sound)
 	{
-		yield return new WaitForSeconds(_clip.clip.length);
+		yield return new WaitForSeconds(sound.clip.length);
 		StopCoroutine("UpdateMouthTexture");
 		materialToChange.SetTexture("_MainTex", dwarf02);
 	}
@@ -161,11 +161,11 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 	{
 		// Holds until at least 30 coins are held, the current enemy is not a boss and the intro has
 		// destroyed its character (a character with no arrow is the intro's).
-		while (moneyInstance.coins < 30 || PRINOFEN.Singleton<Enemy>.Instance.isBoss || (_elfTemp != null && arrowObjTemp == null))
+		while (moneyInstance.coins < 30 || Enemy.Instance.isBoss || (_elfTemp != null && arrowObjTemp == null))
 		{
 			yield return null;
 		}
-		PRINOFEN.Singleton<TapDamage>.Instance.isNewEnemy = true;
+		TapDamage.Instance.isNewEnemy = true;
 		yield return new WaitForEndOfFrame();
 		if (arrowObjTemp == null)
 		{
@@ -195,19 +195,19 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 		soundManagerInstance.upgradeHeroSound.Play();
 		StartCoroutine(StopTalkElf(soundManagerInstance.upgradeHeroSound));
 		// Waits for the hero upgrades panel to open before moving the arrow to the second target.
-		bool flag3 = true;
-		while (flag3)
+		bool waiting = true;
+		while (waiting)
 		{
-			if (PRINOFEN.Singleton<HeroUpgradesUI>.Exists)
+			if (HeroUpgradesUI.Exists)
 			{
-				flag3 = false;
+				waiting = false;
 			}
 			yield return null;
 		}
 		arrowObjTemp.transform.rotation = arrowTargets[1].rotation;
 		// Follows the second target while the panel stays open and the state is still
 		// Tut_2_Sample.
-		while (tutorialState == TutorialState.Tut_2_Sample && PRINOFEN.Singleton<HeroUpgradesUI>.Exists)
+		while (tutorialState == TutorialState.Tut_2_Sample && HeroUpgradesUI.Exists)
 		{
 			_elfTemp.transform.position = Vector3.Lerp(_elfTemp.transform.position, elfTargets[1].position, Time.deltaTime * 3f);
 			_elfTemp.transform.LookAt(Camera.main.transform);
@@ -215,11 +215,11 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 			arrowObjTemp.transform.rotation = Quaternion.Lerp(arrowObjTemp.transform.rotation, arrowTargets[1].rotation, Time.deltaTime * 3f);
 			yield return null;
 		}
-		flag3 = true;
+		waiting = true;
 		arrowObjTemp.transform.rotation = arrowTargets[2].rotation;
-		while (flag3)
+		while (waiting)
 		{
-			if (PRINOFEN.Singleton<HeroUpgradesUI>.Exists)
+			if (HeroUpgradesUI.Exists)
 			{
 				_elfTemp.transform.LookAt(Camera.main.transform);
 				_elfTemp.transform.position = Vector3.Lerp(_elfTemp.transform.position, elfTargets[2].position, Time.deltaTime * 3f);
@@ -228,7 +228,7 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 			}
 			else if (tutorialState == TutorialState.Tut_3_Sample)
 			{
-				flag3 = false;
+				waiting = false;
 			}
 			else
 			{
@@ -244,7 +244,7 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 		StartCoroutine(StopTalkElf(soundManagerInstance.infoAboutHeroSound));
 		// Copy placed where the arrowObjHero prefab sits; it is destroyed with the character at
 		// the end.
-		GameObject tempSkillObj = (GameObject)Object.Instantiate(arrowObjHero, arrowObjHero.transform.position, Quaternion.identity);
+		GameObject arrowObjHeroTemp = Object.Instantiate(arrowObjHero, arrowObjHero.transform.position, Quaternion.identity);
 		// Shows the hero info for at most 7 s, or less if the state leaves Tut_3_Sample.
 		while (tutorialState == TutorialState.Tut_3_Sample && tempInfoTime < 7f)
 		{
@@ -258,7 +258,7 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 		Object.Destroy(arrowObjTemp.gameObject);
 		StartCoroutine("MoveTutorialDwarfLeft");
 		yield return new WaitForSeconds(5f);
-		Object.Destroy(tempSkillObj.gameObject);
+		Object.Destroy(arrowObjHeroTemp.gameObject);
 		Object.Destroy(_elfTemp.gameObject);
 	}
 
@@ -285,12 +285,12 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 		yield return new WaitForSeconds(soundManagerInstance.BossFailSound.clip.length + 1f);
 		StartCoroutine(MoveTutorialDwarfLeft());
 		yield return new WaitForSeconds(5f);
-		if ((bool)_elfTemp)
+		if (_elfTemp)
 		{
 			Object.Destroy(_elfTemp.gameObject);
 			Debug.Log("destroyed here");
 		}
-		if ((bool)arrowObjTemp)
+		if (arrowObjTemp)
 		{
 			Object.Destroy(arrowObjTemp.gameObject);
 		}
@@ -309,7 +309,7 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 		}
 		PlayerPrefs.SetInt("ContextualBoss", 1);
 		StopCoroutine("FailToKillBossTutorialContextual");
-		if ((bool)_elfTemp)
+		if (_elfTemp)
 		{
 			// Distance threshold 0.05 keeps the loop from running forever under an exponential
 			// Lerp.
@@ -325,7 +325,7 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 			yield return new WaitForSeconds(3f);
 			Object.Destroy(_elfTemp.gameObject);
 		}
-		if ((bool)arrowObjTemp)
+		if (arrowObjTemp)
 		{
 			Object.Destroy(arrowObjTemp.gameObject);
 		}
@@ -360,7 +360,7 @@ public class TutorialManager : PRINOFEN.Singleton<TutorialManager>
 		while (timeTempToDestroy < 3f)
 		{
 			yield return null;
-			if ((bool)_elfTemp)
+			if (_elfTemp)
 			{
 				timeTempToDestroy += Time.deltaTime;
 				_elfTemp.transform.position = Vector3.Lerp(_elfTemp.transform.position, defaultTarget.position, Time.deltaTime * 3f);
