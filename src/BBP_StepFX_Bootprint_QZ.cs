@@ -40,7 +40,7 @@ public class BBP_StepFX_Bootprint_QZ : ZodiacQuadALRITRA
 	protected override void InitParameters()
 	{
 		// 0.36 per unit of stepScale; a stepScale of 1.5 gives a scale of 0.54.
-		base.transform.localScale = Vector3.one * (0.36f * this.owner.stepScale);
+		transform.localScale = Vector3.one * (0.36f * this.owner.stepScale);
 		// Ground data comes from the owner, which SetParameters fills.
 		this.grounding.groundNormal = this.owner.groundNormal;
 		this.grounding.groundPosition = this.owner.groundPosition;

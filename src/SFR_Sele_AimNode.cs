@@ -7,12 +7,12 @@ public class SFR_Sele_AimNode : EffectNodeALRITRA
 		if (Camera.main != null)
 		{
 			Vector3 position = Camera.main.transform.position;
-			position.y = base.transform.position.y;
-			base.transform.LookAt(position);
+			position.y = transform.position.y;
+			transform.LookAt(position);
 		}
 		if (!HasActiveChildEffects())
 		{
-			Object.Destroy(base.gameObject);
+			Object.Destroy(gameObject);
 		}
 	}
 }

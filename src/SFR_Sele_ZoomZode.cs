@@ -10,9 +10,9 @@ public class SFR_Sele_ZoomZode : SelectronZodiacProjectorALRITRA
 
 	public override void OnAwake()
 	{
-		if (timing.timingType != 0)
+		if (timing.timingType != TimingALRITRA.Type.DURATION)
 		{
-			Object.Destroy(base.gameObject);
+			Object.Destroy(gameObject);
 		}
 		else
 		{
