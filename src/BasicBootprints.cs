@@ -213,8 +213,7 @@ public class BasicBootprints : NamedEffectALRITRA
 			// Finally, launch our attributes.
 
 			this.effectParameters.isRightFoot = isRightFoot;
-			// The as cast yields null if the instantiated object is not a BBP_StepFX.
-			BBP_StepFX launchedStepFX = Instantiate(foot.footstepFX, footPosition, footRotation) as BBP_StepFX;
+			BBP_StepFX launchedStepFX = Instantiate(foot.footstepFX, footPosition, footRotation);
 			if (launchedStepFX != null)
 			{
 				launchedStepFX.transform.parent = this.transform;

@@ -276,7 +276,7 @@ public class EarthquakeRomp : SpellEffectALRITRA
 		// range. Steps taken in the air are dropped without any message.
 		if (ALRITRACore.SampleGroundInRange(portalPos, walkable, 0.5f, 0.5f, out groundHit, out groundNormal))
 		{
-			EQR_StepGroupBase fxEffectGroup = (EQR_StepGroupBase) UnityEngine.Object.Instantiate(childEffects.leftFootstepFX, portalPos, Quaternion.identity);
+			EQR_StepGroupBase fxEffectGroup = UnityEngine.Object.Instantiate(childEffects.leftFootstepFX, portalPos, Quaternion.identity);
 
 			if (fxEffectGroup != null)
 			{
@@ -297,7 +297,7 @@ public class EarthquakeRomp : SpellEffectALRITRA
 
 		if (ALRITRACore.SampleGroundInRange(portalPos, walkable, 0.5f, 0.5f, out groundHit, out groundNormal))
 		{
-			EQR_StepGroupBase fxEffectGroup = (EQR_StepGroupBase) UnityEngine.Object.Instantiate(childEffects.rightFootstepFX, portalPos, Quaternion.identity);
+			EQR_StepGroupBase fxEffectGroup = UnityEngine.Object.Instantiate(childEffects.rightFootstepFX, portalPos, Quaternion.identity);
 
 			if (fxEffectGroup != null)
 			{
@@ -318,7 +318,7 @@ public class EarthquakeRomp : SpellEffectALRITRA
 
 		if (ALRITRACore.SampleGroundInRange(portalPos, walkable, 0.5f, 0.5f, out groundHit, out groundNormal))
 		{
-			EQR_StepGroupBase fxEffectGroup = (EQR_StepGroupBase) UnityEngine.Object.Instantiate(childEffects.landingFX, portalPos, Quaternion.identity);
+			EQR_StepGroupBase fxEffectGroup = UnityEngine.Object.Instantiate(childEffects.landingFX, portalPos, Quaternion.identity);
 
 			if (fxEffectGroup != null)
 			{

@@ -160,7 +160,7 @@ public class FlameBroil : SpellEffectALRITRA
 		ALRITRACore.ConformToGround(groundConform, castingAnchor.position, out pos, out normal);
 		spellParameters.groundNormal = normal;
 
-		liveConjuringGroup = Instantiate(childEffects.conjuringPrefab, castingAnchor.position, castingAnchor.rotation) as FB_Conjuring;
+		liveConjuringGroup = Instantiate(childEffects.conjuringPrefab, castingAnchor.position, castingAnchor.rotation);
 
 		if (liveConjuringGroup != null)
 		{
@@ -170,7 +170,7 @@ public class FlameBroil : SpellEffectALRITRA
 
 		if (spellParameters.enableFireRing  &&  childEffects.fireRingPrefab != null)
 		{
-			liveFireRingGroup = Instantiate(childEffects.fireRingPrefab, castingAnchor.position, castingAnchor.rotation) as FB_FireRing;
+			liveFireRingGroup = Instantiate(childEffects.fireRingPrefab, castingAnchor.position, castingAnchor.rotation);
 
 			if (liveFireRingGroup != null)
 			{
@@ -324,7 +324,7 @@ public class FlameBroil : SpellEffectALRITRA
 		Quaternion rot = spellCaster.transform.rotation;
 		MissileEffectALRITRA      missile;
 
-		missile = Instantiate(childEffects.fireBallPrefab, pos, rot) as MissileEffectALRITRA;
+		missile = Instantiate(childEffects.fireBallPrefab, pos, rot);
 
 		if (missile != null)
 		{

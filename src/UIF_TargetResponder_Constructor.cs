@@ -46,7 +46,7 @@ public class UIF_TargetResponder_Constructor : ConstructorResponderBase
 
         if ( reactionPrefab != null && victimImplant != null ) {
             // The reaction effect spawns at the victim's position at the time of the callback.
-            EffectGroupALRITRA reaction = Instantiate( reactionPrefab, victimImplant.transform.position, Quaternion.identity ) as EffectGroupALRITRA;
+            EffectGroupALRITRA reaction = Instantiate( reactionPrefab, victimImplant.transform.position, Quaternion.identity );
             if ( reaction != null ) {
                 reaction.InitEffectGroupInstance( this, "UIF Reaction (Constructor)", true );
             }
