@@ -10,7 +10,7 @@ public class ROF_FireRing_CrackleLoop : AudioSourceALRITRA
 	{
 		// Timing type 0 is the only one accepted here; any other setup removes the object instead
 		// of running.
-		if (timing.timingType != 0)
+		if (timing.timingType != TimingALRITRA.Type.DURATION)
 		{
 			Debug.LogWarning(GetType().Name + ": Requires Duration effect-timing. => " + base.name);
 			Object.Destroy(base.gameObject);

@@ -22,7 +22,7 @@ public class ROF_FireRing_MobBurner : TechEffectALRITRA
 	public override void OnAwake()
 	{
 		base.OnAwake();
-		if (timing.timingType != 0)
+		if (timing.timingType != TimingALRITRA.Type.DURATION)
 		{
 			Debug.LogWarning(GetType().Name + ": Requires Duration effect-timing. => " + base.name);
 			Object.Destroy(base.gameObject);

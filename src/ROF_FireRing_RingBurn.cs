@@ -8,7 +8,7 @@ public class ROF_FireRing_RingBurn : ROF_FireRing_Swirl
 
 	public override void OnAwake()
 	{
-		if (timing.timingType != 0)
+		if (timing.timingType != TimingALRITRA.Type.DURATION)
 		{
 			Debug.LogWarning(GetType().Name + ": Requires Duration effect-timing. => " + base.name);
 			Object.Destroy(base.gameObject);
@@ -25,7 +25,7 @@ public class ROF_FireRing_RingBurn : ROF_FireRing_Swirl
 	{
 		// Scales the projector with the radius: the default radius 11.63 gives size 13, and radius
 		// 23.26 gives 26.
-		projector.orthographicSize = 13f * (owner.ringRadius / 11.63f);
+		projector.orthographicSize = ORTHO_SIZE_BIAS * (owner.ringRadius / RingOfFire.CANONICAL_RADIUS);
 		// The burn mark shows up 0.5 s before the ring ends.
 		float num = owner.ringDuration - 0.5f;
 		if (liveTiming.delay != num)

@@ -8,7 +8,7 @@ public class ROF_FireRing_RingHalo : ROF_FireRing_Swirl
 
 	public override void OnAwake()
 	{
-		if (timing.timingType != 0)
+		if (timing.timingType != TimingALRITRA.Type.DURATION)
 		{
 			Debug.LogWarning(GetType().Name + ": Requires Duration effect-timing. => " + base.name);
 			Object.Destroy(base.gameObject);
@@ -24,7 +24,7 @@ public class ROF_FireRing_RingHalo : ROF_FireRing_Swirl
 	protected override void InitParameters()
 	{
 		// The default radius 11.63 gives size 14.3, ten percent wider than the swirl.
-		projector.orthographicSize = 14.3f * (owner.ringRadius / 11.63f);
+		projector.orthographicSize = ORTHO_SIZE_BIAS * (owner.ringRadius / RingOfFire.CANONICAL_RADIUS);
 		// For a 10.6 s ring the halo lasts 10.6 + 0.2 - 3.5 = 7.3 s.
 		float num = owner.ringDuration + 0.2f - 3.5f;
 		if (liveTiming.duration != num)

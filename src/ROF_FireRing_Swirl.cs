@@ -16,6 +16,6 @@ public class ROF_FireRing_Swirl : ROF_FireRing_ZodiacBase
 
 	protected override void InitParameters()
 	{
-		projector.orthographicSize = 13f * (owner.ringRadius / 11.63f);
+		projector.orthographicSize = ORTHO_SIZE_BIAS * (owner.ringRadius / RingOfFire.CANONICAL_RADIUS);
 	}
 }
