@@ -24,7 +24,7 @@ public class ROF_FireRing_ClusterSpawner : TechEffectALRITRA
 
 	public override void OnActivate()
 	{
-		float num = 0f;
+		float angle = 0f;
 		for (int i = 0; i < 14; i++)
 		{
 			motors[i] = MonoBehaviour.Instantiate(flameMotorPrefab, base.transform.position, Quaternion.identity) as ROF_SwirlMotor;
@@ -32,14 +32,14 @@ public class ROF_FireRing_ClusterSpawner : TechEffectALRITRA
 			motors[i].groupIndex = i;
 			motors[i].ringRadius = owner.ringRadius;
 			motors[i].ringDuration = owner.ringDuration;
-			motors[i].angleOffset = num;
+			motors[i].angleOffset = angle;
 			motors[i].projectorZodiacs = owner.projectorZodiacs;
 			motors[i].planarZodiacs = owner.planarZodiacs;
 			motors[i].lights = owner.lights;
 			motors[i].fireClusterPrefab = owner.fireClusterPrefab;
 			// 360 / 14 = 25.714285 degrees, so the 14 motors start evenly spaced around the full
 			// circle.
-			num += 25.714285f;
+			angle += 25.714285f;
 			motors[i].transform.parent = base.transform;
 			motors[i].hideFireClusters = hideFireClusters;
 		}
@@ -56,14 +56,13 @@ public class ROF_FireRing_ClusterSpawner : TechEffectALRITRA
 
 	public override void OnInterruptEffect()
 	{
-		ROF_SwirlMotor[] array = motors;
-		foreach (ROF_SwirlMotor obj in array)
+		foreach (ROF_SwirlMotor motor in motors)
 		{
 			// Motors may already have destroyed themselves when their flame ended, so skip the
 			// null entries.
-			if (obj != null)
+			if (motor != null)
 			{
-				obj.BroadcastMessage("OnInterruptEffect");
+				motor.BroadcastMessage("OnInterruptEffect");
 			}
 		}
 		Object.Destroy(base.gameObject);

@@ -35,18 +35,18 @@ public class ROF_FireRing_CrackleLoop : AudioSourceALRITRA
 		base.OnUpdate();
 		// Keeps the sound on the ring's edge at the current radius, 0.25 above the pivot.
 		base.transform.localPosition = new Vector3(0f, 0.25f, owner.ringRadius);
-		Vector3 vector = Camera.main.transform.position - base.transform.parent.position;
+		Vector3 toCamera = Camera.main.transform.position - base.transform.parent.position;
 		// Flattening the direction turns the pivot only around the vertical axis, so the sound
 		// stays on the near edge of the ring.
-		vector.y = 0f;
-		vector.Normalize();
-		base.transform.parent.rotation = Quaternion.LookRotation(vector);
+		toCamera.y = 0f;
+		toCamera.Normalize();
+		base.transform.parent.rotation = Quaternion.LookRotation(toCamera);
 		// With a terrain present, the height is snapped to the terrain surface under the sound.
 		if (Terrain.activeTerrain != null)
 		{
 			Vector3 position = base.transform.position;
-			float num = Terrain.activeTerrain.SampleHeight(position);
-			position.y = Terrain.activeTerrain.transform.position.y + num;
+			float terrainHeight = Terrain.activeTerrain.SampleHeight(position);
+			position.y = Terrain.activeTerrain.transform.position.y + terrainHeight;
 			base.transform.position = position;
 		}
 	}
@@ -57,11 +57,11 @@ public class ROF_FireRing_CrackleLoop : AudioSourceALRITRA
 		{
 			// Destroys the camera-facing pivot along with the sound; the parent link is cut first
 			// so the pivot can be destroyed on its own.
-			GameObject gameObject = base.transform.parent.gameObject;
+			GameObject pivot = base.transform.parent.gameObject;
 			base.transform.parent = null;
-			if (gameObject != null)
+			if (pivot != null)
 			{
-				Object.Destroy(gameObject);
+				Object.Destroy(pivot);
 			}
 		}
 	}
@@ -70,11 +70,11 @@ public class ROF_FireRing_CrackleLoop : AudioSourceALRITRA
 	{
 		// The loop stops 2.2 s before the ring ends; a 10.6 s ring gives an 8.4 s loop, with the
 		// visibility curve stretched to match.
-		float num = owner.ringDuration - 2.2f;
-		if (liveTiming.duration != num)
+		float loopDuration = owner.ringDuration - 2.2f;
+		if (liveTiming.duration != loopDuration)
 		{
-			liveTiming.duration = num;
-			liveTiming.ScaleVisibilityCurve(num);
+			liveTiming.duration = loopDuration;
+			liveTiming.ScaleVisibilityCurve(loopDuration);
 		}
 		base.transform.localPosition = new Vector3(0f, 0.25f, owner.ringRadius);
 	}

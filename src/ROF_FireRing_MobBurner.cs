@@ -66,10 +66,10 @@ public class ROF_FireRing_MobBurner : TechEffectALRITRA
 		// on fire at the first check.
 		if (spellCaster != null && ((1 << spellCaster.layer) & (int)layerMask) != 0)
 		{
-			EffectResponderImplantALRITRA component = spellCaster.GetComponent<EffectResponderImplantALRITRA>();
-			if (component != null && (component.characterCollider != null || spellCaster.GetComponent<Collider>() != null))
+			EffectResponderImplantALRITRA casterImplant = spellCaster.GetComponent<EffectResponderImplantALRITRA>();
+			if (casterImplant != null && (casterImplant.characterCollider != null || spellCaster.GetComponent<Collider>() != null))
 			{
-				wasInsideRing.Add(component);
+				wasInsideRing.Add(casterImplant);
 			}
 		}
 		// The first check runs one second after activation, then once every second.
@@ -84,15 +84,14 @@ public class ROF_FireRing_MobBurner : TechEffectALRITRA
 
 	private void CheckRingBarrier()
 	{
-		Collider[] array = Physics.OverlapSphere(base.transform.position, ringRadius, layerMask);
+		Collider[] colliders = Physics.OverlapSphere(base.transform.position, ringRadius, layerMask);
 		isInsideRing.Clear();
-		Collider[] array2 = array;
-		foreach (Collider collider in array2)
+		foreach (Collider collider in colliders)
 		{
-			if ((bool)collider)
+			if (collider)
 			{
 				EffectResponderImplantALRITRA colliderImplant = getColliderImplant(collider.gameObject);
-				if ((bool)colliderImplant)
+				if (colliderImplant)
 				{
 					isInsideRing.Add(colliderImplant);
 				}
@@ -103,21 +102,21 @@ public class ROF_FireRing_MobBurner : TechEffectALRITRA
 		wasInsideRing.SymmetricExceptWith(isInsideRing);
 		foreach (EffectResponderImplantALRITRA item in wasInsideRing)
 		{
-			if ((bool)item)
+			if (item)
 			{
 				SetOnFire(item);
 			}
 		}
 		// Swap the sets so this check's insiders become the next check's baseline without
 		// allocating a new set.
-		HashSet<EffectResponderImplantALRITRA> hashSet = wasInsideRing;
+		HashSet<EffectResponderImplantALRITRA> previousSet = wasInsideRing;
 		wasInsideRing = isInsideRing;
-		isInsideRing = hashSet;
+		isInsideRing = previousSet;
 	}
 
 	private void SetOnFire(EffectResponderImplantALRITRA burned_implant)
 	{
-		if (!(launchThisEffect == null))
+		if (launchThisEffect != null)
 		{
 			// A target that is already burning is skipped, so it never gets a second copy of the
 			// effect.
@@ -127,9 +126,9 @@ public class ROF_FireRing_MobBurner : TechEffectALRITRA
 			}
 			else if (burned_implant.IsValidEffectResponder(launchThisEffect.effectName, null, null))
 			{
-				NamedEffectALRITRA namedEffectALRITRA = Object.Instantiate(launchThisEffect);
-				namedEffectALRITRA.effectSource = spellCaster;
-				namedEffectALRITRA.effectTarget = burned_implant.gameObject;
+				NamedEffectALRITRA burnEffect = Object.Instantiate(launchThisEffect);
+				burnEffect.effectSource = spellCaster;
+				burnEffect.effectTarget = burned_implant.gameObject;
 			}
 		}
 	}
@@ -138,19 +137,19 @@ public class ROF_FireRing_MobBurner : TechEffectALRITRA
 	{
 		// Falls back to a proxy component, so colliders on child objects still resolve to their
 		// character.
-		EffectResponderImplantALRITRA effectResponderImplantALRITRA = mob.GetComponent<EffectResponderImplantALRITRA>();
-		if (effectResponderImplantALRITRA == null)
+		EffectResponderImplantALRITRA implant = mob.GetComponent<EffectResponderImplantALRITRA>();
+		if (implant == null)
 		{
-			EffectResponderImplantProxyALRITRA component = mob.GetComponent<EffectResponderImplantProxyALRITRA>();
-			if (component != null)
+			EffectResponderImplantProxyALRITRA proxy = mob.GetComponent<EffectResponderImplantProxyALRITRA>();
+			if (proxy != null)
 			{
-				effectResponderImplantALRITRA = component.effectResponderImplant;
+				implant = proxy.effectResponderImplant;
 			}
 		}
 		// Only characters that respond to the burn effect are counted at all.
-		if (effectResponderImplantALRITRA != null && launchThisEffect != null && effectResponderImplantALRITRA.HasMatchingEffectResponder(launchThisEffect.effectName))
+		if (implant != null && launchThisEffect != null && implant.HasMatchingEffectResponder(launchThisEffect.effectName))
 		{
-			return effectResponderImplantALRITRA;
+			return implant;
 		}
 		return null;
 	}

@@ -27,10 +27,10 @@ public class ROF_FireRing_RingBurn : ROF_FireRing_Swirl
 		// 23.26 gives 26.
 		projector.orthographicSize = ORTHO_SIZE_BIAS * (owner.ringRadius / RingOfFire.CANONICAL_RADIUS);
 		// The burn mark shows up 0.5 s before the ring ends.
-		float num = owner.ringDuration - 0.5f;
-		if (liveTiming.delay != num)
+		float burnDelay = owner.ringDuration - 0.5f;
+		if (liveTiming.delay != burnDelay)
 		{
-			liveTiming.delay = num;
+			liveTiming.delay = burnDelay;
 		}
 	}
 }

@@ -26,11 +26,11 @@ public class ROF_FireRing_RingHalo : ROF_FireRing_Swirl
 		// The default radius 11.63 gives size 14.3, ten percent wider than the swirl.
 		projector.orthographicSize = ORTHO_SIZE_BIAS * (owner.ringRadius / RingOfFire.CANONICAL_RADIUS);
 		// For a 10.6 s ring the halo lasts 10.6 + 0.2 - 3.5 = 7.3 s.
-		float num = owner.ringDuration + 0.2f - 3.5f;
-		if (liveTiming.duration != num)
+		float haloDuration = owner.ringDuration + 0.2f - 3.5f;
+		if (liveTiming.duration != haloDuration)
 		{
-			liveTiming.duration = num;
-			liveTiming.ScaleVisibilityCurve(num);
+			liveTiming.duration = haloDuration;
+			liveTiming.ScaleVisibilityCurve(haloDuration);
 		}
 	}
 }

@@ -21,12 +21,12 @@ public class ROF_FireRing_ZodiacQuadBase : ZodiacQuadALRITRA
 	{
 		// Each frame before rendering, faces the quad along the parent's horizontal heading, then
 		// tilts it so its up axis matches the ground normal, then applies the start spin.
-		Vector3 vector = base.transform.parent.forward;
-		vector.y = 0f;
-		base.transform.forward = vector.normalized;
-		float num = Vector3.Angle(base.transform.up, owner.groundNormal);
+		Vector3 heading = base.transform.parent.forward;
+		heading.y = 0f;
+		base.transform.forward = heading.normalized;
+		float tilt = Vector3.Angle(base.transform.up, owner.groundNormal);
 		Vector3 axis = Vector3.Cross(base.transform.up, owner.groundNormal);
-		base.transform.RotateAround(base.transform.position, axis, num);
+		base.transform.RotateAround(base.transform.position, axis, tilt);
 		base.transform.rotation *= Quaternion.Euler(new Vector3(0f, startAngle, 0f));
 	}
 

@@ -98,14 +98,14 @@ public class ROF_SwirlMotor : EffectGroupALRITRA
 			Object.Destroy(base.gameObject);
 			return;
 		}
-		float num = Time.time - startTime;
+		float elapsed = Time.time - startTime;
 		// Spins at 120 degrees per second, one full turn every 3 s, counted from Start so the
 		// angle carries on smoothly across phases.
-		base.transform.eulerAngles = new Vector3(0f, angleOffset + Mathf.Repeat(num * 120f, 360f), 0f);
+		base.transform.eulerAngles = new Vector3(0f, angleOffset + Mathf.Repeat(elapsed * 120f, 360f), 0f);
 		// Runs from 0 at activation to 1 when the swirl ends; a zero swirlDuration gives infinity
 		// here.
-		float num2 = (Time.time - activateTime) / swirlDuration;
-		radiusNodeStartingLocalPos.z = Mathf.Lerp(1.5f, ringRadius, swirlCurve.Evaluate(num2));
+		float swirlProgress = (Time.time - activateTime) / swirlDuration;
+		radiusNodeStartingLocalPos.z = Mathf.Lerp(1.5f, ringRadius, swirlCurve.Evaluate(swirlProgress));
 		radiusNode.localPosition = radiusNodeStartingLocalPos;
 		Vector3 position;
 		Vector3 normal;
@@ -129,8 +129,8 @@ public class ROF_SwirlMotor : EffectGroupALRITRA
 			Object.Destroy(base.gameObject);
 			return;
 		}
-		float num = Time.time - startTime;
-		base.transform.eulerAngles = new Vector3(0f, angleOffset + Mathf.Repeat(num * 120f, 360f), 0f);
+		float elapsed = Time.time - startTime;
+		base.transform.eulerAngles = new Vector3(0f, angleOffset + Mathf.Repeat(elapsed * 120f, 360f), 0f);
 		Vector3 position;
 		Vector3 normal;
 		ALRITRACore.ConformToGround(groundConform, radiusNode.position, out position, out normal);

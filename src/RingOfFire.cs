@@ -154,24 +154,24 @@ public class RingOfFire : SpellEffectALRITRA
 
 	private EffectResponderImplantALRITRA ResolveSpellCaster()
 	{
-		EffectResponderImplantALRITRA effectResponderImplantALRITRA = null;
+		EffectResponderImplantALRITRA caster = null;
 		if (effectSource != null)
 		{
-			effectResponderImplantALRITRA = effectSource.GetComponent<EffectResponderImplantALRITRA>();
+			caster = effectSource.GetComponent<EffectResponderImplantALRITRA>();
 		}
-		if (effectResponderImplantALRITRA == null)
+		if (caster == null)
 		{
 			Debug.LogWarning(GetType().Name + ": Cannot cast, spellCaster is missing. => " + base.name);
 			return null;
 		}
-		if (!effectResponderImplantALRITRA.IsValidEffectResponder(effectName, effectTarget, base.gameObject))
+		if (!caster.IsValidEffectResponder(effectName, effectTarget, base.gameObject))
 		{
 			Debug.LogWarning(GetType().Name + ": Cannot cast, spellCaster is invalid for this spell. => " + base.name);
 			return null;
 		}
 		// Lets the caster adjust the parameters before SanitizeParameters clamps them.
-		effectResponderImplantALRITRA.ModifyEffectParameters(effectName, spellParameters);
-		return effectResponderImplantALRITRA;
+		caster.ModifyEffectParameters(effectName, spellParameters);
+		return caster;
 	}
 
 	private void SanitizeParameters()

@@ -16,25 +16,25 @@ public class SSB_BallisticDebrisBarrage : BarrageALRITRA
 	/// </summary>
 	private Vector3 ComputeForceVector(Vector3 origin, Vector3 spawnLocation)
 	{
-		Vector3 vector = origin;
-		vector.y += Random.Range(apexRange.min, apexRange.max);
-		vector.y += 1f;
-		return spawnLocation - vector;
+		Vector3 apex = origin;
+		apex.y += Random.Range(apexRange.min, apexRange.max);
+		apex.y += 1f;
+		return spawnLocation - apex;
 	}
 
 	protected override void InitParameters(EffectGroupALRITRA effectInstance)
 	{
-		SSB_BallisticDebrisUnit sSB_BallisticDebrisUnit = effectInstance as SSB_BallisticDebrisUnit;
-		if (sSB_BallisticDebrisUnit != null)
+		SSB_BallisticDebrisUnit unit = effectInstance as SSB_BallisticDebrisUnit;
+		if (unit != null)
 		{
 			// A random heading gives each unit a different spread.
-			sSB_BallisticDebrisUnit.transform.Rotate(Vector3.up, Random.value * 360f);
-			sSB_BallisticDebrisUnit.transform.position += Vector3.up * verticalOffset;
-			sSB_BallisticDebrisUnit.power = Random.Range(powerRange.min, powerRange.max);
-			sSB_BallisticDebrisUnit.direction = ComputeForceVector(base.transform.position, sSB_BallisticDebrisUnit.transform.position);
-			sSB_BallisticDebrisUnit.scale = Random.Range(scaleRange.min, scaleRange.max);
+			unit.transform.Rotate(Vector3.up, Random.value * 360f);
+			unit.transform.position += Vector3.up * verticalOffset;
+			unit.power = Random.Range(powerRange.min, powerRange.max);
+			unit.direction = ComputeForceVector(base.transform.position, unit.transform.position);
+			unit.scale = Random.Range(scaleRange.min, scaleRange.max);
 			// Parented after the direction is computed, so it uses the world positions.
-			sSB_BallisticDebrisUnit.transform.parent = base.transform;
+			unit.transform.parent = base.transform;
 		}
 	}
 }
