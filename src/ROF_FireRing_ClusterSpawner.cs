@@ -17,7 +17,7 @@ public class ROF_FireRing_ClusterSpawner : TechEffectALRITRA
 		base.OnAwake();
 		// Requires the parent to carry the fire ring, since activation reads every ring setting
 		// from it.
-		owner = base.transform.parent.GetComponent<ROF_FireRing>();
+		owner = transform.parent.GetComponent<ROF_FireRing>();
 	}
 
 	private ROF_SwirlMotor[] motors = new ROF_SwirlMotor[14];
@@ -27,7 +27,7 @@ public class ROF_FireRing_ClusterSpawner : TechEffectALRITRA
 		float angle = 0f;
 		for (int i = 0; i < 14; i++)
 		{
-			motors[i] = MonoBehaviour.Instantiate(flameMotorPrefab, base.transform.position, Quaternion.identity) as ROF_SwirlMotor;
+			motors[i] = MonoBehaviour.Instantiate(flameMotorPrefab, transform.position, Quaternion.identity) as ROF_SwirlMotor;
 			motors[i].InitEffectGroupInstance(effectRoot, "FireClusterMotor " + i, hideFireClusters);
 			motors[i].groupIndex = i;
 			motors[i].ringRadius = owner.ringRadius;
@@ -40,7 +40,7 @@ public class ROF_FireRing_ClusterSpawner : TechEffectALRITRA
 			// 360 / 14 = 25.714285 degrees, so the 14 motors start evenly spaced around the full
 			// circle.
 			angle += 25.714285f;
-			motors[i].transform.parent = base.transform;
+			motors[i].transform.parent = transform;
 			motors[i].hideFireClusters = hideFireClusters;
 		}
 	}
@@ -48,9 +48,9 @@ public class ROF_FireRing_ClusterSpawner : TechEffectALRITRA
 	public override void OnPostroll()
 	{
 		// Self-destructs only once every motor has destroyed itself and left no children.
-		if (base.transform.childCount == 0)
+		if (transform.childCount == 0)
 		{
-			Object.Destroy(base.gameObject);
+			Object.Destroy(gameObject);
 		}
 	}
 
@@ -65,6 +65,6 @@ public class ROF_FireRing_ClusterSpawner : TechEffectALRITRA
 				motor.BroadcastMessage("OnInterruptEffect");
 			}
 		}
-		Object.Destroy(base.gameObject);
+		Object.Destroy(gameObject);
 	}
 }

@@ -12,8 +12,8 @@ public class ROF_FireRing_CrackleLoop : AudioSourceALRITRA
 		// of running.
 		if (timing.timingType != TimingALRITRA.Type.DURATION)
 		{
-			Debug.LogWarning(GetType().Name + ": Requires Duration effect-timing. => " + base.name);
-			Object.Destroy(base.gameObject);
+			Debug.LogWarning(GetType().Name + ": Requires Duration effect-timing. => " + name);
+			Object.Destroy(gameObject);
 		}
 		else
 		{
@@ -21,7 +21,7 @@ public class ROF_FireRing_CrackleLoop : AudioSourceALRITRA
 			base.OnAwake();
 			// The ring sits two levels up because the parent is a pivot that this loop rotates
 			// toward the camera.
-			owner = base.transform.parent.parent.GetComponent<ROF_FireRing>();
+			owner = transform.parent.parent.GetComponent<ROF_FireRing>();
 		}
 	}
 
@@ -34,31 +34,31 @@ public class ROF_FireRing_CrackleLoop : AudioSourceALRITRA
 	{
 		base.OnUpdate();
 		// Keeps the sound on the ring's edge at the current radius, 0.25 above the pivot.
-		base.transform.localPosition = new Vector3(0f, 0.25f, owner.ringRadius);
-		Vector3 toCamera = Camera.main.transform.position - base.transform.parent.position;
+		transform.localPosition = new Vector3(0f, 0.25f, owner.ringRadius);
+		Vector3 toCamera = Camera.main.transform.position - transform.parent.position;
 		// Flattening the direction turns the pivot only around the vertical axis, so the sound
 		// stays on the near edge of the ring.
 		toCamera.y = 0f;
 		toCamera.Normalize();
-		base.transform.parent.rotation = Quaternion.LookRotation(toCamera);
+		transform.parent.rotation = Quaternion.LookRotation(toCamera);
 		// With a terrain present, the height is snapped to the terrain surface under the sound.
 		if (Terrain.activeTerrain != null)
 		{
-			Vector3 position = base.transform.position;
+			Vector3 position = transform.position;
 			float terrainHeight = Terrain.activeTerrain.SampleHeight(position);
 			position.y = Terrain.activeTerrain.transform.position.y + terrainHeight;
-			base.transform.position = position;
+			transform.position = position;
 		}
 	}
 
 	public void OnDestroy()
 	{
-		if (base.transform.parent != null)
+		if (transform.parent != null)
 		{
 			// Destroys the camera-facing pivot along with the sound; the parent link is cut first
 			// so the pivot can be destroyed on its own.
-			GameObject pivot = base.transform.parent.gameObject;
-			base.transform.parent = null;
+			GameObject pivot = transform.parent.gameObject;
+			transform.parent = null;
 			if (pivot != null)
 			{
 				Object.Destroy(pivot);
@@ -76,6 +76,6 @@ public class ROF_FireRing_CrackleLoop : AudioSourceALRITRA
 			liveTiming.duration = loopDuration;
 			liveTiming.ScaleVisibilityCurve(loopDuration);
 		}
-		base.transform.localPosition = new Vector3(0f, 0.25f, owner.ringRadius);
+		transform.localPosition = new Vector3(0f, 0.25f, owner.ringRadius);
 	}
 }

@@ -7,9 +7,9 @@ public class ROF_FireRing_Illumination : LightALRITRA
 	public override void OnAwake()
 	{
 		base.OnAwake();
-		if (base.transform.parent)
+		if (transform.parent)
 		{
-			owner = base.transform.parent.GetComponent<ROF_FireRing>();
+			owner = transform.parent.GetComponent<ROF_FireRing>();
 		}
 	}
 

@@ -24,13 +24,13 @@ public class ROF_FireRing_MobBurner : TechEffectALRITRA
 		base.OnAwake();
 		if (timing.timingType != TimingALRITRA.Type.DURATION)
 		{
-			Debug.LogWarning(GetType().Name + ": Requires Duration effect-timing. => " + base.name);
-			Object.Destroy(base.gameObject);
+			Debug.LogWarning(GetType().Name + ": Requires Duration effect-timing. => " + name);
+			Object.Destroy(gameObject);
 		}
 		else
 		{
 			liveTiming = timing as DurationTimingALRITRA;
-			owner = base.transform.parent.GetComponent<ROF_FireRing>();
+			owner = transform.parent.GetComponent<ROF_FireRing>();
 		}
 	}
 
@@ -79,12 +79,12 @@ public class ROF_FireRing_MobBurner : TechEffectALRITRA
 	public override void OnPostroll()
 	{
 		CancelInvoke();
-		Object.Destroy(base.gameObject);
+		Object.Destroy(gameObject);
 	}
 
 	private void CheckRingBarrier()
 	{
-		Collider[] colliders = Physics.OverlapSphere(base.transform.position, ringRadius, layerMask);
+		Collider[] colliders = Physics.OverlapSphere(transform.position, ringRadius, layerMask);
 		isInsideRing.Clear();
 		foreach (Collider collider in colliders)
 		{

@@ -10,14 +10,14 @@ public class ROF_FireRing_RingBurn : ROF_FireRing_Swirl
 	{
 		if (timing.timingType != TimingALRITRA.Type.DURATION)
 		{
-			Debug.LogWarning(GetType().Name + ": Requires Duration effect-timing. => " + base.name);
-			Object.Destroy(base.gameObject);
+			Debug.LogWarning(GetType().Name + ": Requires Duration effect-timing. => " + name);
+			Object.Destroy(gameObject);
 		}
 		else
 		{
 			liveTiming = timing as DurationTimingALRITRA;
 			base.OnAwake();
-			owner = base.transform.parent.GetComponent<ROF_FireRing>();
+			owner = transform.parent.GetComponent<ROF_FireRing>();
 		}
 	}
 

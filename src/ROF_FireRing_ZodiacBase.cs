@@ -7,7 +7,7 @@ public class ROF_FireRing_ZodiacBase : ZodiacProjectorALRITRA
 	public override void OnAwake()
 	{
 		base.OnAwake();
-		owner = base.transform.parent.GetComponent<ROF_FireRing>();
+		owner = transform.parent.GetComponent<ROF_FireRing>();
 	}
 
 	protected override bool PreLaunchCheck()

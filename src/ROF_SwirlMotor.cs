@@ -58,7 +58,7 @@ public class ROF_SwirlMotor : EffectGroupALRITRA
 		startTime = Time.time;
 		activateTime = startTime + delay;
 		spinTime = activateTime + swirlDuration;
-		base.transform.localEulerAngles = new Vector3(0f, angleOffset, 0f);
+		transform.localEulerAngles = new Vector3(0f, angleOffset, 0f);
 		radiusNodeStartingLocalPos = radiusNode.localPosition;
 		// Every flame starts 1.5 from the center, whatever the prefab's offset is.
 		radiusNodeStartingLocalPos.z = 1.5f;
@@ -95,13 +95,13 @@ public class ROF_SwirlMotor : EffectGroupALRITRA
 		// The flame destroying itself ends this motor as well.
 		if (liveFlame == null)
 		{
-			Object.Destroy(base.gameObject);
+			Object.Destroy(gameObject);
 			return;
 		}
 		float elapsed = Time.time - startTime;
 		// Spins at 120 degrees per second, one full turn every 3 s, counted from Start so the
 		// angle carries on smoothly across phases.
-		base.transform.eulerAngles = new Vector3(0f, angleOffset + Mathf.Repeat(elapsed * 120f, 360f), 0f);
+		transform.eulerAngles = new Vector3(0f, angleOffset + Mathf.Repeat(elapsed * 120f, 360f), 0f);
 		// Runs from 0 at activation to 1 when the swirl ends; a zero swirlDuration gives infinity
 		// here.
 		float swirlProgress = (Time.time - activateTime) / swirlDuration;
@@ -126,11 +126,11 @@ public class ROF_SwirlMotor : EffectGroupALRITRA
 	{
 		if (liveFlame == null)
 		{
-			Object.Destroy(base.gameObject);
+			Object.Destroy(gameObject);
 			return;
 		}
 		float elapsed = Time.time - startTime;
-		base.transform.eulerAngles = new Vector3(0f, angleOffset + Mathf.Repeat(elapsed * 120f, 360f), 0f);
+		transform.eulerAngles = new Vector3(0f, angleOffset + Mathf.Repeat(elapsed * 120f, 360f), 0f);
 		Vector3 position;
 		Vector3 normal;
 		ALRITRACore.ConformToGround(groundConform, radiusNode.position, out position, out normal);
@@ -145,7 +145,7 @@ public class ROF_SwirlMotor : EffectGroupALRITRA
 		{
 			liveFlame.BroadcastMessage("OnInterruptEffect");
 		}
-		Object.Destroy(base.gameObject);
+		Object.Destroy(gameObject);
 	}
 
 	private void ActivateFlame(Vector3 pos, Vector3 normal)

@@ -73,7 +73,7 @@ public class RingOfFire : SpellEffectALRITRA
 		// Without a valid caster the spell removes itself before anything is spawned.
 		if (spellCaster == null)
 		{
-			Object.Destroy(base.gameObject);
+			Object.Destroy(gameObject);
 			// Destroy is deferred, so LateUpdate still runs this frame and needs a delegate.
 			updateDelegate = Update_WaitForContinue;
 			return;
@@ -88,7 +88,7 @@ public class RingOfFire : SpellEffectALRITRA
 		{
 			groundConform.raycastLayerMask = ALRITRACore.GetWalkableLayerMask();
 		}
-		spellCaster.OnBeginEffect(effectName, effectTarget, base.gameObject);
+		spellCaster.OnBeginEffect(effectName, effectTarget, gameObject);
 		// OnContinueEffect may already have run before Start, so its state is kept rather than
 		// overwritten.
 		if (updateDelegate == null)
@@ -113,7 +113,7 @@ public class RingOfFire : SpellEffectALRITRA
 		{
 			liveFireRingGroup.BroadcastMessage("OnInterruptEffect", SendMessageOptions.DontRequireReceiver);
 		}
-		Object.Destroy(base.gameObject);
+		Object.Destroy(gameObject);
 	}
 
 	private void Update_WaitForContinue()
@@ -124,16 +124,16 @@ public class RingOfFire : SpellEffectALRITRA
 	{
 		// Parents to the caster only briefly, to turn the local offset into a world pose, then
 		// unparents so the ring stays put when the caster moves.
-		base.transform.parent = effectSource.transform;
-		base.transform.localPosition = spellParameters.ringCenterOffset;
-		base.transform.localRotation = Quaternion.identity;
-		base.transform.parent = null;
+		transform.parent = effectSource.transform;
+		transform.localPosition = spellParameters.ringCenterOffset;
+		transform.localRotation = Quaternion.identity;
+		transform.parent = null;
 		Vector3 position;
 		Vector3 normal;
-		ALRITRACore.ConformToGround(groundConform, base.transform.position, out position, out normal);
+		ALRITRACore.ConformToGround(groundConform, transform.position, out position, out normal);
 		spellParameters.groundNormal = normal;
 		// The ring spawns on the ground point under the offset center, using the caster's heading.
-		liveFireRingGroup = Object.Instantiate(childEffects.fireRingPrefab, position, base.transform.rotation) as ROF_FireRingBase;
+		liveFireRingGroup = Object.Instantiate(childEffects.fireRingPrefab, position, transform.rotation) as ROF_FireRingBase;
 		if (liveFireRingGroup != null)
 		{
 			liveFireRingGroup.InitEffectGroupInstance(this, "ROF FireRing FX", childEffects.hideChildEffects);
@@ -147,8 +147,8 @@ public class RingOfFire : SpellEffectALRITRA
 		if (liveFireRingGroup == null)
 		{
 			// Tells the caster the spell ended once the whole ring group has destroyed itself.
-			spellCaster.OnEndEffect(effectName, base.gameObject);
-			Object.Destroy(base.gameObject);
+			spellCaster.OnEndEffect(effectName, gameObject);
+			Object.Destroy(gameObject);
 		}
 	}
 
@@ -161,12 +161,12 @@ public class RingOfFire : SpellEffectALRITRA
 		}
 		if (caster == null)
 		{
-			Debug.LogWarning(GetType().Name + ": Cannot cast, spellCaster is missing. => " + base.name);
+			Debug.LogWarning(GetType().Name + ": Cannot cast, spellCaster is missing. => " + name);
 			return null;
 		}
-		if (!caster.IsValidEffectResponder(effectName, effectTarget, base.gameObject))
+		if (!caster.IsValidEffectResponder(effectName, effectTarget, gameObject))
 		{
-			Debug.LogWarning(GetType().Name + ": Cannot cast, spellCaster is invalid for this spell. => " + base.name);
+			Debug.LogWarning(GetType().Name + ": Cannot cast, spellCaster is invalid for this spell. => " + name);
 			return null;
 		}
 		// Lets the caster adjust the parameters before SanitizeParameters clamps them.

@@ -31,10 +31,10 @@ public class SSB_BallisticDebrisBarrage : BarrageALRITRA
 			unit.transform.Rotate(Vector3.up, Random.value * 360f);
 			unit.transform.position += Vector3.up * verticalOffset;
 			unit.power = Random.Range(powerRange.min, powerRange.max);
-			unit.direction = ComputeForceVector(base.transform.position, unit.transform.position);
+			unit.direction = ComputeForceVector(transform.position, unit.transform.position);
 			unit.scale = Random.Range(scaleRange.min, scaleRange.max);
 			// Parented after the direction is computed, so it uses the world positions.
-			unit.transform.parent = base.transform;
+			unit.transform.parent = transform;
 		}
 	}
 }

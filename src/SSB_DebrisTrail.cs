@@ -9,7 +9,7 @@ public class SSB_DebrisTrail : ParticleSystemALRITRA
 	public override void OnAwake()
 	{
 		base.OnAwake();
-		owner = base.transform.parent.GetComponent<SSB_BallisticDebrisUnit>();
+		owner = transform.parent.GetComponent<SSB_BallisticDebrisUnit>();
 	}
 
 	protected override bool PreLaunchCheck()
@@ -44,6 +44,6 @@ public class SSB_DebrisTrail : ParticleSystemALRITRA
 	private System.Collections.IEnumerator SelfDestructFailsafe(float delay)
 	{
 		yield return new WaitForSeconds(delay);
-		Object.Destroy(base.gameObject);
+		Object.Destroy(gameObject);
 	}
 }
