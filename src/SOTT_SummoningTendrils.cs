@@ -123,8 +123,8 @@ public class SOTT_SummoningTendrils : MeshALRITRA {
 
             // The same factor goes to all three axes. For example, a range of 0.5 to 1 gives a
             // uniform scale between 2 and 4.
-            float newZScale = 4 * Random.Range(owner.flickerScaleRange.x, owner.flickerScaleRange.y);
-            transform.localScale = new Vector3(newZScale, newZScale, newZScale);
+            float newScale = 4 * Random.Range(owner.flickerScaleRange.x, owner.flickerScaleRange.y);
+            transform.localScale = new Vector3(newScale, newScale, newScale);
 
             // Renderer.material hands out a per-renderer material copy, so the tint change affects
             // only this tendril.
