@@ -17,30 +17,30 @@ public class ROF_FireRing_ClusterSpawner : TechEffectALRITRA
 		base.OnAwake();
 		// Requires the parent to carry the fire ring, since activation reads every ring setting
 		// from it.
-		owner = base.transform.parent.GetComponent<ROF_FireRing>();
+		owner = transform.parent.GetComponent<ROF_FireRing>();
 	}
 
 	private ROF_SwirlMotor[] motors = new ROF_SwirlMotor[14];
 
 	public override void OnActivate()
 	{
-		float num = 0f;
+		float angle = 0f;
 		for (int i = 0; i < 14; i++)
 		{
-			motors[i] = MonoBehaviour.Instantiate(flameMotorPrefab, base.transform.position, Quaternion.identity) as ROF_SwirlMotor;
+			motors[i] = MonoBehaviour.Instantiate(flameMotorPrefab, transform.position, Quaternion.identity) as ROF_SwirlMotor;
 			motors[i].InitEffectGroupInstance(effectRoot, "FireClusterMotor " + i, hideFireClusters);
 			motors[i].groupIndex = i;
 			motors[i].ringRadius = owner.ringRadius;
 			motors[i].ringDuration = owner.ringDuration;
-			motors[i].angleOffset = num;
+			motors[i].angleOffset = angle;
 			motors[i].projectorZodiacs = owner.projectorZodiacs;
 			motors[i].planarZodiacs = owner.planarZodiacs;
 			motors[i].lights = owner.lights;
 			motors[i].fireClusterPrefab = owner.fireClusterPrefab;
 			// 360 / 14 = 25.714285 degrees, so the 14 motors start evenly spaced around the full
 			// circle.
-			num += 25.714285f;
-			motors[i].transform.parent = base.transform;
+			angle += 25.714285f;
+			motors[i].transform.parent = transform;
 			motors[i].hideFireClusters = hideFireClusters;
 		}
 	}
@@ -48,24 +48,23 @@ public class ROF_FireRing_ClusterSpawner : TechEffectALRITRA
 	public override void OnPostroll()
 	{
 		// Self-destructs only once every motor has destroyed itself and left no children.
-		if (base.transform.childCount == 0)
+		if (transform.childCount == 0)
 		{
-			Object.Destroy(base.gameObject);
+			Object.Destroy(gameObject);
 		}
 	}
 
 	public override void OnInterruptEffect()
 	{
-		ROF_SwirlMotor[] array = motors;
-		foreach (ROF_SwirlMotor obj in array)
+		foreach (ROF_SwirlMotor motor in motors)
 		{
 			// Motors may already have destroyed themselves when their flame ended, so skip the
 			// null entries.
-			if (obj != null)
+			if (motor != null)
 			{
-				obj.BroadcastMessage("OnInterruptEffect");
+				motor.BroadcastMessage("OnInterruptEffect");
 			}
 		}
-		Object.Destroy(base.gameObject);
+		Object.Destroy(gameObject);
 	}
 }

@@ -10,10 +10,10 @@ public class ROF_FireRing_CrackleLoop : AudioSourceALRITRA
 	{
 		// Timing type 0 is the only one accepted here; any other setup removes the object instead
 		// of running.
-		if (timing.timingType != 0)
+		if (timing.timingType != TimingALRITRA.Type.DURATION)
 		{
-			Debug.LogWarning(GetType().Name + ": Requires Duration effect-timing. => " + base.name);
-			Object.Destroy(base.gameObject);
+			Debug.LogWarning(GetType().Name + ": Requires Duration effect-timing. => " + name);
+			Object.Destroy(gameObject);
 		}
 		else
 		{
@@ -21,7 +21,7 @@ public class ROF_FireRing_CrackleLoop : AudioSourceALRITRA
 			base.OnAwake();
 			// The ring sits two levels up because the parent is a pivot that this loop rotates
 			// toward the camera.
-			owner = base.transform.parent.parent.GetComponent<ROF_FireRing>();
+			owner = transform.parent.parent.GetComponent<ROF_FireRing>();
 		}
 	}
 
@@ -34,34 +34,34 @@ public class ROF_FireRing_CrackleLoop : AudioSourceALRITRA
 	{
 		base.OnUpdate();
 		// Keeps the sound on the ring's edge at the current radius, 0.25 above the pivot.
-		base.transform.localPosition = new Vector3(0f, 0.25f, owner.ringRadius);
-		Vector3 vector = Camera.main.transform.position - base.transform.parent.position;
+		transform.localPosition = new Vector3(0f, 0.25f, owner.ringRadius);
+		Vector3 toCamera = Camera.main.transform.position - transform.parent.position;
 		// Flattening the direction turns the pivot only around the vertical axis, so the sound
 		// stays on the near edge of the ring.
-		vector.y = 0f;
-		vector.Normalize();
-		base.transform.parent.rotation = Quaternion.LookRotation(vector);
+		toCamera.y = 0f;
+		toCamera.Normalize();
+		transform.parent.rotation = Quaternion.LookRotation(toCamera);
 		// With a terrain present, the height is snapped to the terrain surface under the sound.
 		if (Terrain.activeTerrain != null)
 		{
-			Vector3 position = base.transform.position;
-			float num = Terrain.activeTerrain.SampleHeight(position);
-			position.y = Terrain.activeTerrain.transform.position.y + num;
-			base.transform.position = position;
+			Vector3 position = transform.position;
+			float terrainHeight = Terrain.activeTerrain.SampleHeight(position);
+			position.y = Terrain.activeTerrain.transform.position.y + terrainHeight;
+			transform.position = position;
 		}
 	}
 
 	public void OnDestroy()
 	{
-		if (base.transform.parent != null)
+		if (transform.parent != null)
 		{
 			// Destroys the camera-facing pivot along with the sound; the parent link is cut first
 			// so the pivot can be destroyed on its own.
-			GameObject gameObject = base.transform.parent.gameObject;
-			base.transform.parent = null;
-			if (gameObject != null)
+			GameObject pivot = transform.parent.gameObject;
+			transform.parent = null;
+			if (pivot != null)
 			{
-				Object.Destroy(gameObject);
+				Object.Destroy(pivot);
 			}
 		}
 	}
@@ -70,12 +70,12 @@ public class ROF_FireRing_CrackleLoop : AudioSourceALRITRA
 	{
 		// The loop stops 2.2 s before the ring ends; a 10.6 s ring gives an 8.4 s loop, with the
 		// visibility curve stretched to match.
-		float num = owner.ringDuration - 2.2f;
-		if (liveTiming.duration != num)
+		float loopDuration = owner.ringDuration - 2.2f;
+		if (liveTiming.duration != loopDuration)
 		{
-			liveTiming.duration = num;
-			liveTiming.ScaleVisibilityCurve(num);
+			liveTiming.duration = loopDuration;
+			liveTiming.ScaleVisibilityCurve(loopDuration);
 		}
-		base.transform.localPosition = new Vector3(0f, 0.25f, owner.ringRadius);
+		transform.localPosition = new Vector3(0f, 0.25f, owner.ringRadius);
 	}
 }
