@@ -28,7 +28,7 @@ public abstract class NamedEffectALRITRA : EffectGroupALRITRA, IEffectRootALRITR
 
 	public virtual SwappableMaterialImplantALRITRA[] GetSwappableMaterials(string actorString, string categoryString)
 	{
-		EffectResponderImplantALRITRA effectResponderImplantALRITRA = null;
+		EffectResponderImplantALRITRA implant = null;
 		// Actor names match case-insensitively; any name other than default, target or source
 		// leaves no responder, so null is returned.
 		switch(actorString.ToLower())
@@ -36,25 +36,25 @@ public abstract class NamedEffectALRITRA : EffectGroupALRITRA, IEffectRootALRITR
 		case "default":
 			// Default prefers the target's responder and falls back to the source only when the
 			// target is missing or has none.
-			effectResponderImplantALRITRA = ((!(effectTarget != null)) ? null : effectTarget.GetComponent<EffectResponderImplantALRITRA>());
+			implant = ((effectTarget == null) ? null : effectTarget.GetComponent<EffectResponderImplantALRITRA>());
 
-			if(effectResponderImplantALRITRA == null)
+			if(implant == null)
 			{
-				effectResponderImplantALRITRA = ((!(effectSource != null)) ? null : effectSource.GetComponent<EffectResponderImplantALRITRA>());
+				implant = ((effectSource == null) ? null : effectSource.GetComponent<EffectResponderImplantALRITRA>());
 			}
 
 			break;
 		case "target":
-			effectResponderImplantALRITRA = ((!(effectTarget != null)) ? null : effectTarget.GetComponent<EffectResponderImplantALRITRA>());
+			implant = ((effectTarget == null) ? null : effectTarget.GetComponent<EffectResponderImplantALRITRA>());
 			break;
 		case "source":
-			effectResponderImplantALRITRA = ((!(effectSource != null)) ? null : effectSource.GetComponent<EffectResponderImplantALRITRA>());
+			implant = ((effectSource == null) ? null : effectSource.GetComponent<EffectResponderImplantALRITRA>());
 			break;
 		}
 
 		// Null when no responder was found; otherwise materials are looked up by this effect's
 		// name.
-		return (!(effectResponderImplantALRITRA != null)) ? null : effectResponderImplantALRITRA.GetSwappableMaterials(effectName, categoryString);
+		return (implant == null) ? null : implant.GetSwappableMaterials(effectName, categoryString);
 	}
 
 	public virtual GameObject GetEffectTarget()
