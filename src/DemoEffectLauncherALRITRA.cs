@@ -332,10 +332,10 @@ public class DemoEffectLauncherALRITRA : DemoActionALRITRA
         GameObject nearestObj = null;
 
         foreach(GameObject obj in objWithTag) {
-            float dik = Vector3.Distance(pos, obj.transform.position);
+            float objDistance = Vector3.Distance(pos, obj.transform.position);
             // The strict less-than keeps the earliest object found when two lie at equal distance.
-            if(dik < distance) {
-                distance = dik;
+            if(objDistance < distance) {
+                distance = objDistance;
                 nearestObj = obj;
             }
         }
