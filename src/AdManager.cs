@@ -48,7 +48,7 @@ public class AdManager : PRINOFEN.Singleton<AdManager>
 		StartCoroutine (ShowRewardVideo ());
 	}
 
-	public int CalcalateReward ()
+	public int CalculateReward ()
 	{
 		// Integer maths: level 10 gives (100+7)/5 = 21, times 30 is 630; at low levels the result
 		// is raised to the level, e.g. level 3 gives 3 times 30 = 90.

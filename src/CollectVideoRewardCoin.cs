@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Coin reward from a video, whose value comes from AdManager.CalcalateReward rather than the enemy
+/// Coin reward from a video, whose value comes from AdManager.CalculateReward rather than the enemy
 /// level.
 /// </summary>
 public class CollectVideoRewardCoin : CollectCoin
@@ -34,7 +34,7 @@ public class CollectVideoRewardCoin : CollectCoin
 
 	protected override void PrepareUpdateMoney ()
 	{
-		this.tempRandCoins = AdManager.Instance.CalcalateReward ();
+		this.tempRandCoins = AdManager.Instance.CalculateReward ();
 	}
 
 	protected override void UpdateMoney ()

@@ -455,8 +455,8 @@ public class Fighter : MonoBehaviour
     {
         // The increment is 1.15·level² + damageStart, truncated. For example, level 4 and
         // damageStart 5 gives 23.
-        int currentUpgradeLevel = ((int)(1.15f * level * level + damageStart + damage));
-        nextDamageValue = currentUpgradeLevel - (int)damage;
+        int calcNextDamage = ((int)(1.15f * level * level + damageStart + damage));
+        nextDamageValue = calcNextDamage - (int)damage;
         if (nextDamageValue <= 0)
         {
             nextDamageValue = 1;

@@ -12,7 +12,7 @@ public class VideoAdUI : Singleton<VideoAdUI>
     /// </summary>
     void OnEnable()
     {
-        mainSponsorPriceTxt.text = AdManager.Instance.CalcalateReward().ToString() + " Gold";
+        mainSponsorPriceTxt.text = AdManager.Instance.CalculateReward().ToString() + " Gold";
         mainPlusOtherSponsorPriceTxt.text = "5 Gems";
         otherSponsorPriceTxt.text = "Use Skill";
 

@@ -78,7 +78,7 @@ public class WatchVideoTV : PRINOFEN.Singleton<WatchVideoTV>
 		Instantiate (clickFX_Obj, transform.position, Quaternion.identity);
 		if (Advertisement.IsReady ()) {
 			// The panel shows the same value a video coin would credit at the current level.
-			videoAdOfferPanelInstance.rewardValueTxt.text = adManagerInstance.CalcalateReward ().ToString ();
+			videoAdOfferPanelInstance.rewardValueTxt.text = adManagerInstance.CalculateReward ().ToString ();
 			soundManagerInstance.uiForwardTapSound.Play ();
 			StartCoroutine (MoveTVToTarget ());
 			if (TVTarget.Exists) {
