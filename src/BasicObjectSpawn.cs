@@ -64,7 +64,7 @@ public class BasicObjectSpawn : NamedEffectALRITRA
 
 		// The default lifetime of infinity makes destroyTime infinite, so the spawn is never timed
 		// out.
-		this.liveSpawn = Instantiate(this.spawnThisObject, this.transform.position, this.transform.rotation) as GameObject;
+		this.liveSpawn = Instantiate(this.spawnThisObject, this.transform.position, this.transform.rotation);
 		if (this.liveSpawn != null)
 		{
 			this.liveSpawnRigidbody = this.liveSpawn.GetComponent<Rigidbody>();

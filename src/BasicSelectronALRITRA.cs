@@ -102,7 +102,7 @@ public class BasicSelectronALRITRA : NamedEffectALRITRA
             liveMainGroup.BroadcastMessage("OnInterruptEffect", SendMessageOptions.DontRequireReceiver);
         }
         if (childEffects.deselectPrefab != null) {
-            liveDeselectGroup = Instantiate(childEffects.deselectPrefab, mountPoint.position, mountPoint.rotation) as SelectronGroupALRITRA;
+            liveDeselectGroup = Instantiate(childEffects.deselectPrefab, mountPoint.position, mountPoint.rotation);
             if (liveDeselectGroup != null) {
                 liveDeselectGroup.InitEffectGroupInstance(this, "Selectron (deselect)", childEffects.hideChildEffects);
                 liveDeselectGroup.SetParameters(effectParameters);
@@ -120,7 +120,7 @@ public class BasicSelectronALRITRA : NamedEffectALRITRA
         effectParameters.centerMountPoint = centerMountPoint;
         
         if (childEffects.mainPrefab != null) {
-            liveMainGroup = Instantiate(childEffects.mainPrefab, mountPoint.position, mountPoint.rotation) as SelectronGroupALRITRA;
+            liveMainGroup = Instantiate(childEffects.mainPrefab, mountPoint.position, mountPoint.rotation);
 
             if (liveMainGroup != null) {
                 liveMainGroup.InitEffectGroupInstance(this, "Selectron (main)", childEffects.hideChildEffects);

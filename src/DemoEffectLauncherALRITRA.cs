@@ -84,7 +84,7 @@ public class DemoEffectLauncherALRITRA : DemoActionALRITRA
 		
 		// A targeted effect starts at its target, as a free-targeted one starts at its anchor.
 		Vector3 position = (liveEffectTarget != null) ? liveEffectTarget.transform.position : launchThisEffect.transform.position;
-		NamedEffectALRITRA liveEffect = Object.Instantiate(launchThisEffect, position, launchThisEffect.transform.rotation) as NamedEffectALRITRA;
+		NamedEffectALRITRA liveEffect = Object.Instantiate(launchThisEffect, position, launchThisEffect.transform.rotation);
 
         if(liveEffect == null) {
             Debug.LogWarning(GetType().Name + ": Named-effect \"" + launchThisEffect.effectName + "\" failed" +
@@ -141,7 +141,7 @@ public class DemoEffectLauncherALRITRA : DemoActionALRITRA
 			dir *= Quaternion.Euler(freeTargetingParameters.rotationOffset);
 		}
 
-        NamedEffectALRITRA liveEffect = Object.Instantiate(launchThisEffect, anchor, dir) as NamedEffectALRITRA;
+        NamedEffectALRITRA liveEffect = Object.Instantiate(launchThisEffect, anchor, dir);
 		
         if(liveEffect == null) {
             Debug.LogWarning(GetType().Name + ": Free targeting named-effect \"" + launchThisEffect.effectName +

@@ -165,7 +165,7 @@ public class EffectResponderImplantALRITRA : MonoBehaviour
 
         // Each begun effect gets its own copy of the prototype, so several effects with the same
         // name can be live at once.
-        EffectResponderALRITRA iresponder = Instantiate(this.effectRespondersDict[effectName], transform.position, transform.rotation) as EffectResponderALRITRA;
+        EffectResponderALRITRA iresponder = Instantiate(this.effectRespondersDict[effectName], transform.position, transform.rotation);
 
         if (iresponder == null) { 
             Debug.LogWarning(GetType().Name + ": Failed to instantiate responder for \"" + effectName + "\". => " + name);

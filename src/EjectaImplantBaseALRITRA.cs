@@ -21,7 +21,7 @@ public abstract class EjectaImplantBaseALRITRA : MonoBehaviour, IEffectRootALRIT
         // The spawned effect's up axis is aligned with the surface normal.
         Quaternion irotation = Quaternion.FromToRotation(Vector3.up, normal);
 
-        EffectGroupALRITRA iinstance = Instantiate(ieffectGroup, position, irotation) as EffectGroupALRITRA;
+        EffectGroupALRITRA iinstance = Instantiate(ieffectGroup, position, irotation);
 
         if (iinstance != null ) {
             // With no prefix, instances are named "Unknown (ejecta)".

@@ -22,7 +22,7 @@ public class FieryOrb : MissileEffectALRITRA
 		{
 			// Fizzles go to no target, so effectTarget is set to null and the spawned effect gets
 			// no responder.
-			NamedEffectALRITRA fizzleVFX	= (NamedEffectALRITRA) UnityEngine.Object.Instantiate(impactPrefabs.fizzle, fizzleParams.fizzlePosition, fizzleParams.fizzleRotation);
+			NamedEffectALRITRA fizzleVFX	= UnityEngine.Object.Instantiate(impactPrefabs.fizzle, fizzleParams.fizzlePosition, fizzleParams.fizzleRotation);
 			
 			if (fizzleVFX != null)
 			{
@@ -47,7 +47,7 @@ public class FieryOrb : MissileEffectALRITRA
 		if (impactVFX != null)
 		{
 			// Instance an impactVFX
-			NamedEffectALRITRA impactFX	= (NamedEffectALRITRA) UnityEngine.Object.Instantiate(impactVFX, impactParams.impactPosition, impactParams.impactRotation);
+			NamedEffectALRITRA impactFX	= UnityEngine.Object.Instantiate(impactVFX, impactParams.impactPosition, impactParams.impactRotation);
 			
 			if (impactFX != null)
 			{

@@ -178,7 +178,7 @@ public class LightningStrike : NamedEffectALRITRA
 		RaycastHit hit;
 		if (Physics.Raycast(lightningPosition, vectorToLightningEnd, out hit, rayLength))
 		{
-			LightningImpact newStrikeImpact = Instantiate(lightningImpact, hit.point, Quaternion.identity) as LightningImpact;
+			LightningImpact newStrikeImpact = Instantiate(lightningImpact, hit.point, Quaternion.identity);
 			if (newStrikeImpact != null)
 			{
 				// The impact joins this strike's effect root rather than this object.

@@ -88,7 +88,7 @@ public class MageCastingAura : SpellEffectALRITRA
 	private void Update_Preroll()
 	{
 		// The aura stays with the caster.
-		liveCastingFX = Instantiate(childEffects.castingFXPrefab, spellCaster.transform.position, spellCaster.transform.rotation) as MCA_CastingFX;
+		liveCastingFX = Instantiate(childEffects.castingFXPrefab, spellCaster.transform.position, spellCaster.transform.rotation);
 		if (liveCastingFX != null)
 		{
 			liveCastingFX.transform.parent = spellCaster.transform;

@@ -27,7 +27,7 @@ public class ROF_FireRing_ClusterSpawner : TechEffectALRITRA
 		float angle = 0f;
 		for (int i = 0; i < 14; i++)
 		{
-			motors[i] = MonoBehaviour.Instantiate(flameMotorPrefab, transform.position, Quaternion.identity) as ROF_SwirlMotor;
+			motors[i] = MonoBehaviour.Instantiate(flameMotorPrefab, transform.position, Quaternion.identity);
 			motors[i].InitEffectGroupInstance(effectRoot, "FireClusterMotor " + i, hideFireClusters);
 			motors[i].groupIndex = i;
 			motors[i].ringRadius = owner.ringRadius;

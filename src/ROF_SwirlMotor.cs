@@ -150,7 +150,7 @@ public class ROF_SwirlMotor : EffectGroupALRITRA
 
 	private void ActivateFlame(Vector3 pos, Vector3 normal)
 	{
-		liveFlame = Object.Instantiate(fireClusterPrefab, pos, Quaternion.identity) as ROF_FireCluster;
+		liveFlame = Object.Instantiate(fireClusterPrefab, pos, Quaternion.identity);
 		liveFlame.InitEffectGroupInstance(effectRoot, "FireCluster " + groupIndex, hideFireClusters);
 		liveFlame.groupIndex = groupIndex;
 		liveFlame.projectorZodiacs = projectorZodiacs;

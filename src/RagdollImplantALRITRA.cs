@@ -21,7 +21,7 @@ public class RagdollImplantALRITRA : MonoBehaviour
         }
 
         // Fab it into the world
-        Transform iascender = Instantiate(this.corpseDummy, this.transform.position, this.transform.rotation) as Transform;
+        Transform iascender = Instantiate(this.corpseDummy, this.transform.position, this.transform.rotation);
 
         // Recursively copy the position values from this object into the Ragdollized version
         CopyHierarchyPose(this.transform, iascender);

@@ -133,7 +133,7 @@ public class RingOfFire : SpellEffectALRITRA
 		ALRITRACore.ConformToGround(groundConform, transform.position, out position, out normal);
 		spellParameters.groundNormal = normal;
 		// The ring spawns on the ground point under the offset center, using the caster's heading.
-		liveFireRingGroup = Object.Instantiate(childEffects.fireRingPrefab, position, transform.rotation) as ROF_FireRingBase;
+		liveFireRingGroup = Object.Instantiate(childEffects.fireRingPrefab, position, transform.rotation);
 		if (liveFireRingGroup != null)
 		{
 			liveFireRingGroup.InitEffectGroupInstance(this, "ROF FireRing FX", childEffects.hideChildEffects);

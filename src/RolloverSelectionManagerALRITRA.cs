@@ -202,7 +202,7 @@ public class RolloverSelectionManagerALRITRA : MonoBehaviour
         freeTargetingAnchor.gameObject.SetActive(true);
 
         Transform anchor = freeTargetingAnchor;
-        NamedEffectALRITRA selectron = Object.Instantiate(freeTargetingSelectronPrefab, anchor.position, anchor.rotation) as NamedEffectALRITRA;
+        NamedEffectALRITRA selectron = Object.Instantiate(freeTargetingSelectronPrefab, anchor.position, anchor.rotation);
         if (null == selectron)
         {
             string effectName = freeTargetingSelectronPrefab.effectName;
@@ -287,7 +287,7 @@ public class RolloverSelectionManagerALRITRA : MonoBehaviour
         if (null != selectedObject && null != selectronPrefab)
         {
             Transform anchor = selectedObject.transform;
-            NamedEffectALRITRA selectron = Object.Instantiate(selectronPrefab, anchor.position, anchor.rotation) as NamedEffectALRITRA;
+            NamedEffectALRITRA selectron = Object.Instantiate(selectronPrefab, anchor.position, anchor.rotation);
             if (null == selectron)
             {
                 string effectName = selectronPrefab.effectName;

@@ -253,7 +253,7 @@ public class SOTT_CastingResponder_MageRobot : MageRobotResponderBase
 	{
 		// The clone copies every component of the main camera, so the steps below turn off the
 		// parts that would conflict.
-		GameObject copy_go = Instantiate( cam.gameObject ) as GameObject;
+		GameObject copy_go = Instantiate( cam.gameObject );
 		
 		if (copy_go != null)
 		{

@@ -339,7 +339,7 @@ public class SparksOfTheTempest : SpellEffectALRITRA {
     private EffectGroupALRITRA StartSummoningEffect() {
         // The ring starts at the casting anchor's pose, and SetParameters then offsets and scales
         // it from there.
-        SOTT_SummoningBase summoningInstance = Instantiate(childEffects.summoningPrefab, castingAnchor.position, castingAnchor.rotation) as SOTT_SummoningBase;
+        SOTT_SummoningBase summoningInstance = Instantiate(childEffects.summoningPrefab, castingAnchor.position, castingAnchor.rotation);
         if (summoningInstance == null) {
             Debug.LogWarning (GetType().Name + ": SummoningPrefab failed to instantiate. => " + name);
             Destroy (gameObject);
@@ -362,7 +362,7 @@ public class SparksOfTheTempest : SpellEffectALRITRA {
         Vector3 position = missileLaunchAnchor.position;
         // The missile's orientation comes from the caster's body, not from the anchor.
         Quaternion rotation = spellCaster.transform.rotation;
-        MissileEffectALRITRA missile = Instantiate(childEffects.missilePrefab, position, rotation) as MissileEffectALRITRA;
+        MissileEffectALRITRA missile = Instantiate(childEffects.missilePrefab, position, rotation);
         if (missile == null) {
             Debug.LogWarning (GetType().Name + ": MissilePrefab failed to instantiate. => " + name);
             Destroy (gameObject);
